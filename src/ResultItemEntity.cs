@@ -1,0 +1,10 @@
+public class ResultItemEntity {
+
+	public string itemId;
+	public string itemNmae;
+	/// <summary>
+	/// Holds how many of the item were received.
+	/// </summary>
+	public int num;
+
+}
