@@ -78,7 +78,7 @@ public class AssetBundleLoadCtrl : MonoBehaviour
 				} 	
 		}
 
-		public void assetUnLoad (bool flg)
+		public void assetUnLoad (bool flg = false)
 		{
 				Debug.Log ("releseAsset");
 				//メモリの解放

@@ -10,6 +10,8 @@ public class AudioCtrl : MonoBehaviour
 		public AudioClip[]	_BGM;
 		private	static	AudioCtrl instance;
 		public	float		_PositionZ = -5f;
+		// _SE indices by purpose (Const.SE_*)
+		public static class eAudioSE { public const int Confirm = Const.SE_KETTEI, Check = Const.SE_KETTEI, Alert = Const.SE_CANCEL, GetCoin = Const.SE_ITEM_GET; }
 		//---------------------------------------------------------------------
 	
 	//Function---------------------------------------------------------------

@@ -12,6 +12,12 @@ public class BGApi<T> : SingletonMonoBehaviour<T> where T : MonoBehaviour
 {
 	public delegate void OnCallBack( IDictionary ret = null );
 	protected OnCallBack rj;
+	// Some handlers spell the same callback slot mCallBack; BaseEntity statics are also used unqualified.
+	protected OnCallBack mCallBack { get { return rj; } set { rj = value; } }
+	protected static bool exceptionFlg { get { return BaseEntity.exceptionFlg; } set { BaseEntity.exceptionFlg = value; } }
+	protected static List<E> convertJsonToData<E>(IList rows) where E : BaseEntity, new() { return BaseEntity.convertJsonToData<E>(rows); }
+	protected static IEnumerator replaceUpdate<E>(List<E> datas) where E : BaseEntity { return BaseEntity.replaceUpdate<E>(datas); }
+	protected static IEnumerator deleteInsert<E>(SqliteDatabase sqlDB, List<E> datas) where E : BaseEntity { return BaseEntity.deleteInsert<E>(sqlDB, datas); }
 	//--------------------------------
 
 	public delegate void OnComplete( IList resList );

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Referenced only as an inspector field (MonsterManager.alertTextBlinkActionText).
+public class BlinkActionText : MonoBehaviour
+{
+}

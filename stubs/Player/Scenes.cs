@@ -1,0 +1,137 @@
+// Stand-in for the game's Unity scenes: only the root objects that the code finds by name or through inspector
+// references, created blank (no layout, no art). Fields are wired before the roots are activated, so Awake sees
+// them as after a scene load.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public static class Scenes
+{
+	public const string Boot = "Boot";
+
+	public static void Build(string scene)
+	{
+		Console.WriteLine("player: scene " + scene);
+		switch (scene) {
+		case Boot:
+			Root("ObbChecker").AddComponent<ObbChecker>();
+			break;
+		case "Sc01Splash":
+			if (GameCtrl.GetInstance() == null) Controllers();
+			Sc01SplashViewCtrl splash = Fill(Root("Sc01Splash").AddComponent<Sc01SplashViewCtrl>());
+			splash.Window.SetActive(false);
+			break;
+		}
+		foreach (GameObject go in roots) go.SetActive(true);
+		roots.Clear();
+	}
+
+	// What the first scene holds for the persistent controllers: _GameControllers and its parts, the main camera,
+	// the dialog and the text-input controllers.
+	static void Controllers()
+	{
+		GameObject gc = Root("_GameControllers");
+		GameObject cam = Root("MainCamera");
+		cam.tag = "MainCamera";
+		Camera camera = cam.AddComponent<Camera>();
+		camera.orthographic = true;
+		cam.transform.position = new Vector3(0, 0, -10);
+		GameCtrl ctrl = gc.AddComponent<GameCtrl>();
+		GameMgr mgr = gc.AddComponent<GameMgr>();
+		mgr._TutorialManager = Fill(gc.AddComponent<TutorialManager>());
+		Fill(gc.AddComponent<ResourcesManager>());
+		gc.AddComponent<AssetBundleLoadCtrl>();
+		ctrl._GameMgr = mgr;
+		ctrl._MainCamera = cam;
+		ctrl._EffectShower = new GameObject[0];
+		AudioCtrl audio = Fill(Root("Audio").AddComponent<AudioCtrl>());
+		audio._AudioSourceBGM = Child("BGM", audio.transform).AddComponent<AudioSource>();
+		audio._AudioSourceSE = Many<AudioSource>("SE", 4, audio.transform);
+		audio._SE = Clips("SE", 20);
+		audio._SE_BATTLE = Clips("SE_BATTLE", 20);
+		audio._BGM = Clips("BGM", 10);
+		ctrl._Audio = audio.gameObject;
+		Fill(ctrl);
+		Fill(ctrl._LoadingView);
+		Fill(ctrl._smallLoadingCtrl);
+		AlertViewCtrl alert = Fill(Root("AlertView").AddComponent<AlertViewCtrl>());
+		alert.Button = Many<GameObject>("Button", 3, alert.transform);
+		alert.Button[0].name = "NoButton";
+		alert.Button[1].name = "YesButton";
+		alert.Button[2].name = "EtcButton";
+		alert.messageText = Many<TextMesh>("messageText", 3, alert.transform);
+		alert.ButtonName = Many<TextMesh>("ButtonName", 3, alert.transform);
+		alert.buttonSprite = new Sprite[] { new Sprite(), new Sprite(), new Sprite() };
+		Fill(Root("InputTextDate").AddComponent<InputTextDate>());
+	}
+
+	static readonly List<GameObject> roots = new List<GameObject>();
+
+	// A scene root, kept inactive until the scene is wired.
+	public static GameObject Root(string name)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		roots.Add(go);
+		return go;
+	}
+
+	public static GameObject Child(string name, Transform parent)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent;
+		return go;
+	}
+
+	static T[] Many<T>(string name, int n, Transform parent) where T : class
+	{
+		var items = new T[n];
+		for (int i = 0; i < n; i++) {
+			GameObject go = Child(name + i, parent);
+			items[i] = typeof(T) == typeof(GameObject) ? go as T : go.AddComponent(typeof(T)) as T;
+		}
+		return items;
+	}
+
+	static AudioClip[] Clips(string name, int n)
+	{
+		var clips = new AudioClip[n];
+		for (int i = 0; i < n; i++) clips[i] = Resources.Load<AudioClip>(name + i);
+		return clips;
+	}
+
+	// Gives every unset inspector field of an engine type a blank object, as a scene would have it; strings and
+	// lists get Unity's empty defaults. Fields of the game's own types are wired by hand.
+	public static T Fill<T>(T c) where T : Component
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
+			Type t = f.FieldType;
+			object v = f.GetValue(c);
+			if (v is UnityEngine.Object o ? o != null : v != null) continue;
+			if (t == typeof(string)) f.SetValue(c, "");
+			else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+			else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
+			else if (t == typeof(GameObject)) f.SetValue(c, Child(f.Name, c.transform));
+			else if (t == typeof(Transform)) f.SetValue(c, Child(f.Name, c.transform).transform);
+			else if (t == typeof(Collider)) f.SetValue(c, Child(f.Name, c.transform).AddComponent<BoxCollider>());
+			else if (t == typeof(Renderer)) f.SetValue(c, Child(f.Name, c.transform).AddComponent<SpriteRenderer>());
+			else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t.Namespace == "UnityEngine")
+				f.SetValue(c, Child(f.Name, c.transform).AddComponent(t));
+			else if (blanks.Contains(t)) {
+				GameObject widget = Child(f.Name, c.transform);
+				widget.AddComponent<SpriteRenderer>();
+				f.SetValue(c, widget.AddComponent(t));
+			}
+			else if (t == typeof(Sprite)) f.SetValue(c, new Sprite { name = f.Name });
+			else if (t == typeof(Material)) f.SetValue(c, new Material(Shader.Find("Sprites/Default")) { name = f.Name });
+			else if (t == typeof(AudioClip)) f.SetValue(c, Resources.Load<AudioClip>(f.Name));
+		}
+		return c;
+	}
+
+	// The game's own components that are plain widgets drawn with a sprite, created blank wherever a field asks for one.
+	static readonly HashSet<Type> blanks = new HashSet<Type> {
+		typeof(LoadingViewCtrl), typeof(SmallLoadingCtrl), typeof(BlinkAction), typeof(BmpFontNum),
+	};
+}
