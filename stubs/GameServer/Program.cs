@@ -62,8 +62,7 @@ static partial class Server
 		// AESCrypt encrypts with the request IV and decrypts with the response IV (the client's side). In CBC an IV
 		// only touches the first block, so the server runs the same two functions the other way round by flipping
 		// the first 32 bytes with (request IV ^ response IV), learned here from one round trip.
-		string probe = new string('0', 64);
-		ivDelta = AESCrypt.DecryptRJ256(AESCrypt.EncryptRJ256(probe)).Take(32).Select(c => (char)(c ^ '0')).ToArray();
+		ivDelta = AESCrypt.DecryptRJ256(AESCrypt.EncryptRJ256(new string('0', 64))).Take(32).Select(c => (char)(c ^ '0')).ToArray();
 		RegisterUser();
 		RegisterCharacter();
 		RegisterStage();

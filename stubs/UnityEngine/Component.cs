@@ -15,23 +15,14 @@ namespace UnityEngine
 		internal virtual void ResetForClone(GameObject owner) { go = owner; destroyed = false; }
 
 		public T GetComponent<T>() where T : Component => go.GetComponent<T>();
-		public Component GetComponent(Type type) => go.GetComponent(type);
-		public Component GetComponent(string type) => go.GetComponent(type);
 		public T[] GetComponents<T>() where T : Component => go.GetComponents<T>();
-		public Component[] GetComponents(Type type) => go.GetComponents(type);
 		public T GetComponentInChildren<T>() where T : Component => go.GetComponentInChildren<T>();
-		public Component GetComponentInChildren(Type type) => go.GetComponentInChildren(type);
 		public T[] GetComponentsInChildren<T>() where T : Component => go.GetComponentsInChildren<T>(false);
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component => go.GetComponentsInChildren<T>(includeInactive);
 
 		public void SendMessage(string methodName) => go.SendMessage(methodName);
 		public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
 		public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
-		public void BroadcastMessage(string methodName) => go.BroadcastMessage(methodName);
-		public void BroadcastMessage(string methodName, object parameter) => go.BroadcastMessage(methodName, parameter);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => go.BroadcastMessage(methodName, options);
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => go.BroadcastMessage(methodName, parameter, options);
 
 		public Renderer renderer => go.renderer;
 		public Collider collider => go.collider;
@@ -85,10 +76,6 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) => Coroutines.Stop(this, methodName);
 		public void StopAllCoroutines() => Coroutines.Stop(this, null);
 
-		public void Invoke(string methodName, float time) => Invokes.Add(this, methodName, time, 0);
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => Invokes.Add(this, methodName, time, repeatRate);
-		public void CancelInvoke() => Invokes.Cancel(this, null);
-		public void CancelInvoke(string methodName) => Invokes.Cancel(this, methodName);
-		public bool IsInvoking(string methodName) => Invokes.Pending(this, methodName);
+		public void Invoke(string methodName, float time) => Invokes.Add(this, methodName, time);
 	}
 }

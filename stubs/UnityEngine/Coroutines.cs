@@ -131,20 +131,16 @@ namespace UnityEngine
 
 	internal static class Invokes
 	{
-		sealed class Call { public MonoBehaviour owner; public string name; public float at, repeat; public bool done; }
+		sealed class Call { public MonoBehaviour owner; public string name; public float at; public bool done; }
 		static readonly List<Call> calls = new List<Call>();
 
-		internal static void Add(MonoBehaviour owner, string name, float time, float repeat) =>
-			calls.Add(new Call { owner = owner, name = name, at = Time.time + time, repeat = repeat });
+		internal static void Add(MonoBehaviour owner, string name, float time) =>
+			calls.Add(new Call { owner = owner, name = name, at = Time.time + time });
 
-		internal static void Cancel(MonoBehaviour owner, string name)
+		internal static void Cancel(MonoBehaviour owner)
 		{
-			foreach (Call c in calls)
-				if (ReferenceEquals(c.owner, owner) && (name == null || c.name == name)) c.done = true;
+			foreach (Call c in calls) if (ReferenceEquals(c.owner, owner)) c.done = true;
 		}
-
-		internal static bool Pending(MonoBehaviour owner, string name) =>
-			calls.Exists(c => !c.done && ReferenceEquals(c.owner, owner) && c.name == name);
 
 		// Due calls, in order of their time; they fire on inactive objects too (as Unity), not on destroyed ones.
 		internal static void Run()
@@ -154,7 +150,7 @@ namespace UnityEngine
 			foreach (Call c in due) {
 				if (c.done) continue;
 				if (c.owner.destroyed) { c.done = true; continue; }
-				if (c.repeat > 0) c.at += c.repeat; else c.done = true;
+				c.done = true;
 				MethodInfo m = Messages.Pick(c.owner.GetType(), c.name, false, null);
 				if (m == null) Debug.LogError("Trying to Invoke method: " + c.owner.GetType().Name + "." + c.name + " couldn't be called.");
 				else Messages.Call(m, c.owner, null);

@@ -66,8 +66,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-		public static GameObject FindGameObjectWithTag(string tag)
+		public static GameObject FindWithTag(string tag)
 		{
 			foreach (GameObject go in Host.objects) if (go.tag == tag && go.activeInHierarchy) return go;
 			return null;
@@ -97,20 +96,13 @@ namespace UnityEngine
 			foreach (Component c in components) if (c is T t) found.Add(t);
 			return found.ToArray();
 		}
-		public Component[] GetComponents(Type type)
-		{
-			var found = new List<Component>();
-			foreach (Component c in components) if (type.IsInstanceOfType(c)) found.Add(c);
-			return found.ToArray();
-		}
 
 		// Depth first, self included, active objects only (as Unity 4).
-		public T GetComponentInChildren<T>() where T : Component => (T)GetComponentInChildren(typeof(T));
-		public Component GetComponentInChildren(Type type)
+		public T GetComponentInChildren<T>() where T : Component
 		{
 			foreach (GameObject go in tr.Subtree()) {
 				if (!go.activeInHierarchy) continue;
-				Component c = go.GetComponent(type);
+				T c = go.GetComponent<T>();
 				if (c != null) return c;
 			}
 			return null;
@@ -147,8 +139,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) => Messages.Send(this, methodName, true, value, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, SendMessageOptions options) => Messages.Send(this, methodName, false, null, options);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) => Messages.Send(this, methodName, true, value, options);
-		public void BroadcastMessage(string methodName) => Messages.Broadcast(this, methodName, false, null, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, object parameter) => Messages.Broadcast(this, methodName, true, parameter, SendMessageOptions.RequireReceiver);
 		public void BroadcastMessage(string methodName, SendMessageOptions options) => Messages.Broadcast(this, methodName, false, null, options);
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => Messages.Broadcast(this, methodName, true, parameter, options);
 

@@ -9,14 +9,6 @@ namespace UnityEngine
 		public float y { get => _y; set => _y = value; }
 		public float width { get => _w; set => _w = value; }
 		public float height { get => _h; set => _h = value; }
-		public float xMin => _x;
-		public float yMin => _y;
-		public float xMax => _x + _w;
-		public float yMax => _y + _h;
-		public Vector2 center => new Vector2(_x + _w / 2, _y + _h / 2);
-		public Vector2 size => new Vector2(_w, _h);
-		public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
-		public bool Contains(Vector3 p) => Contains((Vector2)p);
 		public override string ToString() => string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", _x, _y, _w, _h);
 	}
 
@@ -31,8 +23,6 @@ namespace UnityEngine
 		public Vector3 max => _center + _extents;
 		public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
 		public bool Intersects(Bounds b) => min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
-		public void Encapsulate(Vector3 p) { Vector3 lo = Vector3.Min(min, p), hi = Vector3.Max(max, p); _center = (lo + hi) * 0.5f; _extents = (hi - lo) * 0.5f; }
-		public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
 
 		// Slab test: distance along the ray to the box, or false when missed.
 		public bool IntersectRay(Ray ray, out float distance)

@@ -185,7 +185,7 @@ namespace UnityEngine
 		{
 			if (c is MonoBehaviour b) {
 				Coroutines.Stop(b, null);
-				Invokes.Cancel(b, null);
+				Invokes.Cancel(b);
 			}
 			c.destroyed = true;
 		}
@@ -208,25 +208,22 @@ namespace UnityEngine
 
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
 
 		internal static void Advance(float dt)
 		{
 			frameCount++;
 			unscaledDeltaTime = dt;
-			unscaledTime += dt;
 			deltaTime = dt * timeScale;
 			time += deltaTime;
 		}
 
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledTime = unscaledDeltaTime = 0;
+			time = deltaTime = unscaledDeltaTime = 0;
 			timeScale = 1;
 			frameCount = 0;
 		}

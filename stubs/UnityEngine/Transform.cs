@@ -19,7 +19,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get => _localPosition; set => _localPosition = value; }
 		public Quaternion localRotation { get => _localRotation; set => _localRotation = value; }
 		public Vector3 localScale { get => _localScale; set => _localScale = value; }
-		public Vector3 localEulerAngles { get => _localRotation.eulerAngles; set => _localRotation = Quaternion.Euler(value); }
 
 		public Vector3 position {
 			get => parentField == null ? _localPosition : parentField.TransformPoint(_localPosition);
@@ -47,29 +46,27 @@ namespace UnityEngine
 			return Vector3.Scale(Quaternion.Inverse(_localRotation) * (v - _localPosition), Inv(_localScale));
 		}
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		static Vector3 Inv(Vector3 s) => new Vector3(s.x == 0 ? 0 : 1 / s.x, s.y == 0 ? 0 : 1 / s.y, s.z == 0 ? 0 : 1 / s.z);
 
-		// Setting the parent keeps the world pose (Unity's SetParent(p, true)).
-		public Transform parent { get => parentField; set => SetParent(value, true); }
-		public void SetParent(Transform p) => SetParent(p, true);
-		public void SetParent(Transform p, bool worldPositionStays)
-		{
-			if (p == parentField) return;
-			for (Transform t = p; t != null; t = t.parentField)
-				if (t == this) { Debug.LogError("Cannot make " + name + " a child of its own descendant"); return; }
-			Vector3 pos = position, scale = lossyScale;
-			Quaternion rot = rotation;
-			Host.ChangeActive(go, () => {
-				parentField?.RemoveChild(this);
-				parentField = p;
-				p?.children.Add(this);
-			});
-			if (!worldPositionStays) return;
-			position = pos;
-			rotation = rot;
-			_localScale = p == null ? scale : Vector3.Scale(scale, Inv(p.lossyScale));
+		// Setting the parent keeps the world pose (as Unity).
+		public Transform parent {
+			get => parentField;
+			set {
+				if (value == parentField) return;
+				for (Transform t = value; t != null; t = t.parentField)
+					if (t == this) { Debug.LogError("Cannot make " + name + " a child of its own descendant"); return; }
+				Vector3 pos = position, scale = lossyScale;
+				Quaternion rot = rotation;
+				Host.ChangeActive(go, () => {
+					parentField?.RemoveChild(this);
+					parentField = value;
+					value?.children.Add(this);
+				});
+				position = pos;
+				rotation = rot;
+				_localScale = value == null ? scale : Vector3.Scale(scale, Inv(value.lossyScale));
+			}
 		}
 
 		internal void RemoveChild(Transform child)
@@ -78,14 +75,12 @@ namespace UnityEngine
 			if (i >= 0) children.RemoveAt(i);
 		}
 
-		public Transform root { get { Transform t = this; while (t.parentField != null) t = t.parentField; return t; } }
 		public int childCount => children.Count;
 		public Transform GetChild(int index)
 		{
 			if (index < 0 || index >= children.Count) throw new UnityException("Transform child out of bounds");
 			return children[index];
 		}
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentField) if (t == p) return true; return false; }
 
 		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
 
