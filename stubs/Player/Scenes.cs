@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	public const string Boot = "Boot";
 
@@ -22,10 +22,31 @@ public static class Scenes
 			Sc01SplashViewCtrl splash = Fill(Root("Sc01Splash").AddComponent<Sc01SplashViewCtrl>());
 			splash.Window.SetActive(false);
 			break;
+		case "Sc02Title": Title(); break;
+		case "Sc03Home": Home(); break;
+		case "Sc03Demo": Demo(); break;
+		case "Sc04Mission": Mission(); break;
+		case "Sc05Battle": Battle(); break;
+		case "Sc06Result": Result(); break;
 		}
 		foreach (GameObject go in roots) go.SetActive(true);
 		roots.Clear();
 	}
+
+	// Each scene's objects, one file a scene (Scenes.<Scene>.cs).
+	static partial void Title();
+	static partial void Home();
+	static partial void Demo();
+	static partial void Mission();
+	static partial void Battle();
+	static partial void Result();
+
+	// Sc03Home's menus, one file per group; Home() calls each once the Sc03Home root exists.
+	static partial void HomeBattlePath(Sc03HomeViewCtrl home);	// map, helper, team pick (Scenes.HomeBattlePath.cs)
+	static partial void HomeShop(Sc03HomeViewCtrl home);			// gacha, shop, present box (Scenes.HomeShop.cs)
+	static partial void HomeTeam(Sc03HomeViewCtrl home);			// team edit, unions, lists, options (Scenes.HomeTeam.cs)
+	static partial void HomeFriends(Sc03HomeViewCtrl home);		// friends, invitations (Scenes.HomeFriends.cs)
+	static partial void HomeOthers(Sc03HomeViewCtrl home);		// others menu, story, memories, help (Scenes.HomeOthers.cs)
 
 	// What the first scene holds for the persistent controllers: _GameControllers and its parts, the main camera,
 	// the dialog and the text-input controllers.
@@ -68,6 +89,14 @@ public static class Scenes
 
 	static readonly List<GameObject> roots = new List<GameObject>();
 
+	// A prefab: built inactive, wired, then handed to Host.Prefab so that only its copies live in the scene.
+	public static GameObject PrefabRoot(string name)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		return go;
+	}
+
 	// A scene root, kept inactive until the scene is wired.
 	public static GameObject Root(string name)
 	{
@@ -84,7 +113,7 @@ public static class Scenes
 		return go;
 	}
 
-	static T[] Many<T>(string name, int n, Transform parent) where T : class
+	public static T[] Many<T>(string name, int n, Transform parent) where T : class
 	{
 		var items = new T[n];
 		for (int i = 0; i < n; i++) {
@@ -94,7 +123,7 @@ public static class Scenes
 		return items;
 	}
 
-	static AudioClip[] Clips(string name, int n)
+	public static AudioClip[] Clips(string name, int n)
 	{
 		var clips = new AudioClip[n];
 		for (int i = 0; i < n; i++) clips[i] = Resources.Load<AudioClip>(name + i);

@@ -93,6 +93,18 @@ namespace UnityEngine
 			}
 		}
 
+		// Turns a tree built inactive into a prefab asset: out of the scene (not found, updated or hit, kept across
+		// scene loads) and active, so that Instantiate puts live copies of it into the scene.
+		public static GameObject Prefab(GameObject root)
+		{
+			foreach (GameObject g in root.tr.Subtree()) {
+				objects.Remove(g);
+				foreach (Component c in g.components) if (c is MonoBehaviour b) behaviours.Remove(b);
+			}
+			root.activeSelfField = true;
+			return root;
+		}
+
 		internal static void Register(GameObject go)
 		{
 			objects.Add(go);
