@@ -16,6 +16,14 @@ public static class Game
 		return dir;
 	}
 
+	// Through the boot scene to the splash, where GameCtrl.Awake has made girls.db.
+	public static string StartToSplash()
+	{
+		string dir = Start();
+		Until(() => GameCtrl.GetInstance() != null, 5, "GameCtrl");
+		return dir;
+	}
+
 	public static void Until(Func<bool> done, float seconds, string what)
 	{
 		Assert.True(Host.RunUntil(done, seconds), "timed out waiting for " + what);

@@ -14,8 +14,7 @@ public static class Player
 
 	public static int Main(string[] args)
 	{
-		string repo = RepoRoot();
-		Start(args.Length > 0 ? args[0] : Path.Combine(repo, "playerdata"));
+		Start(args.Length > 0 ? args[0] : Path.Combine(Environment.CurrentDirectory, "playerdata"));
 		var lines = new BlockingCollection<string>();
 		new Thread(() => {
 			string l;
@@ -43,7 +42,7 @@ public static class Player
 	{
 		Directory.CreateDirectory(dataPath);
 		Application.persistentDataPath = dataPath;
-		Application.streamingAssetsPath = Path.Combine(RepoRoot(), "src", "StreamingAssets");
+		Application.streamingAssetsPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets");
 		Host.SceneBuilder = Scenes.Build;
 		Scenes.Build(Scenes.Boot);
 	}
@@ -90,12 +89,5 @@ public static class Player
 		Host.Frame(FrameTime);
 		Input.SetTouches();
 		return true;
-	}
-
-	public static string RepoRoot()
-	{
-		string dir = AppDomain.CurrentDomain.BaseDirectory;
-		while (dir != null && !File.Exists(Path.Combine(dir, "Assembly-CSharp.csproj"))) dir = Path.GetDirectoryName(dir);
-		return dir ?? Directory.GetCurrentDirectory();
 	}
 }
