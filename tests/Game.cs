@@ -24,8 +24,10 @@ public static class Game
 		return dir;
 	}
 
+	// Frames of 1/60 s of game time until done, for at most the given game time; each frame also lets a
+	// millisecond of real time pass, so that answers from the server (on other threads) can arrive.
 	public static void Until(Func<bool> done, float seconds, string what)
 	{
-		Assert.True(Host.RunUntil(done, seconds), "timed out waiting for " + what);
+		Assert.True(Host.RunUntil(() => { System.Threading.Thread.Sleep(1); return done(); }, seconds), "timed out waiting for " + what);
 	}
 }

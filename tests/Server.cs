@@ -1,0 +1,44 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+// The stand-in game server (stubs/GameServer, built beside the tests) on a free loopback port with a fresh data
+// folder; http_proxy points the game's WWW at it until disposed.
+public sealed class Server : IDisposable
+{
+	public readonly int Port;
+	public readonly string DataDir = Path.Combine(Path.GetTempPath(), "girls-server-" + Guid.NewGuid().ToString("N"));
+	readonly Process process;
+
+	public Server()
+	{
+		var l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		Port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GameServer", "GameServer.exe");
+		process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + Port + " \"" + DataDir + "\"") {
+			UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+		process.ErrorDataReceived += (s, e) => { if (e.Data != null) Console.WriteLine("server: " + e.Data); };
+		process.BeginErrorReadLine();
+		string line;
+		while ((line = process.StandardOutput.ReadLine()) != null && !line.StartsWith("listening")) Console.WriteLine("server: " + line);
+		if (line == null) throw new InvalidOperationException("GameServer did not start");
+		new Thread(() => { while (process.StandardOutput.ReadLine() != null) { } }) { IsBackground = true }.Start();
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + Port);
+	}
+
+	// The server's own database (users and their t_* rows, master data).
+	public string Db => Path.Combine(DataDir, "server.db");
+
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("http_proxy", null);
+		if (!process.HasExited) process.Kill();
+		process.WaitForExit();
+		process.Dispose();
+	}
+}
