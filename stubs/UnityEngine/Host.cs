@@ -1,4 +1,4 @@
-// Stand-in for the Unity player loop: Host (frames, lifecycle, destruction, scene loads), Time and Application.
+// Stand-in for UnityEngine: the player loop (Host: frames, lifecycle, destruction, scene loads), Time and Application.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

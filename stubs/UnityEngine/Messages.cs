@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine: message dispatch by method name through reflection (SendMessage, Unity callbacks).
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -76,12 +77,12 @@ namespace UnityEngine
 				MethodInfo m = Pick(c.GetType(), name, hasArg, arg);
 				if (m == null) continue;
 				found = true;
-				Call(m, c, arg);
+				if (Call(m, c, arg) is IEnumerator routine) Coroutines.Start((MonoBehaviour)c, routine, null);
 			}
 			return found;
 		}
 
-		// Messages reach only active objects (as Unity).
+		// Messages reach only active objects (as Unity); a receiver returning IEnumerator runs as a coroutine.
 		internal static void Send(GameObject go, string name, bool hasArg, object arg, SendMessageOptions options)
 		{
 			bool found = go.activeInHierarchy && SendTo(go, name, hasArg, arg);
