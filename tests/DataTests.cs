@@ -87,4 +87,21 @@ public class DataTests
 		PlayerEntity again = dc.getPlayer();
 		Assert.Equal(new[] { 2, 500, 7, 22, 250 }, new[] { again.rank, again.coins, again.stone, again.staminaMax, again.expMax });
 	}
+
+	[Fact]
+	public void OwnedGunsReadTheirLevelsStatsAndUsedMaterialsDropOut()
+	{
+		Game.StartToSplash();
+		var db = new SqliteDatabase("girls.db");
+		db.ExecuteNonQuery("INSERT INTO m_guns (id, name, m_gun_types_id, rarity, price_sell, graphic_resource_url) VALUES (5, 'G', 1, 1, 100, 'g ')");
+		db.ExecuteNonQuery("INSERT INTO m_gun_levels (m_guns_id, level, attack, max_exp) VALUES (5, 1, 10, 50), (5, 2, 14, 80)");
+		db.ExecuteNonQuery("INSERT INTO t_guns (id, m_guns_id, level) VALUES (1, 5, 1), (2, 5, 2)");
+		var dc = new DataCtrl();
+		GunEntity[] guns = dc.getTGunsList("");
+		Assert.Equal(new[] { 10, 14 }, guns.Select(g => g.mGunLevelsAttack));
+		Assert.Equal("5/g", guns[0].mGunsGraphicResourceUrl);
+
+		dc.removeGunList(new[] { 1 });
+		Assert.Equal(2, dc.getTGunsList("").Single().tGunsId);
+	}
 }
