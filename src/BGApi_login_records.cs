@@ -73,6 +73,7 @@ public class BGApi_login_records : BGApi<BGApi_login_records> {
                 // Stopping at the first failure leaves later tables unsaved, and the check below
                 // then sends the error log instead of running the callback.
                 if (BaseEntity.exceptionFlg) break;
+                DataCtrl.updatePlayerFlg = true;
            } else if (table == TFriendLists.TABLE_NAME) {//TFriendLists
 
                 // Friend records are deleted and re-inserted inside one transaction; the commit is

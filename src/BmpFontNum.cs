@@ -55,11 +55,12 @@ public class BmpFontNum : MonoBehaviour
 			digit.transform.localScale = Vector3.one;
 			mDigits.Add(digit.AddComponent<SpriteRenderer>());
 		}
-		// Digit i counts from the right; a minus sign is not drawn.
+		// Digit i counts from the right; a minus sign is not drawn. Callers may hand over their digit set before
+		// they have one (a girl set up before her Start): the digits then stay blank.
 		for (int i = 0; i < mDigits.Count; i++) {
 			char c = i < text.Length ? text[text.Length - 1 - i] : ' ';
 			mDigits[i].enabled = char.IsDigit(c);
-			mDigits[i].sprite = char.IsDigit(c) ? numSprite[c - '0'] : null;
+			mDigits[i].sprite = char.IsDigit(c) && numSprite != null ? numSprite[c - '0'] : null;
 		}
 	}
 }

@@ -392,6 +392,9 @@ public class DataCtrl
 		}
 		GunEntity gun = getMGunBaseParams(chara.gunEntity.mGunsId, 1);
 		if (gun != null) chara.gunEntity = gun;
+		// Whether the player has her already (a stage's unlock only happens once).
+		DataTable owned = query("SELECT " + TCharacters.UNLOCKED + " FROM " + TCharacters.TABLE_NAME + " WHERE " + TCharacters.M_CHARA_ID + " = ?", mCharactersId);
+		if (owned.Rows.Count > 0) chara.tCharactersUnlocked = toInt(owned.Rows[0][TCharacters.UNLOCKED]);
 		return chara;
 	}
 

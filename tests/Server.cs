@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -12,6 +13,7 @@ public sealed class Server : IDisposable
 	public readonly int Port;
 	public readonly string DataDir = Path.Combine(Path.GetTempPath(), "girls-server-" + Guid.NewGuid().ToString("N"));
 	readonly Process process;
+	bool disposed;
 
 	public Server()
 	{
@@ -27,9 +29,12 @@ public sealed class Server : IDisposable
 		string line;
 		while ((line = process.StandardOutput.ReadLine()) != null && !line.StartsWith("listening")) Console.WriteLine("server: " + line);
 		if (line == null) throw new InvalidOperationException("GameServer did not start");
-		new Thread(() => { while (process.StandardOutput.ReadLine() != null) { } }) { IsBackground = true }.Start();
+		new Thread(() => { while ((line = process.StandardOutput.ReadLine()) != null) lock (Output) Output.Add(line); }) { IsBackground = true }.Start();
 		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + Port);
 	}
+
+	// What the server printed after it started (its logs of app-log, tutorial-log ...).
+	public readonly List<string> Output = new List<string>();
 
 	// The server's own database (users and their t_* rows, master data).
 	public string Db => Path.Combine(DataDir, "server.db");
@@ -37,6 +42,8 @@ public sealed class Server : IDisposable
 	public void Dispose()
 	{
 		Environment.SetEnvironmentVariable("http_proxy", null);
+		if (disposed) return;
+		disposed = true;
 		if (!process.HasExited) process.Kill();
 		process.WaitForExit();
 		process.Dispose();

@@ -44,7 +44,7 @@ static partial class Server
 	}
 
 	// A girl joins the player: unlocked, with her default gun (new) and costume (unless owned); a player without a team
-	// gets five teams led by her. The client reads the rows through battle/user-data-sync.
+	// gets five teams led by her, each with the helper's slot. The client reads the rows through battle/user-data-sync.
 	static IList NewCharacter(Req r)
 	{
 		long chara = r.Int("characterId");
@@ -69,6 +69,14 @@ static partial class Server
 					var team = Save("t_teams", r.User, new Dictionary<string, object> { { "name", "チーム" + i } });
 					Save("t_team_members", r.User, new Dictionary<string, object> {
 						{ "t_characters_id", id }, { "t_teams_id", team["id"] }, { "t_costumes_id", costume }, { "position", 0 }, { "is_leader", 1 } });
+					// and the helper's slot, filled by the helper picked before each battle
+					Save("t_team_members", r.User, new Dictionary<string, object> { { "t_teams_id", team["id"] }, { "position", 6 }, { "is_helper", 1 } });
+				}
+			} else if (Find("t_team_members", r.User, "t_characters_id", id) == 0) {
+				// A later girl joins each team off the board (position 8): team edit places her by taking over that row.
+				foreach (Dictionary<string, object> team in Rows("SELECT id FROM t_teams WHERE user_id = ?", r.User)) {
+					Save("t_team_members", r.User, new Dictionary<string, object> {
+						{ "t_characters_id", id }, { "t_teams_id", team["id"] }, { "t_costumes_id", costume }, { "position", 8 }, { "is_leader", 0 } });
 				}
 			}
 		}

@@ -80,6 +80,9 @@ static partial class Server
 	static IList AnswerRequest(Req r, bool approve)
 	{
 		long from = r.Int("friend_user_id");
+		// An approval is refused (800, parameter error) while either player's friend box is full.
+		if (approve && Scalar("SELECT user_id FROM t_user_params p WHERE user_id IN (?, ?) AND friend_box_max <= "
+			+ "(SELECT COUNT(*) FROM t_friend_lists f WHERE f.user_id = p.user_id)", r.User, from) != null) throw new Failed(800);
 		Exec("UPDATE t_friend_requests SET answer_flg = 1, friend_flg = ?, modified = ? WHERE t_sender_users_id = ? AND t_receiver_users_id = ? AND answer_flg = 0",
 			approve ? 1 : 0, Now(), from, r.User);
 		var list = new List<object> { Table("t_friend_requests", Rows("SELECT * FROM t_friend_requests WHERE t_sender_users_id = ? AND t_receiver_users_id = ?", from, r.User)) };

@@ -45,14 +45,17 @@ static partial class Server
 			return Rows("SELECT * FROM t_user_params WHERE user_id = ?", r.User);
 		};
 
-		// Every master table that has rows, unless the client's last update is newer than the master data.
+		// Every master table that has rows and every asset folder (type 3, fetched by the download view), unless the
+		// client's last update is newer than the master data.
 		Api["update-management/check-update"] = r => {
 			DateTime last;
 			if (DateTime.TryParse(r.Str("lastModified") ?? "", CultureInfo.InvariantCulture, DateTimeStyles.None, out last) && last >= masterTime) {
 				return new List<object>();
 			}
 			return MasterTables.Where(t => Scalar("SELECT id FROM " + t + " LIMIT 1") != null)
-				.Select(t => (object)new Dictionary<string, object> { { "type", "1" }, { "update_table", t } }).ToList();
+				.Select(t => (object)new Dictionary<string, object> { { "type", "1" }, { "update_table", t } })
+				.Concat(Rows("SELECT DISTINCT folder FROM m_asset_files ORDER BY folder").Select(f => ((Dictionary<string, object>)f)["folder"])
+					.Select(f => (object)new Dictionary<string, object> { { "type", "3" }, { "server_path", f }, { "local_path", f } })).ToList();
 		};
 		Api["update-management/update-table-difference"] = Api["update-management/update-table"] = r =>
 			(r.Str("names") ?? "").Split(',').Where(MasterTables.Contains).Select(t => (object)Table(t, Rows("SELECT * FROM " + t))).ToList();

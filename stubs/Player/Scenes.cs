@@ -53,11 +53,11 @@ public static partial class Scenes
 	static void Controllers()
 	{
 		GameObject gc = Root("_GameControllers");
-		GameObject cam = Root("MainCamera");
+		GameObject cam = Child("MainCamera", gc.transform);	// kept with _GameControllers across loads
 		cam.tag = "MainCamera";
 		Camera camera = cam.AddComponent<Camera>();
 		camera.orthographic = true;
-		cam.transform.position = new Vector3(0, 0, -10);
+		cam.transform.position = new Vector3(0, 0, -100);	// behind the dialog's buttons (z -16)
 		GameCtrl ctrl = gc.AddComponent<GameCtrl>();
 		GameMgr mgr = gc.AddComponent<GameMgr>();
 		mgr._TutorialManager = Fill(gc.AddComponent<TutorialManager>());
@@ -73,18 +73,38 @@ public static partial class Scenes
 		audio._SE_BATTLE = Clips("SE_BATTLE", 20);
 		audio._BGM = Clips("BGM", 10);
 		ctrl._Audio = audio.gameObject;
+		ctrl.mIsDebugMode = false;	// the release build's setting (new users take the tutorial path)
+		ctrl._isDemo = Environment.GetEnvironmentVariable("GAME_DEMO") == "1";	// the demo build (Sc03Demo for the home)
+		ctrl.tutorialMission = 1;	// the tutorial's first battle: the first stage of mission 1
 		Fill(ctrl);
+		ctrl._Background.AddComponent<SpriteRenderer>();
 		Fill(ctrl._LoadingView);
-		Fill(ctrl._smallLoadingCtrl);
+		Fill(ctrl._smallLoadingCtrl).bg.AddComponent<SpriteRenderer>();
 		AlertViewCtrl alert = Fill(Root("AlertView").AddComponent<AlertViewCtrl>());
 		alert.Button = Many<GameObject>("Button", 3, alert.transform);
 		alert.Button[0].name = "NoButton";
 		alert.Button[1].name = "YesButton";
 		alert.Button[2].name = "EtcButton";
+		for (int i = 0; i < 3; i++) Button(alert.Button[i], alert.gameObject);
 		alert.messageText = Many<TextMesh>("messageText", 3, alert.transform);
 		alert.ButtonName = Many<TextMesh>("ButtonName", 3, alert.transform);
 		alert.buttonSprite = new Sprite[] { new Sprite(), new Sprite(), new Sprite() };
 		Fill(Root("InputTextDate").AddComponent<InputTextDate>());
+		BackDownload back = gc.AddComponent<BackDownload>();
+		back.DownloadViewObj = PrefabRoot("DownloadView");
+		back.DownloadViewObj.AddComponent<DownloadView>()._ProgressText = Child("_ProgressText", back.DownloadViewObj.transform).AddComponent<TextMesh>();
+		Host.Prefab(back.DownloadViewObj);
+	}
+
+	// A button: sprite, collider and TouchUpCtrl sending "action" + (method or its name) to recv.
+	public static GameObject Button(GameObject go, GameObject recv, string method = "")
+	{
+		go.AddComponent<SpriteRenderer>();
+		go.AddComponent<BoxCollider>();
+		TouchUpCtrl t = go.AddComponent<TouchUpCtrl>();
+		t._RecvObject = recv;
+		t._RecvMethod = method;
+		return go;
 	}
 
 	static readonly List<GameObject> roots = new List<GameObject>();
@@ -150,7 +170,9 @@ public static partial class Scenes
 			else if (blanks.Contains(t)) {
 				GameObject widget = Child(f.Name, c.transform);
 				widget.AddComponent<SpriteRenderer>();
-				f.SetValue(c, widget.AddComponent(t));
+				Component w = widget.AddComponent(t);
+				if (w is BmpFontNum num) num.numSprite = new Sprite[10];	// its digits 0-9
+				f.SetValue(c, w);
 			}
 			else if (t == typeof(Sprite)) f.SetValue(c, new Sprite { name = f.Name });
 			else if (t == typeof(Material)) f.SetValue(c, new Material(Shader.Find("Sprites/Default")) { name = f.Name });

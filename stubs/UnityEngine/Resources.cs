@@ -43,32 +43,39 @@ namespace UnityEngine
 		}
 	}
 
-	// A downloaded bundle: its bytes are "UnityPlaceholderBundle <Sprite|GameObject> <name>"; anything else holds a blank Sprite.
+	// A downloaded bundle: its bytes are "UnityPlaceholderBundle <Sprite|GameObject[+Script...]> <name>" (a prefab's
+	// scripts by class name); anything else holds a blank Sprite.
 	public sealed class AssetBundle : Object
 	{
 		readonly string kind, assetName;
+		readonly string[] scripts;
 		Object main;
 
 		internal AssetBundle(byte[] data)
 		{
 			string[] p = data == null ? new string[0] : Encoding.UTF8.GetString(data).Trim().Split(new[] { ' ' }, 3);
-			bool ok = p.Length == 3 && p[0] == "UnityPlaceholderBundle" && (p[1] == "Sprite" || p[1] == "GameObject");
-			kind = ok ? p[1] : "Sprite";
+			string[] k = p.Length == 3 ? p[1].Split('+') : new string[1];
+			bool ok = p.Length == 3 && p[0] == "UnityPlaceholderBundle" && (k[0] == "Sprite" || k[0] == "GameObject");
+			kind = ok ? k[0] : "Sprite";
+			scripts = ok ? k : new string[1];
 			assetName = ok ? p[2] : "";
 			name = assetName;
 		}
 
-		public Object mainAsset => main != null ? main : main = kind == "GameObject" ? Prefab(assetName) : Resources.Placeholder(typeof(Sprite), assetName);
+		public Object mainAsset => main != null ? main : main = kind == "GameObject" ? Prefab(assetName, scripts) : Resources.Placeholder(typeof(Sprite), assetName);
 
 		// A prefab asset: an active object outside the scene (not found, drawn or hit) holding what the code reads
-		// on the game's bundled prefabs, a SpriteRenderer and an Animator. Instantiate puts copies in the scene.
-		static GameObject Prefab(string name)
+		// on the game's bundled prefabs, a SpriteRenderer, an Animator and the listed scripts. Instantiate puts copies in the scene.
+		static GameObject Prefab(string name, string[] scripts)
 		{
 			var go = new GameObject(name);
-			Host.objects.Remove(go);
+			go.SetActive(false);
 			go.AddComponent<SpriteRenderer>().sprite = new Sprite { name = name };
 			go.AddComponent<Animator>();
-			return go;
+			for (int i = 1; i < scripts.Length; i++)
+				foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+					if (a.GetType(scripts[i]) is Type t && typeof(MonoBehaviour).IsAssignableFrom(t)) { go.AddComponent(t); break; }
+			return Host.Prefab(go);
 		}
 
 		// true also destroys what was taken out of the bundle.

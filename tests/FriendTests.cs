@@ -1,0 +1,191 @@
+using System;
+using System.Collections;
+using System.Collections.Specialized;
+using System.Linq;
+using System.Net;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+// Friends (J28), sharing the own invitation code (J29), entering another player's code (J30) and issuing a device
+// change code (J08), on taps from the home screen (player 1, moved in by Flow.ToHome); the other players are made
+// through the server's own calls.
+public class FriendTests
+{
+	static string Popup() => string.Join("|", AlertViewCtrl.Instance.messageText.Select(t => t.text));
+
+	static void Home(Server server)
+	{
+		Flow.ToHome(server);
+		Flow.Tap("NewsWindow(Clone)/BtnClose");
+		Flow.Tap("NoButton");	// the login bonus notice
+	}
+
+	static void FriendMenu()
+	{
+		Flow.Tap("BtnMenuFriends");
+		Flow.Until(() => Popup().Contains("現在、フレンドはいません。"), "empty friend list");
+		Flow.Tap("NoButton");
+	}
+
+	// A server call as the given player (who = {"id", id, "uuid", uuid}, or none for create-user): its result list.
+	static IList Post(Server s, string path, object[] who, params object[] fields)
+	{
+		var form = new NameValueCollection();
+		foreach (object[] f in new[] { who, fields })
+			for (int i = 0; i < f.Length; i += 2) form[(string)f[i]] = f[i + 1].ToString();
+		using (var web = new WebClient { Proxy = null }) {
+			byte[] answer = web.UploadValues("http://127.0.0.1:" + s.Port + "/game/public/" + path, form);
+			return (IList)((IDictionary)MiniJSON.Json.Deserialize(Encoding.UTF8.GetString(answer)))["result"];
+		}
+	}
+
+	// A new player (created as the game's first run creates one); with a girl, also her teams, led by her.
+	static object[] NewPlayer(Server s, bool withGirl = true)
+	{
+		var user = (IDictionary)((IList)((IDictionary)Post(s, "login/create-user", new object[0], "name", "フレンド")[0])["data"])[0];
+		object[] who = { "id", user["id"], "uuid", user["uuid"] };
+		if (withGirl) Post(s, "battle/new-character", who, "characterId", 2);
+		return who;
+	}
+
+	// The title's data migration on a fresh phone (a new data folder).
+	static void Migrate(string id, string code)
+	{
+		Flow.ToTitle();
+		Flow.Tap("BtnDataMigration");
+		Flow.Tap("pwInputColider");
+		Flow.Type(id);
+		Flow.Tap("codeInputColider");
+		Flow.Type(code);
+		Flow.Tap("SendCode");
+		Flow.Tap("YesButton");
+	}
+
+	static long Count(Server s, string sql, params object[] args) => (long)Flow.ServerScalar(s, sql, args);
+
+	const string Friends = "SELECT COUNT(*) FROM t_friend_lists WHERE (user_id = 1 AND m_users_id = ?) OR (user_id = ? AND m_users_id = 1)";
+
+	[Fact]
+	public void AnApprovedRequestMakesBothFriendsTheLongTapShowsTheHelperAndRemovingEndsIt()
+	{
+		using (var server = new Server()) {
+			object[] friend = NewPlayer(server);
+			Post(server, "friend/friend-request-add", friend, "request_user_id", 1);
+			Home(server);
+			FriendMenu();
+			Flow.Tap("BtnTabApproval");
+			Flow.Tap("BtnApproveFriend");
+			Flow.Until(() => GameObject.Find("BtnRemoveFriend") != null, "the friend in the list");
+			Assert.Equal(2, Count(server, Friends, friend[1], friend[1]));
+			Assert.Equal(friend[1], Flow.Local("SELECT m_users_id FROM t_friend_lists").Rows.Single()["m_users_id"].ToString());
+
+			Assert.True(Player.Hold("BtnFriend", 1.5f));
+			Flow.Until(() => GameObject.Find("ViewCharacter(Clone)") != null, "helper detail");
+			Assert.Equal("name1", GameObject.Find("ViewCharacter(Clone)/CharacterData/nameSprite").GetComponent<SpriteRenderer>().sprite.name);
+			Flow.Tap("BtnBack");
+			Assert.Null(GameObject.Find("ViewCharacter(Clone)"));
+
+			Flow.Tap("BtnRemoveFriend");
+			Flow.Until(() => Popup().Contains("フレンドを解除しました"), "removal notice");
+			Assert.Equal(0, Count(server, Friends, friend[1], friend[1]));
+			Assert.Equal(0, Flow.Local("SELECT id FROM t_friend_lists").Rows.Count);
+		}
+	}
+
+	[Fact]
+	public void ARefusedRequestAndAnApprovalIntoAFullFriendBoxMakeNoFriends()
+	{
+		using (var server = new Server()) {
+			object[] refused = NewPlayer(server), full = NewPlayer(server);
+			for (int i = 0; i < 20; i++) {
+				object[] other = NewPlayer(server, false);
+				Post(server, "friend/friend-request-add", other, "request_user_id", full[1]);
+				Post(server, "friend/friend-request-approve", full, "friend_user_id", other[1]);
+			}
+			Post(server, "friend/friend-request-add", refused, "request_user_id", 1);
+			Post(server, "friend/friend-request-add", full, "request_user_id", 1);
+			Home(server);
+			FriendMenu();
+			Flow.Tap("BtnTabApproval");
+			Flow.Until(() => GameObject.Find("BtnRefuseFriend") != null, "requests");
+			Assert.Equal(refused[1], GameObject.Find("BtnFriend").GetComponent<FriendIcon>().getFriend().id.ToString());
+			Flow.Tap("BtnRefuseFriend");
+			Flow.Until(() => GameObject.Find("BtnRefuseFriend") == null, "list tab");
+			Assert.Equal(1, Count(server, "SELECT COUNT(*) FROM t_friend_requests WHERE t_sender_users_id = ? AND answer_flg = 1 AND friend_flg = 0", refused[1]));
+
+			Flow.Tap("BtnTabApproval");
+			Flow.Tap("BtnApproveFriend");
+			Flow.Until(() => Popup().Contains("アプリケーションエラー"), "refusal");
+			Assert.Equal(0, Count(server, Friends, full[1], full[1]));
+			Assert.Equal(1, Count(server, "SELECT COUNT(*) FROM t_friend_requests WHERE t_sender_users_id = ? AND answer_flg = 0", full[1]));
+		}
+	}
+
+	[Fact]
+	public void TheInviteTabShowsTheOwnCodeAndInvitesLeftAndSharesItByMailLineAndTwitter()
+	{
+		using (var server = new Server()) {
+			Post(server, "friend/get-friend-invite-receive", NewPlayer(server), "inviteData", "{\"serial_number\":100000001}");
+			Home(server);
+			FriendMenu();
+			Flow.Tap("BtnTabInvite");
+			FriendInviteCtrl invite = GameObject.Find("FriendInvite(Clone)").GetComponent<FriendInviteCtrl>();
+			Assert.Equal("100000001", invite.mInvitationCode.text);
+			Flow.Until(() => invite.mInviteRest.text == "あと4人招待できます。", "invites left");
+
+			Flow.Tap("BtnMail");
+			Assert.StartsWith("mailto:?subject=", Application.openedURLs.Single());
+			Assert.Contains("100000001", Uri.UnescapeDataString(Application.openedURLs.Single()));
+			Flow.Tap("BtnLine");
+			Flow.Tap("BtnTwitter");
+			Assert.StartsWith("line ", SnsPlugin.posted[SnsPlugin.posted.Count - 2]);
+			Assert.Contains("100000001", Uri.UnescapeDataString(SnsPlugin.posted[SnsPlugin.posted.Count - 2]));
+			Assert.StartsWith("twitter ", SnsPlugin.posted.Last());
+			Assert.Contains("100000001", SnsPlugin.posted.Last());
+		}
+	}
+
+	[Fact]
+	public void AnUnknownSerialCodeIsRefusedAndAnotherPlayersCodePutsItsPresentInTheBox()
+	{
+		using (var server = new Server()) {
+			long serial = 100000000 + Convert.ToInt64(NewPlayer(server)[1]);
+			Home(server);
+			Flow.Tap("BtnMenuOthers");
+			foreach (long code in new[] { 99999, serial }) {
+				Flow.Tap("BtnSerial");
+				Flow.Tap("InputFiled");
+				Flow.Type(code.ToString());
+				Flow.Tap("SendCode");
+				Flow.Tap("YesButton");
+				Flow.Until(() => Popup().Contains(code == serial ? "招待コード処理完了" : "その招待コードはすでに入力済みです！"), "answer to " + code);
+				Assert.Equal(code == serial ? 1 : 0, Flow.Local("SELECT id FROM t_present_box_items WHERE present_message = '招待コード入力ボーナス'").Rows.Count);
+				Flow.Tap("NoButton");
+			}
+		}
+	}
+
+	[Fact]
+	public void ADeviceChangeCodeIssuedOnTheOthersMenuMovesThePlayerToAFreshPhoneAndAWrongCodeDoesNot()
+	{
+		using (var server = new Server()) {
+			Home(server);
+			Flow.Tap("BtnMenuOthers");
+			Flow.Tap("BtnDevice");
+			Flow.Tap("SendCode");
+			Flow.Tap("YesButton");
+			menuWindowCtrl window = GameObject.Find("windowDeviceChange(Clone)").GetComponent<menuWindowCtrl>();
+			Flow.Until(() => window.DeviceCode.text != "", "change code");
+			string id = window.InputText.text, code = window.DeviceCode.text;
+			Assert.Contains(DateTime.Now.AddDays(7).ToString("yyyy年MM月dd日"), window.LeftText.text);
+
+			Migrate(id, "WRONG234");
+			Flow.Until(() => Popup().Contains("ユーザー認証不可"), "refusal");
+			Assert.Equal(0, Flow.Local("SELECT id FROM t_users").Rows.Count);
+			Migrate(id, code);
+			Flow.Until(() => PlayerPrefs.GetInt("MobileChangeFlg") == 1, "migration");
+			Assert.Equal(Flow.ServerScalar(server, "SELECT uuid FROM t_users WHERE id = 1"), Flow.Local("SELECT uuid FROM t_users WHERE id = 1").Rows.Single()["uuid"]);
+		}
+	}
+}
