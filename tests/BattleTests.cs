@@ -87,6 +87,7 @@ public class BattleTests
 	static void ToStage(string[] account, bool shop, string mission = "BtnMissions")
 	{
 		Game.Start();
+		held = null;
 		Until(() => GameObject.Find("BtnDataMigration") != null, 30, "title");
 		Host.Run(1);
 		Tap("BtnDataMigration");

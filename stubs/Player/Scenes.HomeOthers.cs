@@ -15,7 +15,7 @@ public static partial class Scenes
 
 	// The tutorial's bubble (TutorialWindowCtrl) in front of the menus (z -16.25): its Block covers the screen, so
 	// only targets pulled to z -16.5 and its own tap button take taps; the Barrier covers all for its first 0.4 s.
-	public static GameObject TutorialWindow()
+	static GameObject TutorialWindow()
 	{
 		GameObject root = PrefabRoot("TutorialWindow");
 		TutorialWindowCtrl w = root.AddComponent<TutorialWindowCtrl>();
@@ -70,7 +70,7 @@ public static partial class Scenes
 	}
 
 	// The story: screen tap (next line), skip, branch buttons laid out by BRGrid, text, name, background.
-	public static GameObject StoryPrefab()
+	static GameObject StoryPrefab()
 	{
 		GameObject root = PrefabRoot("Story");
 		root.AddComponent<StoryPositionScaleManager>();

@@ -81,7 +81,7 @@ public static partial class Scenes
 		Fill(ctrl._LoadingView);
 		Fill(ctrl._smallLoadingCtrl).bg.AddComponent<SpriteRenderer>();
 		AlertViewCtrl alert = Fill(Root("AlertView").AddComponent<AlertViewCtrl>());
-		alert.Button = Many<GameObject>("Button", 3, alert.transform);
+		alert.Button = Many<GameObject>("Button", 3, alert.BackObj.transform);	// shown and hidden with the dialog
 		alert.Button[0].name = "NoButton";
 		alert.Button[1].name = "YesButton";
 		alert.Button[2].name = "EtcButton";

@@ -254,7 +254,8 @@ namespace UnityEngine
 		// Takes effect at the end of the frame (see Host.Frame).
 		public static void LoadLevel(string name) { Host.pendingLevel = name; }
 
-		public static void OpenURL(string url) { lock (openedURLs) openedURLs.Add(url); }
+		// The phone opens the URL's app; here it is recorded and shown in the log.
+		public static void OpenURL(string url) { lock (openedURLs) openedURLs.Add(url); Debug.Log("OpenURL " + url); }
 
 		public static void Quit()
 		{
