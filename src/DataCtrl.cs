@@ -1586,11 +1586,19 @@ public class DataCtrl
 		return tutorialTeam(table);
 	}
 
-	// Team of the second tutorial battle: the heroine of the chapter.
+	// Team of the second tutorial battle: the heroine of the chapter and, as in a saved team, the helper's slot.
 	public CharacterEntity[] getTutorialFirstArea(int chapterId)
 	{
 		DataTable table = query("SELECT " + BaseEntity.ID + " FROM " + MCharacters.TABLE_NAME + " WHERE " + BaseEntity.ID + " = ?", chapterId);
-		return tutorialTeam(table);
+		CharacterEntity[] team = tutorialTeam(table);
+		Array.Resize(ref team, team.Length + 1);
+		CharacterEntity helper = team[team.Length - 1] = new CharacterEntity();
+		helper.mCharactersId = 10001;
+		helper.mCharactersName = "Help";
+		helper.costumeEntity = new CostumeEntity();
+		helper.tTeamMembersIsHelper = 1;
+		helper.tTeamMembersPosition = 6;
+		return team;
 	}
 
 	private CharacterEntity[] tutorialTeam(DataTable table)

@@ -15,6 +15,8 @@ public static partial class Scenes
 		Fill(Child("ParamSettings", battle).AddComponent<ParamSettingCtrl>());
 
 		GameObject cameraUi = Kit.Camera("_Camera_UI", battle, false);
+		Child("Gauge", cameraUi.transform);	// the fever gauge and the reload circle: only the tutorial's arrows find them
+		Child("MagicCircle", battle);
 		GameObject gameCtrlObj = Child("_GameCtrl", battle);
 		GameObject managerObj = Child("_GameManager", battle);
 		GameObject girlsObj = Child("GirlsCtrl", battle);
@@ -264,6 +266,7 @@ public static partial class Scenes
 			f.AddComponent<BoxCollider>().isTrigger = true;
 			f.AddComponent<Rigidbody>().isKinematic = true;
 			frame.frameSprites = Kit.Sprite("FrameSprites", f.transform);
+			frame.frameSprites.AddComponent<Animator>();
 			frame._frameSound = Kit.SoundPrefab("FrameSound", true);
 			frame.sounds = Kit.Clips("Frame", 6);
 			frame._hitFrameEffect = Kit.Prefab("HitFrame", e => e.AddComponent<SpriteRenderer>());
