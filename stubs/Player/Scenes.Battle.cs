@@ -66,12 +66,12 @@ public static partial class Scenes
 			shot._RecvObject = gameCtrlObj;
 			shot._RecvMethod = "BattleCommand";
 			shot._ActionCamera = uiCamera;
-			shot.BtnSprite = Kit.Sprites(name, 4);
+			shot.BtnSprite = Sprites(name, 4);
 		}
 
 		LifeCtrl life = Child("LifeGroup", hud.transform).AddComponent<LifeCtrl>();
 		life._LifeIcon = Kit.SpriteObjects("Life", 3, life.transform);
-		life._LifeSprite = Kit.Sprites("Life", 2);
+		life._LifeSprite = Sprites("Life", 2);
 
 		fever.battleGameManager = manager;
 		fever._GameCtrl = gameCtrlObj;
@@ -85,7 +85,7 @@ public static partial class Scenes
 		fever._FeverTimeCirCle = Kit.Prefab("FeverCirCle", p => p.AddComponent<SpriteRenderer>());
 		fever._BoyExchange = boyExchange;
 		fever.FerverGaugeObj = Kit.SpriteObjects("Gauge", 5, hud.transform);
-		fever.FerverGaugeSprite = Kit.Sprites("Gauge", 2);
+		fever.FerverGaugeSprite = Sprites("Gauge", 2);
 
 		score._battleGameManager = manager;
 		score._comboText = Kit.Sprite("Combo", hud.transform);
@@ -95,7 +95,7 @@ public static partial class Scenes
 		score._scoreResultText = Child("ScoreResultText", hud.transform).AddComponent<TextMesh>();
 		score._KillText = Kit.Prefab("KillText", p => {
 			p.AddComponent<SpriteRenderer>();
-			p.AddComponent<KillTextCtrl>()._KillSprites = Kit.Sprites("Kill", 3);
+			p.AddComponent<KillTextCtrl>()._KillSprites = Sprites("Kill", 3);
 		});
 		Fill(score);
 
@@ -103,7 +103,7 @@ public static partial class Scenes
 		waveAnimaCtrl wave = Child("WaveCutIn", hud.transform).AddComponent<waveAnimaCtrl>();
 		foreach (string name in new[] { "_CurrentWaveObj", "_MaxWaveObj", "_Girl", "_Word", "_WaveLabel" })
 			typeof(waveAnimaCtrl).GetField(name).SetValue(wave, Kit.Sprite(name, wave.transform));
-		wave._NumberSprite = Kit.Sprites("wave", 10);
+		wave._NumberSprite = Sprites("wave", 10);
 		wave.gameObject.SetActive(false);
 		BossAnimaCtrl boss = Child("BossBattleCutIn", hud.transform).AddComponent<BossAnimaCtrl>();
 		boss._BossLabel = Kit.Sprite("BossLabel", boss.transform);
@@ -153,7 +153,7 @@ public static partial class Scenes
 			});
 		}
 		girls.GirlsCutInObject = cutIns;
-		girls.attriSprite = Kit.Sprites("attri", 5);
+		girls.attriSprite = Sprites("attri", 5);
 		girls.feverManager = fever;
 		girls._boyPnl = boy;
 		girls._boyExchange = boyExchange;
@@ -167,7 +167,7 @@ public static partial class Scenes
 		monsters._MONSTER_TYPE = new GameObject[3];
 		for (int i = 0; i < 3; i++) monsters._MONSTER_TYPE[i] = MonsterPrefab("Monster" + (i + 1));
 		monsters._monsters = monsters._MONSTER_TYPE;
-		monsters.alertSprites = Kit.Sprites("alert", 2);
+		monsters.alertSprites = Sprites("alert", 2);
 		monsters.alertTextBlinkActionText = Child("AlertText", hud.transform).AddComponent<BlinkActionText>();
 		monsters.alertDeadLine = deadLine;
 
@@ -180,7 +180,7 @@ public static partial class Scenes
 			item.AddComponent<Rigidbody>().isKinematic = true;
 			Child("Particle System", item.transform).AddComponent<ParticleSystem>();
 			Item it = item.AddComponent<Item>();
-			it._ItemSprite = Kit.Sprites("item", 4);
+			it._ItemSprite = Sprites("item", 4);
 			it.sounds = Kit.Clips("ItemGet", 4);
 			it._itemGetSound = Kit.SoundPrefab("ItemGetSound", true);
 		});
@@ -197,8 +197,8 @@ public static partial class Scenes
 		manager._itemParent = items.itemParent;
 		manager._Camera_UI = cameraUi;
 		manager._CoinObj = Kit.SpriteObjects("Coin", 5, hud.transform);
-		manager._CoinNumberSprite = Kit.Sprites("coin", 10);
-		manager._WhiteNumberSprite = Kit.Sprites("white", 10);
+		manager._CoinNumberSprite = Sprites("coin", 10);
+		manager._WhiteNumberSprite = Sprites("white", 10);
 		manager._CurrentWaveObj = Kit.Sprite("CurrentWave", hud.transform);
 		manager._MaxWaveObj = Kit.Sprite("MaxWave", hud.transform);
 		manager._WaveCutIn = wave.gameObject;
@@ -252,9 +252,9 @@ public static partial class Scenes
 		girl.slashObj = Kit.Sprite("Slash", girl.bulletNumberObj.transform);
 		girl.numBulletBmp = Child("Now", girl.bulletNumberObj.transform).AddComponent<BmpFontNum>();
 		girl.maxBulletBmp = Child("Max", girl.bulletNumberObj.transform).AddComponent<BmpFontNum>();
-		girl.numberWhite = Kit.Sprites("white", 11);
-		girl.numberRed = Kit.Sprites("red", 11);
-		girl.numberGreen = Kit.Sprites("green", 11);
+		girl.numberWhite = Sprites("white", 11);
+		girl.numberRed = Sprites("red", 11);
+		girl.numberGreen = Sprites("green", 11);
 		girl.bullets = new GameObject[6];
 		for (int i = 0; i < 6; i++) girl.bullets[i] = BulletPrefab((ConstTable.GunType)i);
 		girl._ItemGetEffect = Kit.Prefab("ItemGetEffect", e => e.AddComponent<SpriteRenderer>());
@@ -368,7 +368,7 @@ public static partial class Scenes
 			typeof(StageResultWindow).GetField(f).SetValue(w, text);
 		}
 		w._RankMark = Kit.Sprite("RankMark", page.transform);
-		w.RankMark = Kit.Sprites("rank", 4);
+		w.RankMark = Sprites("rank", 4);
 		w._RankUp = Kit.Sprite("RankUp", page.transform);
 		w._RankUp.SetActive(false);
 		w.CharacterIcon = Kit.Prefab("ResultIcon", e => {
@@ -380,9 +380,9 @@ public static partial class Scenes
 				text.AddComponent<TextMeshControl>();
 				typeof(ResultIcon).GetField(f).SetValue(icon, text);
 			}
-			icon._iconSprite = Kit.Sprites("icon", 5);
+			icon._iconSprite = Sprites("icon", 5);
 			icon._ColorMark = Kit.Sprite("ColorMark", e.transform);
-			icon._ColorMarkSprite = Kit.Sprites("mark", 5);
+			icon._ColorMarkSprite = Sprites("mark", 5);
 			icon.ExpGauge = Kit.Sprite("ExpGauge", e.transform);
 			icon.LoveExpGauge = Kit.Sprite("LoveExpGauge", e.transform);
 			icon._Character = Kit.Sprite("Character", e.transform);
@@ -392,10 +392,10 @@ public static partial class Scenes
 			ResuitItemIcon icon = e.AddComponent<ResuitItemIcon>();
 			icon.Icon = Kit.Sprite("Icon", e.transform);
 			icon.mItemSprite = icon.Icon.GetComponent<SpriteRenderer>();
-			icon.ITEM_SPRITES = Kit.Sprites("item", 10);
+			icon.ITEM_SPRITES = Sprites("item", 10);
 			Fill(icon);
 		});
-		w.Item = Kit.Sprites("item", 10);
+		w.Item = Sprites("item", 10);
 		w.ExpGauge = Kit.Sprite("ExpGauge", page.transform);
 		Fill(w);
 		return page;
@@ -413,13 +413,6 @@ public static partial class Scenes
 
 		public static GameObject[] SpriteObjects(string name, int n, Transform parent) =>
 			Array.ConvertAll(Many<SpriteRenderer>(name, n, parent), r => r.gameObject);
-
-		public static UnityEngine.Sprite[] Sprites(string name, int n)
-		{
-			var s = new UnityEngine.Sprite[n];
-			for (int i = 0; i < n; i++) s[i] = new UnityEngine.Sprite { name = name + i };
-			return s;
-		}
 
 		public static AudioClip[] Clips(string name, int n) => Scenes.Clips(name, n);
 

@@ -55,7 +55,7 @@ public static partial class Scenes
 			MainCharacterSpriteCtrl c = p.AddComponent<MainCharacterSpriteCtrl>();
 			p.AddComponent<SpriteRenderer>();
 			c.face = Kit.Sprite("Face", p.transform).GetComponent<SpriteRenderer>();
-			c.shadowSprites = Kit.Sprites("shadow", 6);
+			c.shadowSprites = Sprites("shadow", 6);
 			Fill(c);
 		});
 		map.startPosition = new Vector3(-3, 3, 0);
@@ -104,23 +104,7 @@ public static partial class Scenes
 		});
 		menu._BtnArrow = Kit.Prefab("BtnArrow", p => Button(p, null));
 		menu.FRIEND_GUIDE = Kit.Prefab("FriendGuide", p => p.AddComponent<SpriteRenderer>());
-		menu.ViewCharacterData = Kit.Prefab("ViewCharacter", p => {
-			TeamCharacterView view = p.AddComponent<TeamCharacterView>();
-			view.setGun = Fill(Child("GunData", p.transform).AddComponent<SetGunData>());
-			view.setCos = Fill(Child("CostumeData", p.transform).AddComponent<SetCostumeData>());
-			view.setCharacter = Child("CharacterData", p.transform).AddComponent<SetCharacterData>();
-			view.setCharacter.gunData = view.setGun;
-			view.setCharacter.cosData = view.setCos;
-			view.setCharacter.NAME_SPRITE = Kit.Sprites("name", 6);
-			view.setCharacter.LOVE_SPRITE = Kit.Sprites("love", 3);
-			view.setGun.LIMIT_SPRITE = Kit.Sprites("limit", 2);
-			view.setCos.TYPE_SPRITE = Kit.Sprites("type", 5);
-			view.setCos.RARITY_SPRITE = Kit.Sprites("rarity", 3);
-			Fill(view.setCharacter);
-			view.cosBtn = Child("BtnCos", p.transform);
-			view.gunBtn = Child("BtnGun", p.transform);
-			Fill(view);
-		});
+		menu.ViewCharacterData = CharacterView();
 		return Host.Prefab(root);
 	}
 

@@ -124,14 +124,9 @@ public static partial class Scenes
 		view.setCharacter.gunData = Fill(view.setGun);
 		view.setCharacter.cosData = Fill(view.setCos);
 		Fill(view.setCharacter);
+		view.cosBtn = Child("BtnCos", root.transform);
+		view.gunBtn = Child("BtnGun", root.transform);
 		Fill(view);
 		return Kit.Done(root);
-	}
-
-	static Sprite[] Sprites(string name, int n)
-	{
-		var sprites = new Sprite[n];
-		for (int i = 0; i < n; i++) sprites[i] = new Sprite { name = name + i };
-		return sprites;
 	}
 }

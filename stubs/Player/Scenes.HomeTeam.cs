@@ -529,13 +529,6 @@ public static partial class Scenes
 			return go;
 		}
 
-		static Sprite[] Sprites(string name, int n)
-		{
-			var sprites = new Sprite[n];
-			for (int i = 0; i < n; i++) sprites[i] = new Sprite { name = name + i };
-			return sprites;
-		}
-
 		// Fill, leaving empty the named object fields that the code sets at run time.
 		static T FillBut<T>(T c, params string[] runtime) where T : Component
 		{

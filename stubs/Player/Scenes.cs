@@ -143,6 +143,14 @@ public static partial class Scenes
 		return items;
 	}
 
+	// n blank sprites (name0, name1, ...) for an inspector's sprite array.
+	public static Sprite[] Sprites(string name, int n)
+	{
+		var sprites = new Sprite[n];
+		for (int i = 0; i < n; i++) sprites[i] = new Sprite { name = name + i };
+		return sprites;
+	}
+
 	public static AudioClip[] Clips(string name, int n)
 	{
 		var clips = new AudioClip[n];
