@@ -28,6 +28,6 @@ public static class Game
 	// millisecond of real time pass, so that answers from the server (on other threads) can arrive.
 	public static void Until(Func<bool> done, float seconds, string what)
 	{
-		Assert.True(Host.RunUntil(() => { System.Threading.Thread.Sleep(1); return done(); }, seconds), "timed out waiting for " + what);
+		Assert.True(Host.RunUntil(() => { System.Threading.Thread.Sleep(1); return done(); }, seconds), "timed out waiting for " + what + Flow.Where());
 	}
 }

@@ -112,7 +112,7 @@ public class OthersTests
 			Flow.Tap("BtnMenuGacha");
 			Assert.Equal("BtnMenuHome", GameCtrl.GetInstance().getActiveMenuName());	// the tap met the bubble's cover
 			Flow.Tap("BtnMenuMission");
-			Assert.Equal("BtnMenuMission", GameCtrl.GetInstance().getActiveMenuName());
+			Flow.Until(() => GameCtrl.GetInstance().getActiveMenuName() == "BtnMenuMission", "the mission menu");
 			Flow.Until(() => Find<MapScene>() != null, "the map");
 			string[] logs;
 			lock (server.Output) logs = server.Output.Where(l => l.Contains("tutorialId")).ToArray();

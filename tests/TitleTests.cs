@@ -198,10 +198,17 @@ public static class Flow
 	{
 		var clock = System.Diagnostics.Stopwatch.StartNew();
 		while (!done()) {
-			Assert.True(clock.Elapsed.TotalSeconds < 120, "timed out waiting for " + what);
+			Assert.True(clock.Elapsed.TotalSeconds < 120, "timed out waiting for " + what + Where());
 			Host.Frame(dt);
 			Thread.Sleep(1);
 		}
+	}
+
+	// Where the game stands: its scene and an open popup's text.
+	public static string Where()
+	{
+		GameObject popup = GameObject.Find("AlertView");
+		return " (scene " + Application.loadedLevelName + (popup == null ? "" : ", popup " + string.Join("|", popup.GetComponentsInChildren<TextMesh>().Select(t => t.text))) + ")";
 	}
 
 	// Frames for some real seconds, for what must not happen.

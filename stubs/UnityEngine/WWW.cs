@@ -61,6 +61,7 @@ namespace UnityEngine
 				var req = (HttpWebRequest)WebRequest.Create(uri);
 				req.Proxy = ProxyFor(uri);
 				req.Timeout = Timeout.Infinite;
+				req.KeepAlive = false;	// one connection a request, as the servers here close each one
 				if (postData != null) {
 					req.Method = "POST";
 					req.ContentType = contentType;
