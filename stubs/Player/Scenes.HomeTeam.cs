@@ -56,7 +56,7 @@ public static partial class Scenes
 			p.POSITION_LIST = Child("PositionList", root.transform);
 			float z = GameCtrl.GetInstance()._MainCamera.transform.position.z + 19;
 			for (int i = 0; i < 8; i++) {
-				GameObject slot = Child("Position" + i, p.POSITION_LIST.transform);
+				GameObject slot = Child("hexagon" + i, p.POSITION_LIST.transform);	// the tutorial finds them by these names
 				slot.AddComponent<SpriteRenderer>();
 				slot.transform.localPosition = new Vector3(-4 - 1.5f * i, 0, z);
 			}
@@ -80,8 +80,8 @@ public static partial class Scenes
 			root.AddComponent<TouchDownCtrl>()._RecvMethod = "TapCharacter";
 			root.AddComponent<TouchUpCtrl>()._RecvMethod = "TouchUp";
 			CharacterFrameCtrl f = root.AddComponent<CharacterFrameCtrl>();
-			f._LeaderIcon = Child("LeaderIcon", root.transform);
-			f._SupportIcon = Child("SupportIcon", root.transform);
+			f._LeaderIcon = Child("leader", root.transform);	// the tutorial reads these marks by name
+			f._SupportIcon = Child("supporter", root.transform);
 			return Host.Prefab(root);
 		}
 
@@ -176,6 +176,7 @@ public static partial class Scenes
 			g.backSprite = Sprites("back", 3);
 			g.gunType = Sprites("gunType", 6);
 			g.gunRarity = Sprites("rarity", 3);
+			g.SelectGun = Child("weaponIcon", root.transform);	// the equipped mark, found by this name
 			Fill(g);
 			return Host.Prefab(root);
 		}
