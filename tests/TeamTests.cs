@@ -41,7 +41,7 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 	static string Popup() => string.Join("|", AlertViewCtrl.Instance.messageText.Select(t => t.text));
 
 	// A tap; NAME#N is the N-th object of that name.
-	static void Tap(string name)
+	internal static void Tap(string name)
 	{
 		Flow.Until(() => GameObject.Find(name.Split('#')[0]) != null, name);
 		Host.Run(0.1f);
@@ -50,7 +50,7 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 	}
 
 	// A finger on from, held (a long press), moved onto to and lifted.
-	static void Drag(string from, string to)
+	internal static void Drag(string from, string to)
 	{
 		Flow.Until(() => GameObject.Find(from.Split('#')[0]) != null && GameObject.Find(to.Split('#')[0]) != null, from + " and " + to);
 		Assert.True(Player.Drag(from, to, 1), from + " to " + to);
