@@ -133,13 +133,13 @@ public class BattleTests
 		Until(() => Battle() != null && Battle()._teamGirlsCtrl.startFlg, 120, "the battle");
 	}
 
-	static BattleGameManager Battle() => (BattleGameManager)UnityEngine.Object.FindObjectOfType(typeof(BattleGameManager));
+	internal static BattleGameManager Battle() => (BattleGameManager)UnityEngine.Object.FindObjectOfType(typeof(BattleGameManager));
 
-	static BattleMonsterBase[] Monsters() => UnityEngine.Object.FindObjectsOfType(typeof(BattleMonsterBase)).Cast<BattleMonsterBase>().ToArray();
+	internal static BattleMonsterBase[] Monsters() => UnityEngine.Object.FindObjectsOfType(typeof(BattleMonsterBase)).Cast<BattleMonsterBase>().ToArray();
 
 	// A player's hands on the battle buttons: a finger kept on the named button (null: lifted) for a frame of dt.
 	static string held;
-	static void Finger(string name, float dt)
+	internal static void Finger(string name, float dt)
 	{
 		if (name != held) {
 			if (held != null) Input.SetTouches(new Touch(0, Screen(held), TouchPhase.Ended));
@@ -158,7 +158,7 @@ public class BattleTests
 
 	// Plays as a player would: brings a loaded girl of the right colour into the lane of the nearest monster and shoots;
 	// turns an empty girl to the reload point (ring slot 2). The ring's slots 0, 7, 6, 5, 4 face the lanes y 4 .. -4.
-	static void Fight(Func<bool> until, float seconds)
+	internal static void Fight(Func<bool> until, float seconds)
 	{
 		Func<float, int> slot = p => (int)Math.Round(p * 8) % 8;
 		Func<int, int, string> turn = (from, to) => (to - from + 8) % 8 <= 4 ? "BtnRotateRight" : "BtnRotateLeft";

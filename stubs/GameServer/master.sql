@@ -87,6 +87,15 @@ WITH w(n, monster, wave, x, y, boss, coin, fever) AS (VALUES (1, 1, 1, 0, 0, 0, 
  (4, 2, 2, 0, 0, 0, 1, 0), (5, 1, 2, 1, 2, 0, 0, 0), (6, 3, 2, 2, 1, 1, 1, 0))
 INSERT OR REPLACE INTO m_stage_monsters (id, m_stages_id, m_monsters_id, level, wave, position_x, position_y, is_boss, has_coin, has_skill, has_fever, m_treasure_boxes_id)
  SELECT s.id * 10 + w.n, s.id, w.monster, s.id, w.wave, w.x, w.y, w.boss, w.coin, 0, w.fever, 0 FROM m_stages s, w;
+-- the tutorial's first battle (GameCtrl.tutorialMission): a mission outside the chapters, one stage of three waves,
+-- the last a boss wave long enough for the fever lesson
+INSERT OR REPLACE INTO m_missions (id, m_chapter_id, name) VALUES (10, 0, 'チュートリアル');
+INSERT OR REPLACE INTO m_stages (id, m_missions_id, stage_code, main_color, cost_stamina, exp, coin, wave, m_stage_background, story_has_before, story_has_after) VALUES
+ (10, 10, '0-0-1', 1, 0, 0, 0, 3, 1, 0, 0);
+INSERT OR REPLACE INTO m_stage_monsters (id, m_stages_id, m_monsters_id, level, wave, position_x, position_y, is_boss, has_coin, has_skill, has_fever, m_treasure_boxes_id) VALUES
+ (101, 10, 1, 1, 1, 0, 0, 0, 0, 0, 0, 0), (102, 10, 1, 1, 1, 1, 1, 0, 0, 0, 0, 0), (103, 10, 2, 1, 1, 2, 2, 0, 0, 0, 0, 0),
+ (104, 10, 2, 1, 2, 0, 0, 0, 0, 0, 0, 0), (105, 10, 1, 1, 2, 1, 2, 0, 0, 0, 0, 0), (106, 10, 1, 1, 2, 2, 1, 0, 0, 0, 0, 0),
+ (107, 10, 3, 5, 3, 0, 1, 1, 0, 0, 0, 0);
 INSERT OR REPLACE INTO m_treasure_boxes (id, item_type, item_id, rarity, rate) VALUES (1, 2, 2, 1, 10);
 -- one event stage open all year (the map's event icon), one wave, a gun as its first-clear reward
 INSERT OR REPLACE INTO t_event_stages (id, name, stage_code, main_color, cost_stamina, exp, coin, wave, start_time, end_time, is_weekly, week_day, delete_flg) VALUES

@@ -49,6 +49,8 @@ public static partial class Scenes
 		// HUD
 		GameObject hud = Child("Hud", battle);
 		GameObject boy = Kit.Sprite("Boy_pnl", hud.transform);
+		boy.transform.position = new Vector3(-15, -7, 0);
+		boy.AddComponent<BoxCollider>();	// the fever lesson's arrow makes it the button that starts the fever
 		BoyExchange boyExchange = boy.AddComponent<BoyExchange>();
 		boyExchange._boyAnimator = boy.AddComponent<Animator>();
 		Camera uiCamera = cameraUi.GetComponent<Camera>();

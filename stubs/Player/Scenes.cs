@@ -75,7 +75,7 @@ public static partial class Scenes
 		ctrl._Audio = audio.gameObject;
 		ctrl.mIsDebugMode = false;	// the release build's setting (new users take the tutorial path)
 		ctrl._isDemo = Environment.GetEnvironmentVariable("GAME_DEMO") == "1";	// the demo build (Sc03Demo for the home)
-		ctrl.tutorialMission = 1;	// the tutorial's first battle: the first stage of mission 1
+		ctrl.tutorialMission = 10;	// the tutorial's first battle: the first stage of its own mission (master data)
 		Fill(ctrl);
 		ctrl._Background.AddComponent<SpriteRenderer>();
 		Fill(ctrl._LoadingView);
