@@ -14,13 +14,14 @@ public static partial class Scenes
 	}
 
 	// The tutorial's bubble (TutorialWindowCtrl) in front of the menus (z -16.25): its Block covers the screen, so
-	// only targets pulled to z -16.5 and its own tap button take taps; the Barrier covers all for its first 0.4 s.
+	// only targets pulled to z -16.5 and its own tap button take taps; the Barrier covers all but those for its first
+	// 0.4 s (a target tapped as the next bubble opens still closes the last one).
 	static GameObject TutorialWindow()
 	{
 		GameObject root = PrefabRoot("TutorialWindow");
 		TutorialWindowCtrl w = root.AddComponent<TutorialWindowCtrl>();
 		w._Block = Cover(Child("Block", root.transform), 0);
-		w._Barrier = Cover(Child("Barrier", root.transform), -3);
+		w._Barrier = Cover(Child("Barrier", root.transform), -0.1f);
 		w._Content = Child("Content", root.transform);
 		w._BtnTap = Button(Child("BtnTap", w._Content.transform), root);
 		w._BtnTap.transform.localPosition = new Vector3(3, -1, -1);
