@@ -84,12 +84,13 @@ public static partial class Scenes
 		return a;
 	}
 
-	// A gacha result window (GachaResult) with its data part and close button; returns the data part's object.
+	// A gacha result window (GachaResult) with its data part and close button (BackBtn, which the tutorial points at);
+	// returns the data part's object.
 	static GameObject ResultView(string name, string data)
 	{
 		GameObject root = PrefabRoot(name);
 		root.AddComponent<GachaResult>();
-		Button(Child("BtnClose", root.transform), root).transform.localPosition = new Vector3(5, 5, -2);
+		Button(Child("BackBtn", root.transform), root, "BtnClose").transform.localPosition = new Vector3(5, 5, -2);
 		return Child(data, root.transform);
 	}
 
