@@ -420,6 +420,13 @@ public class GachaSingleCtrl : MonoBehaviour
                     obj.SendMessage("setCosDate",mResultCos);
                     obj.SendMessage("setCallBack",gameObject);
                     BtnOK.SetActive(false);
+
+                    // As for the gun below: the tutorial's costume draw goes on over its result.
+                    Sc03HomeViewCtrl t_Sc03Object = mSc03Home.GetComponent< Sc03HomeViewCtrl >();
+                    if( GameCtrl.GetInstance()._IsTutorial && t_Sc03Object.mTutorialManager.mScene == "gachaTryCostumeComplete" )
+                    {
+                        t_Sc03Object.goOnTutorialInSeconds( 0.4f );
+                    }
                 }
                 else if(newFlg == 0)
                 {
