@@ -13,7 +13,7 @@ public class OthersTests
 
 	// A first start up to Sc03Home (settings: the inspector's, set before the title): terms closed and agreed; a new
 	// player's tutorial starts there with the prologue.
-	static string NewPlayerAtHome(Action settings = null)
+	internal static string NewPlayerAtHome(Action settings = null)
 	{
 		Game.StartToSplash();
 		settings?.Invoke();
@@ -28,7 +28,7 @@ public class OthersTests
 	}
 
 	// The next start of the game on the same data, up to the title.
-	static void Restart(string dir)
+	internal static void Restart(string dir)
 	{
 		Host.Reset();
 		Player.Start(dir);
@@ -87,7 +87,7 @@ public class OthersTests
 	}
 
 	// The tutorial's bubble leading to the given step, once it takes taps.
-	static void Bubble(string next)
+	internal static void Bubble(string next)
 	{
 		Flow.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(TutorialWindowCtrl)).Any(w => ((TutorialWindowCtrl)w).mNextScene == next), "the bubble before " + next);
 		Host.Run(0.6f);

@@ -256,7 +256,7 @@ public static class Flow
 	}
 
 	// A call to the server from another phone ("id", id, "uuid", uuid, then the form fields), answered with its result.
-	static IList Post(Server s, string path, params object[] fields)
+	internal static IList Post(Server s, string path, params object[] fields)
 	{
 		var form = new System.Collections.Specialized.NameValueCollection();
 		for (int i = 0; i < fields.Length; i += 2) form[(string)fields[i]] = fields[i + 1].ToString();
