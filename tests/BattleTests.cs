@@ -60,8 +60,7 @@ public class BattleTests
 		return new[] { change["temporary_id"].ToString(), (string)change["mobile_change_code"] };
 	}
 
-	static void Until(Func<bool> done, float seconds, string what, float dt = 1 / 60f) =>
-		Assert.True(Host.RunUntil(() => { System.Threading.Thread.Sleep(1); return done(); }, seconds, dt), "timed out waiting for " + what);
+	static void Until(Func<bool> done, float seconds, string what, float dt = 1 / 60f) => Game.Until(done, seconds, what, dt);
 
 	static void Tap(string name)
 	{

@@ -24,10 +24,16 @@ public static class Game
 		return dir;
 	}
 
-	// Frames of 1/60 s of game time until done, for at most the given game time; each frame also lets a
-	// millisecond of real time pass, so that answers from the server (on other threads) can arrive.
-	public static void Until(Func<bool> done, float seconds, string what)
+	// Frames of dt game time until done, for at least the given game time and at least two minutes of real time (the
+	// server's answers and the game's own threads keep real time, which a slow machine stretches); each frame also
+	// lets a millisecond of real time pass.
+	public static void Until(Func<bool> done, float seconds, string what, float dt = 1 / 60f)
 	{
-		Assert.True(Host.RunUntil(() => { System.Threading.Thread.Sleep(1); return done(); }, seconds), "timed out waiting for " + what + Flow.Where());
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		for (float t = 0; !done(); t += dt) {
+			Assert.True(t < seconds || clock.Elapsed.TotalSeconds < 120, "timed out waiting for " + what + Flow.Where());
+			Host.Frame(dt);
+			System.Threading.Thread.Sleep(1);
+		}
 	}
 }

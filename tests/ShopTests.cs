@@ -29,9 +29,9 @@ public class ShopTests
 	static void Tap(string name)
 	{
 		Game.Until(() => GameObject.Find(name) != null, 30, name);
-		Host.Run(0.1f);
+		Flow.Run(0.1f);
 		Assert.True(Player.Tap(name), name);
-		Host.Run(0.5f);
+		Flow.Run(0.5f);
 	}
 
 	static string Popup() => string.Join("|", AlertViewCtrl.Instance.messageText.Select(t => t.text));

@@ -44,9 +44,9 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 	internal static void Tap(string name)
 	{
 		Flow.Until(() => GameObject.Find(name.Split('#')[0]) != null, name);
-		Host.Run(0.1f);
+		Flow.Run(0.1f);
 		Assert.True(Player.Tap(name), name);
-		Host.Run(0.5f);
+		Flow.Run(0.5f);
 	}
 
 	// A finger on from, held (a long press), moved onto to and lifted.
@@ -54,7 +54,7 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 	{
 		Flow.Until(() => GameObject.Find(from.Split('#')[0]) != null && GameObject.Find(to.Split('#')[0]) != null, from + " and " + to);
 		Assert.True(Player.Drag(from, to, 1), from + " to " + to);
-		Host.Run(0.5f);
+		Flow.Run(0.5f);
 	}
 
 	static void TeamEdit()

@@ -211,6 +211,15 @@ public static class Flow
 		return " (scene " + Application.loadedLevelName + (popup == null ? "" : ", popup " + string.Join("|", popup.GetComponentsInChildren<TextMesh>().Select(t => t.text))) + ")";
 	}
 
+	// Frames for some game seconds, each with a millisecond of real time (for the game's threads and the server).
+	public static void Run(float seconds)
+	{
+		for (float t = 0; t < seconds; t += 1 / 60f) {
+			Host.Frame();
+			Thread.Sleep(1);
+		}
+	}
+
 	// Frames for some real seconds, for what must not happen.
 	public static void Settle(double seconds)
 	{
@@ -224,16 +233,16 @@ public static class Flow
 	public static void Tap(string name)
 	{
 		Until(() => GameObject.Find(name) != null, name);
-		Host.Run(0.1f);
+		Run(0.1f);
 		Assert.True(Player.Tap(name), name);
-		Host.Run(0.5f);
+		Run(0.5f);
 	}
 
 	public static void Type(string text)
 	{
 		Flow.Until(() => TouchScreenKeyboard.Current != null, "keyboard");
 		TouchScreenKeyboard.Submit(text);
-		Host.Run(0.3f);
+		Run(0.3f);
 	}
 
 	public static string ToTitle()

@@ -33,7 +33,7 @@ public class TutorialHomeTests
 		Flow.Until(() => target.GetComponent<Collider>().enabled && target.transform.position.z < window.transform.position.z, "the target of " + next);
 		int n = Host.AllObjects().Where(g => g.activeInHierarchy && g.name == target.name).ToList().IndexOf(target) + 1;
 		Assert.True(Player.Tap(target.name + "#" + n), next);
-		Host.Run(0.5f);
+		Flow.Run(0.5f);
 	}
 
 	[Fact]

@@ -160,5 +160,6 @@ public static class Player
 		Input.SetMouse(pos, phase != TouchPhase.Ended);
 		Input.SetTouches(new Touch(0, pos, phase));
 		Host.Frame(FrameTime);
+		if (phase == TouchPhase.Stationary) Thread.Sleep((int)(FrameTime * 1000));	// a finger held takes its time, as the game's loads do
 	}
 }
