@@ -20,7 +20,7 @@ public class BattleTests
 		var form = new NameValueCollection();
 		for (int i = 0; i < fields.Length; i += 2) form[(string)fields[i]] = fields[i + 1].ToString();
 		using (var web = new WebClient { Proxy = null }) {
-			byte[] answer = web.UploadValues("http://127.0.0.1:" + s.Port + "/gungungirls/public/" + path, form);
+			byte[] answer = web.UploadValues("http://127.0.0.1:" + s.Port + "/game/public/" + path, form);
 			return (IList)((IDictionary)MiniJSON.Json.Deserialize(Encoding.UTF8.GetString(answer)))["result"];
 		}
 	}

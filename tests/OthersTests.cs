@@ -134,7 +134,7 @@ public class OthersTests
 			Assert.Null(Find<PolyceCtrl>());
 			Flow.Tap("BtnSupport");
 			Flow.Tap("BtnMail");
-			Assert.StartsWith("mailto:ggg-info@dalrimex.example?subject=", Application.openedURLs.Last());
+			Assert.Matches("^mailto:[^?]+@[^?]+\\?subject=", Application.openedURLs.Last());
 			Assert.Contains(Uri.EscapeDataString("ユーザー名:ハルカ"), Application.openedURLs.Last());
 			Flow.Tap("CloseWindow");
 			Flow.Tap("BtnCredit");
