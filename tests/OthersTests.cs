@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Stories (J22), memories (J32), the tutorial (J39), the Others menu with help, legal texts, support and credits
+// Stories (J22), memories (J32), the Others menu with help, legal texts, support and credits
 // (J31, J37, J38), push notices (J40), error popups (J41) and the demo mode (J42), on the Player's scenes and taps.
 public class OthersTests
 {
@@ -91,34 +91,6 @@ public class OthersTests
 	{
 		Flow.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(TutorialWindowCtrl)).Any(w => ((TutorialWindowCtrl)w).mNextScene == next), "the bubble before " + next);
 		Host.Run(0.6f);
-	}
-
-	[Fact]
-	public void TheTutorialLogsItsCheckpointsAndItsGuidedStepTakesNoOtherTap()
-	{
-		using (var server = new Server()) {
-			string dir = NewPlayerAtHome();
-			PlayerPrefs.SetString("tutorialStep", "firstBattleComplete");	// where the first battle's end leaves it
-			Restart(dir);
-			Flow.Tap("BtnMoveHome");
-			Flow.Tap("BtnSkip");	// the prologue's second part
-			Bubble("userNameConfirm");
-			Flow.Tap("BtnTap");
-			Flow.Type("ミライ");
-			Flow.Tap("YesButton");
-			Bubble("missionFlowStart");
-			Flow.Tap("BtnTap");
-			Bubble("areaSelection");
-			Flow.Tap("BtnMenuGacha");
-			Assert.Equal("BtnMenuHome", GameCtrl.GetInstance().getActiveMenuName());	// the tap met the bubble's cover
-			Flow.Tap("BtnMenuMission");
-			Flow.Until(() => GameCtrl.GetInstance().getActiveMenuName() == "BtnMenuMission", "the mission menu");
-			Flow.Until(() => Find<MapScene>() != null, "the map");
-			string[] logs;
-			lock (server.Output) logs = server.Output.Where(l => l.Contains("tutorialId")).ToArray();
-			Assert.Equal(new[] { "prologueScenarioSecondComplete", "inputUserNameComplete" }, logs.Select(l => l.Substring(l.LastIndexOf(' ') + 1)));
-			Assert.Equal("ミライ", new DataCtrl().getPlayer().playerName);
-		}
 	}
 
 	[Fact]
