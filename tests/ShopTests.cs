@@ -26,14 +26,6 @@ public class ShopTests
 
 	static string Girls => Path.Combine(Application.persistentDataPath, "girls.db");
 
-	static void Tap(string name)
-	{
-		Game.Until(() => GameObject.Find(name) != null, 30, name);
-		Flow.Run(0.1f);
-		Assert.True(Player.Tap(name), name);
-		Flow.Run(0.5f);
-	}
-
 	static string Popup() => string.Join("|", AlertViewCtrl.Instance.messageText.Select(t => t.text));
 
 	// Player 1 with the given server state, moved onto a fresh phone, at home with the news and notices closed.
@@ -43,17 +35,17 @@ public class ShopTests
 		Game.Start();
 		Game.Until(() => Application.loadedLevelName == "Sc02Title", 20, "title");
 		Host.Run(2);
-		Tap("BtnDataMigration");
-		Tap("pwInputColider");
+		Flow.Tap("BtnDataMigration");
+		Flow.Tap("pwInputColider");
 		TouchScreenKeyboard.Submit("5001");
-		Tap("codeInputColider");
+		Flow.Tap("codeInputColider");
 		TouchScreenKeyboard.Submit("CODE1");
-		Tap("SendCode");
-		Tap("YesButton");
+		Flow.Tap("SendCode");
+		Flow.Tap("YesButton");
 		Game.Until(() => PlayerPrefs.GetInt("MobileChangeFlg") == 1, 30, "migration");
-		Tap("BtnMoveHome");
-		Tap("BtnClose");
-		while (AlertViewCtrl.Instance.ViewFlg) Tap("NoButton");
+		Flow.Tap("BtnMoveHome");
+		Flow.Tap("BtnClose");
+		while (AlertViewCtrl.Instance.ViewFlg) Flow.Tap("NoButton");
 	}
 
 	[Fact]
@@ -62,23 +54,23 @@ public class ShopTests
 		using (var server = new Server()) {
 			AtHome(server, "UPDATE t_users SET magic_stone = 20 WHERE id = 1;");
 			long guns = Scalar(Girls, "SELECT COUNT(*) FROM t_guns");
-			Tap("BtnMenuGacha");
-			Tap("BtnRare");
-			Tap("YesButton");
+			Flow.Tap("BtnMenuGacha");
+			Flow.Tap("BtnRare");
+			Flow.Tap("YesButton");
 			var draw = (GachaSingleCtrl)Object.FindObjectOfType(typeof(GachaSingleCtrl));
 			Game.Until(() => draw.touchCount == 0, 30, "the capsule");
-			Tap("BtnMenuTouch");
-			Tap("BackgroundImage");
+			Flow.Tap("BtnMenuTouch");
+			Flow.Tap("BackgroundImage");
 			Game.Until(() => draw.touchCount == 1 || draw.BtnOK.activeSelf, 10, "the result");
 			Assert.Equal(guns + 1, Scalar(Girls, "SELECT COUNT(*) FROM t_guns"));
 			Assert.Equal(1, Scalar(Girls, "SELECT COUNT(*) FROM t_gacha_records WHERE item_type = 'RGUN'"));
 			Game.Until(() => Scalar(server.Db, "SELECT magic_stone FROM t_users WHERE id = 1") == 5, 10, "15 stones spent");
 			Assert.Equal(5, Scalar(Girls, "SELECT magic_stone FROM t_users"));
 
-			Tap("BtnMenuGacha");
-			Tap("BtnRare");
+			Flow.Tap("BtnMenuGacha");
+			Flow.Tap("BtnRare");
 			Assert.StartsWith("魔晶弾が足りません", Popup());
-			Tap("YesButton");
+			Flow.Tap("YesButton");
 			Assert.NotNull(GameObject.Find("ShopMenu/ShopListButton(Clone)/ItemList/5/BuyStone"));
 		}
 	}
@@ -88,32 +80,32 @@ public class ShopTests
 	{
 		using (var server = new Server()) {
 			AtHome(server, "");
-			Tap("BtnMenuShop");
-			Tap("BtnPurchase");
-			Tap("25/BuyStone");
-			Tap("EtcButton");	// 20 or older
-			Tap("YesButton");
+			Flow.Tap("BtnMenuShop");
+			Flow.Tap("BtnPurchase");
+			Flow.Tap("25/BuyStone");
+			Flow.Tap("EtcButton");	// 20 or older
+			Flow.Tap("YesButton");
 			Game.Until(() => Popup().StartsWith("購入エラー"), 10, "the billing's answer");
 			Game.Until(() => Scalar(server.Db, "SELECT SUM(price) FROM t_purchase_records WHERE user_id = 1") == 0, 10, "the record closed");
 			Assert.Equal(0, Scalar(Girls, "SELECT paid_magic_stone FROM t_users"));
 			Assert.Equal(0, Scalar(server.Db, "SELECT paid_magic_stone FROM t_users WHERE id = 1"));
-			Tap("NoButton");
+			Flow.Tap("NoButton");
 
 			iabWrapper.SetNextPurchasePaid();
-			Tap("25/BuyStone");
-			Tap("EtcButton");
-			Tap("YesButton");
+			Flow.Tap("25/BuyStone");
+			Flow.Tap("EtcButton");
+			Flow.Tap("YesButton");
 			Game.Until(() => Popup().StartsWith("購入完了"), 10, "the purchase");
 			Assert.Equal(25, Scalar(Girls, "SELECT paid_magic_stone FROM t_users"));
 			Assert.Equal(25, Scalar(server.Db, "SELECT paid_magic_stone FROM t_users WHERE id = 1"));
 			Assert.Equal(500, Scalar(server.Db, "SELECT SUM(price) FROM t_purchase_records WHERE user_id = 1"));
-			Tap("NoButton");
+			Flow.Tap("NoButton");
 
 			int asked = iabWrapper.requested.Count;
-			Tap("125/BuyStone");	// 2,100 yen: over the 2,000 a month of the under-16s
-			Tap("NoButton");
-			Tap("YesButton");
-			Tap("YesButton");
+			Flow.Tap("125/BuyStone");	// 2,100 yen: over the 2,000 a month of the under-16s
+			Flow.Tap("NoButton");
+			Flow.Tap("YesButton");
+			Flow.Tap("YesButton");
 			Assert.Equal("購入限度額を超えました。", Popup().Trim('|'));
 			Assert.Equal(asked, iabWrapper.requested.Count);
 		}
@@ -125,9 +117,9 @@ public class ShopTests
 		using (var server = new Server()) {
 			AtHome(server, "UPDATE t_users SET magic_stone = 7 WHERE id = 1;");
 			long max = Scalar(Girls, "SELECT gun_box_max FROM t_user_params");
-			Tap("BtnMenuShop");
-			Tap("BtnExpand");
-			Tap("YesButton");
+			Flow.Tap("BtnMenuShop");
+			Flow.Tap("BtnExpand");
+			Flow.Tap("YesButton");
 			Game.Until(() => Scalar(server.Db, "SELECT COUNT(*) FROM t_stone_consumption_records WHERE user_id = 1") == 1, 10, "the stone record");
 			Assert.Equal(max + 5, Scalar(server.Db, "SELECT gun_box_max FROM t_user_params WHERE user_id = 1"));
 			Assert.Equal(2, Scalar(server.Db, "SELECT magic_stone FROM t_users WHERE id = 1"));
@@ -144,9 +136,9 @@ public class ShopTests
 		using (var server = new Server()) {
 			AtHome(server, Presents);
 			long guns = Scalar(Girls, "SELECT COUNT(*) FROM t_guns"), coins = Scalar(Girls, "SELECT coin FROM t_user_params");
-			Tap("BtnPresentBox");
-			Tap("BtnCheckAll");
-			Tap("BtnReceive");
+			Flow.Tap("BtnPresentBox");
+			Flow.Tap("BtnCheckAll");
+			Flow.Tap("BtnReceive");
 			Game.Until(() => Popup().Contains("プレゼントを受け取りました"), 10, "the presents");
 			Assert.Equal(guns + 1, Scalar(Girls, "SELECT COUNT(*) FROM t_guns"));
 			Assert.Equal(3, Scalar(Girls, "SELECT volume FROM t_items WHERE m_items_id = 2"));
@@ -161,11 +153,11 @@ public class ShopTests
 	{
 		using (var server = new Server()) {
 			AtHome(server, Presents + "UPDATE t_user_params SET gun_box_max = 1 WHERE user_id = 1;");
-			Tap("BtnPresentBox");
-			Tap("BtnCheckAll");
-			Tap("BtnReceive");
+			Flow.Tap("BtnPresentBox");
+			Flow.Tap("BtnCheckAll");
+			Flow.Tap("BtnReceive");
 			Assert.StartsWith("・合成から銃を合成", Popup().Trim('|'));
-			Tap("NoButton");
+			Flow.Tap("NoButton");
 			Game.Until(() => Popup().Contains("プレゼントを受け取りました"), 10, "the other presents");
 			Assert.Equal(1, Scalar(Girls, "SELECT COUNT(*) FROM t_guns"));
 			Assert.Equal(1, Scalar(server.Db, "SELECT COUNT(*) FROM t_present_box_items WHERE user_id = 1 AND receipt_flg = 0 AND item_type = 1"));

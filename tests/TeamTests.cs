@@ -32,22 +32,13 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 		Flow.ServerExec(s, Stock);
 		Flow.Migrate(s, new[] { "123456", "ABCD2345" });
 		Flow.ToHome();
-		Tap("NewsWindow(Clone)/BtnClose");
-		Tap("NoButton");	// the login bonus notice
+		Flow.Tap("NewsWindow(Clone)/BtnClose");
+		Flow.Tap("NoButton");	// the login bonus notice
 	}
 
 	static long Value(Server s, string sql) => Convert.ToInt64(Flow.ServerScalar(s, sql));
 
 	static string Popup() => string.Join("|", AlertViewCtrl.Instance.messageText.Select(t => t.text));
-
-	// A tap; NAME#N is the N-th object of that name.
-	internal static void Tap(string name)
-	{
-		Flow.Until(() => GameObject.Find(name.Split('#')[0]) != null, name);
-		Flow.Run(0.1f);
-		Assert.True(Player.Tap(name), name);
-		Flow.Run(0.5f);
-	}
 
 	// A finger on from, held (a long press), moved onto to and lifted.
 	internal static void Drag(string from, string to)
@@ -59,15 +50,15 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 
 	static void TeamEdit()
 	{
-		Tap("BtnMenuTeam");
+		Flow.Tap("BtnMenuTeam");
 		Flow.Until(() => GameObject.Find("haveMember/CharacterFrame") != null, "team edit");
 	}
 
 	// Back, and yes to saving: team-edit-update, then the home menu.
 	static void SaveTeam()
 	{
-		Tap("Header/BackBtn");
-		Tap("YesButton");
+		Flow.Tap("Header/BackBtn");
+		Flow.Tap("YesButton");
 		Flow.Until(() => GameObject.Find("HomeMenu") != null, "team saved");
 	}
 
@@ -98,10 +89,10 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 		using (var s = new Server()) {
 			Home(s);
 			TeamEdit();
-			Tap("info#1");
-			Tap("BtnGun");
-			Tap("GunIcon(Clone)#2");	// her handguns: 1 (equipped), 14, 15, 16, 17
-			Tap("Header/BackBtn");
+			Flow.Tap("info#1");
+			Flow.Tap("BtnGun");
+			Flow.Tap("GunIcon(Clone)#2");	// her handguns: 1 (equipped), 14, 15, 16, 17
+			Flow.Tap("Header/BackBtn");
 			Flow.Until(() => (int)Flow.Local("SELECT t_guns_id FROM t_characters WHERE id = 1").Rows[0]["t_guns_id"] == 14, "gun saved");
 			Assert.Equal(14, Value(s, "SELECT t_guns_id FROM t_characters WHERE id = 1"));
 		}
@@ -112,17 +103,17 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 	{
 		using (var s = new Server()) {
 			Home(s);
-			Tap("BtnMenuComposition");
-			Tap("BtnGirlsPowerUp");
-			Tap("1");
-			Tap("BtnHexagon");
-			Tap("BtnItemIcon#7");	// 500 exp (and love)
-			Tap("BtnItemIcon#13");	// 100 love
-			Tap("BtnOK");
-			Tap("BtnPowerUp");
+			Flow.Tap("BtnMenuComposition");
+			Flow.Tap("BtnGirlsPowerUp");
+			Flow.Tap("1");
+			Flow.Tap("BtnHexagon");
+			Flow.Tap("BtnItemIcon#7");	// 500 exp (and love)
+			Flow.Tap("BtnItemIcon#13");	// 100 love
+			Flow.Tap("BtnOK");
+			Flow.Tap("BtnPowerUp");
 			Flow.Until(() => Popup().Contains("サイドミッション解放"), "side story alert");
-			Tap("NoButton");
-			Tap("GirlsUnionResult");
+			Flow.Tap("NoButton");
+			Flow.Tap("GirlsUnionResult");
 			Assert.Null(GameObject.Find("GirlsUnionResult"));
 			Assert.Equal(11, Value(s, "SELECT level FROM t_characters WHERE id = 1"));	// 500 exp: level 10 (500) -> 11
 			Assert.Equal(12, Value(s, "SELECT love_level FROM t_characters WHERE id = 1"));	// 170 + 600: 9 -> 12
@@ -136,15 +127,15 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 	{
 		using (var s = new Server()) {
 			Home(s);
-			Tap("BtnMenuComposition");
-			Tap("BtnGunsUnion");
-			Tap("BtnGunIcon#1");	// gun 1, a level 10 handgun
-			Tap("BtnHexagon");
-			foreach (int i in new[] { 6, 7, 8 }) Tap("BtnGunIcon#" + i);	// guns 15-17, the same handgun
-			Tap("BtnOK");
+			Flow.Tap("BtnMenuComposition");
+			Flow.Tap("BtnGunsUnion");
+			Flow.Tap("BtnGunIcon#1");	// gun 1, a level 10 handgun
+			Flow.Tap("BtnHexagon");
+			foreach (int i in new[] { 6, 7, 8 }) Flow.Tap("BtnGunIcon#" + i);	// guns 15-17, the same handgun
+			Flow.Tap("BtnOK");
 			Assert.Equal("300", GameObject.Find("GunsUnionItemSelection/mCoinToSpend").GetComponent<TextMesh>().text);
-			Tap("BtnUnion");
-			Tap("YesButton");
+			Flow.Tap("BtnUnion");
+			Flow.Tap("YesButton");
 			Flow.Until(() => GameObject.Find("GunsUnionResult(Clone)") != null, "result");
 			Flow.Until(() => Value(s, "SELECT coin FROM t_user_params WHERE user_id = 1") == 700, "coins spent");
 			Assert.Equal(3, Value(s, "SELECT COUNT(*) FROM t_guns WHERE id IN (15, 16, 17) AND disabled = 1"));
@@ -160,14 +151,14 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 	{
 		using (var s = new Server()) {
 			Home(s);
-			Tap("BtnMenuOthers");
-			Tap("BtnGunList");
-			Tap("BtnBuy");
-			Tap("GunIcon(Clone)#9");
-			Tap("GunIcon(Clone)#10");
-			Tap("BtnBuy");
+			Flow.Tap("BtnMenuOthers");
+			Flow.Tap("BtnGunList");
+			Flow.Tap("BtnBuy");
+			Flow.Tap("GunIcon(Clone)#9");
+			Flow.Tap("GunIcon(Clone)#10");
+			Flow.Tap("BtnBuy");
 			Assert.Equal("2", AlertViewCtrl.Instance.SellNum.text);
-			Tap("YesButton");
+			Flow.Tap("YesButton");
 			Flow.Until(() => Value(s, "SELECT COUNT(*) FROM t_guns WHERE id IN (18, 19) AND disabled = 1") == 2, "guns sold");
 			Assert.Equal(1200, Value(s, "SELECT coin FROM t_user_params WHERE user_id = 1"));
 		}
@@ -178,12 +169,12 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 	{
 		using (var s = new Server()) {
 			Home(s);
-			Tap("BtnMenuOthers");
-			Tap("BtnUser");
-			Tap("BtnNameChange");
+			Flow.Tap("BtnMenuOthers");
+			Flow.Tap("BtnUser");
+			Flow.Tap("BtnNameChange");
 			Flow.Type("運営です");
 			Flow.Until(() => Popup().Contains("不適切な単語"), "NG word");
-			Tap("NoButton");
+			Flow.Tap("NoButton");
 			Flow.Type("ハナコ");
 			Flow.Until(() => (string)Flow.ServerScalar(s, "SELECT name FROM t_users WHERE id = 1") == "ハナコ", "name saved");
 			Assert.Equal("ハナコ", GameObject.Find("UserOption/userName").GetComponent<TextMesh>().text);
@@ -196,9 +187,9 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 		using (var s = new Server()) {
 			Home(s);
 			TeamEdit();
-			Tap("CharaFrame(Clone)#1");	// the leader, girl 1: out
-			Tap("RemoveBtn");
-			Tap("YesButton");
+			Flow.Tap("CharaFrame(Clone)#1");	// the leader, girl 1: out
+			Flow.Tap("RemoveBtn");
+			Flow.Tap("YesButton");
 			Drag("CharacterFrame#1", "CharaFrame(Clone)#3");	// back in, girls 2 and 3 too: full
 			Drag("CharacterFrame#3", "CharaFrame(Clone)#4");
 			Drag("CharacterFrame#4", "CharaFrame(Clone)#5");	// girl 4 is refused

@@ -193,16 +193,9 @@ public class TitleTests
 // (their old phone's change code stored as issue-change-code stores it), and the server's and girls.db's rows.
 public static class Flow
 {
-	// Frames (dt of game time each, at least a millisecond of real time for the server's answers) until done.
-	public static void Until(Func<bool> done, string what, float dt = 1 / 60f)
-	{
-		var clock = System.Diagnostics.Stopwatch.StartNew();
-		while (!done()) {
-			Assert.True(clock.Elapsed.TotalSeconds < 120, "timed out waiting for " + what + Where());
-			Host.Frame(dt);
-			Thread.Sleep(1);
-		}
-	}
+	// Frames (dt of game time each, at least a millisecond of real time for the server's answers) until done, for up to
+	// two minutes of real time.
+	public static void Until(Func<bool> done, string what, float dt = 1 / 60f) => Game.Until(done, 0, what, dt);
 
 	// Where the game stands: its scene and an open popup's text.
 	public static string Where()
@@ -230,9 +223,10 @@ public static class Flow
 		}
 	}
 
+	// A tap; NAME#N is the N-th object of that name.
 	public static void Tap(string name)
 	{
-		Until(() => GameObject.Find(name) != null, name);
+		Until(() => GameObject.Find(name.Split('#')[0]) != null, name);
 		Run(0.1f);
 		Assert.True(Player.Tap(name), name);
 		Run(0.5f);

@@ -202,7 +202,7 @@ public class TutorialTests
 			Read("teamGunChangeSelect");
 			Flow.Tap("BtnGun");
 			Read("teamGunChangeOkBack");
-			TeamTests.Tap("GunIcon(Clone)#2");	// gun 7, the one she is not holding
+			Flow.Tap("GunIcon(Clone)#2");	// gun 7, the one she is not holding
 			Read("teamGunComplete");
 			Flow.Tap("Header/BackBtn");
 			Read("teamCostumeChangeButton");
@@ -232,12 +232,12 @@ public class TutorialTests
 			TeamTests.Drag("CharaFrame(Clone)#3", "CharaFrame(Clone)#5");	// and on to slot 4
 			Read("teamLeaderSelectGirl");
 			Read("teamLeaderIcon");
-			TeamTests.Tap("CharaFrame(Clone)#5");
+			Flow.Tap("CharaFrame(Clone)#5");
 			Read("teamLeaderComplete");
 			Flow.Tap("LeaderBtn");
 			Read("teamRemoveMemberSelectGirl");
 			Read("teamRemoveMemberIcon");
-			TeamTests.Tap("CharaFrame(Clone)#1");	// girl 1, no longer the leader
+			Flow.Tap("CharaFrame(Clone)#1");	// girl 1, no longer the leader
 			Read("teamRemoveMemberIconConfirm");
 			Flow.Tap("RemoveBtn");
 			Read("teamRemoveMemberComplete");
