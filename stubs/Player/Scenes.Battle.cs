@@ -183,7 +183,7 @@ public static partial class Scenes
 			Child("Particle System", item.transform).AddComponent<ParticleSystem>();
 			Item it = item.AddComponent<Item>();
 			it._ItemSprite = Sprites("item", 4);
-			it.sounds = Kit.Clips("ItemGet", 4);
+			it.sounds = Clips("ItemGet", 4);
 			it._itemGetSound = Kit.SoundPrefab("ItemGetSound", true);
 		});
 
@@ -270,7 +270,7 @@ public static partial class Scenes
 			frame.frameSprites = Kit.Sprite("FrameSprites", f.transform);
 			frame.frameSprites.AddComponent<Animator>();
 			frame._frameSound = Kit.SoundPrefab("FrameSound", true);
-			frame.sounds = Kit.Clips("Frame", 6);
+			frame.sounds = Clips("Frame", 6);
 			frame._hitFrameEffect = Kit.Prefab("HitFrame", e => e.AddComponent<SpriteRenderer>());
 		});
 		skill._battleGirlCtrl = girl;
@@ -415,8 +415,6 @@ public static partial class Scenes
 
 		public static GameObject[] SpriteObjects(string name, int n, Transform parent) =>
 			Array.ConvertAll(Many<SpriteRenderer>(name, n, parent), r => r.gameObject);
-
-		public static AudioClip[] Clips(string name, int n) => Scenes.Clips(name, n);
 
 		public static GameObject Camera(string name, Transform parent, bool main)
 		{

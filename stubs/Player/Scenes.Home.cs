@@ -19,7 +19,7 @@ public static partial class Scenes
 		home._BtnGetMenu.transform.position = new Vector3(6, -4.4f, -5);
 		home._HomeMenu = HomeMenu();
 		home.BackGroundSprite = new[] { new Sprite { name = "HomeBackground" }, new Sprite { name = "MenuBackground" },
-			new Sprite { name = "Background2" }, new Sprite { name = "Background3" } };
+			new Sprite { name = "Background2" }, new Sprite { name = "Background3" }, new Sprite { name = "FriendBackground" } };
 		HomeBattlePath(home);
 		HomeShop(home);
 		HomeTeam(home);

@@ -104,7 +104,7 @@ public static partial class Scenes
 		});
 		menu._BtnArrow = Kit.Prefab("BtnArrow", p => Button(p, null));
 		menu.FRIEND_GUIDE = Kit.Prefab("FriendGuide", p => p.AddComponent<SpriteRenderer>());
-		menu.ViewCharacterData = CharacterView();
+		menu.ViewCharacterData = TeamParts.CharacterInfo("ViewCharacter");
 		return Host.Prefab(root);
 	}
 

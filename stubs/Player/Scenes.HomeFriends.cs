@@ -7,18 +7,13 @@ public static partial class Scenes
 	static partial void HomeFriends(Sc03HomeViewCtrl home)
 	{
 		home._FriendMenu = FriendList();
-		// The friend menu's background is the fifth (FriendListMenuCtrl.init).
-		if (home.BackGroundSprite.Length < 5) {
-			System.Array.Resize(ref home.BackGroundSprite, 5);
-			home.BackGroundSprite[4] = new Sprite { name = "FriendBackground" };
-		}
 	}
 
 	// The Others menu's code-entry windows (the Others menu's builder calls this).
 	public static void OtherWindows(OtherMenuCtrl other)
 	{
-		if (other._SerialCode == null) other._SerialCode = MenuWindow("windowSerialCode", "SendCode");
-		if (other._DeviceCode == null) other._DeviceCode = MenuWindow("windowDeviceChange", "SendCode");
+		other._SerialCode = MenuWindow("windowSerialCode", "SendCode");
+		other._DeviceCode = MenuWindow("windowDeviceChange", "SendCode");
 	}
 
 	// A menuWindowCtrl prefab; its BtnObj button calls action<btnAction>, InputFiled opens the keyboard (both hidden
@@ -63,7 +58,7 @@ public static partial class Scenes
 		list.mFriendListCount.AddComponent<TextMesh>();
 		list._BtnFriend = FriendButton();
 		list._FriendInvite = FriendInvite();
-		list.ViewCharacter = CharacterView();
+		list.ViewCharacter = TeamParts.CharacterInfo("ViewCharacter");
 		list.FriendViewObj = Child("FriendViewObj", root.transform);
 		list._fadeInRight = list._fadeInLeft = new GameObject[0];
 		return Host.Prefab(root);
@@ -106,27 +101,5 @@ public static partial class Scenes
 			Button(Child(buttons[i], root.transform), root).transform.localPosition = new Vector3(2 * i - 3, -3, -1);
 		Fill(root.AddComponent<FriendInviteCtrl>());
 		return Host.Prefab(root);
-	}
-
-	// A girl's detail view (TeamCharacterView with her stats, gun and costume panels).
-	public static GameObject CharacterView()
-	{
-		GameObject root = PrefabRoot("ViewCharacter");
-		TeamCharacterView view = root.AddComponent<TeamCharacterView>();
-		view.setGun = Child("GunData", root.transform).AddComponent<SetGunData>();
-		view.setGun.LIMIT_SPRITE = Sprites("limit", 2);
-		view.setCos = Child("CostumeData", root.transform).AddComponent<SetCostumeData>();
-		view.setCos.TYPE_SPRITE = Sprites("type", 5);
-		view.setCos.RARITY_SPRITE = Sprites("rarity", 3);
-		view.setCharacter = Child("CharacterData", root.transform).AddComponent<SetCharacterData>();
-		view.setCharacter.NAME_SPRITE = Sprites("name", 6);
-		view.setCharacter.LOVE_SPRITE = Sprites("love", 3);
-		view.setCharacter.gunData = Fill(view.setGun);
-		view.setCharacter.cosData = Fill(view.setCos);
-		Fill(view.setCharacter);
-		view.cosBtn = Child("BtnCos", root.transform);
-		view.gunBtn = Child("BtnGun", root.transform);
-		Fill(view);
-		return Kit.Done(root);
 	}
 }

@@ -53,7 +53,7 @@ public static partial class Scenes
 		OtherMenuCtrl other = root.AddComponent<OtherMenuCtrl>();
 		string[] buttons = { "BtnMemoryList", "BtnUser", "BtnCharacterList", "BtnCosList", "BtnGunList", "BtnHelp",
 			"BtnSerial", "BtnDevice", "BtnSupport", "BtnPolicy", "BtnNews", "BtnCredit" };
-		for (int i = 0; i < buttons.Length; i++) PutAt(Button(Child(buttons[i], root.transform), root), 2 * (i % 3) - 2, 3 - 1.5f * (i / 3));
+		for (int i = 0; i < buttons.Length; i++) At(Button(Child(buttons[i], root.transform), root), 2 * (i % 3) - 2, 3 - 1.5f * (i / 3));
 		other._SubViewBox = Child("SubViewBox", root.transform);
 		other._HeaderObj = Header(PrefabRoot("Header"), false);
 		other.menuLogoSprite = Sprites("menuLogo", 8);
@@ -62,8 +62,7 @@ public static partial class Scenes
 		other._SuportObj = MenuWindow("SupportWindow", "BtnMail");
 		other._PolicyWindow = Policy();
 		other._Credit = Credit();
-		HomeMenuCtrl homeMenu = home._HomeMenu != null ? home._HomeMenu.GetComponent<HomeMenuCtrl>() : null;
-		if (homeMenu != null) other._News = homeMenu._NewsWindow;
+		other._News = home._HomeMenu.GetComponent<HomeMenuCtrl>()._NewsWindow;
 		OtherWindows(other);
 		OtherLists(other);
 		other._fadeInRight = other._fadeInLeft = new GameObject[0];
@@ -77,8 +76,8 @@ public static partial class Scenes
 		root.AddComponent<StoryPositionScaleManager>();
 		StoryCtrl story = root.AddComponent<StoryCtrl>();
 		story._BtnScreen = Button(Child("BtnScreen", root.transform), root);
-		PutAt(Button(Child("BtnSkip", root.transform), root), 2, 4);
-		story._BtnBranchGroup = PutAt(Child("BtnBranchGroup", root.transform), -1, -2);
+		At(Button(Child("BtnSkip", root.transform), root), 2, 4);
+		story._BtnBranchGroup = At(Child("BtnBranchGroup", root.transform), -1, -2);
 		story._BtnBranchGroup.AddComponent<BRGrid>();
 		GameObject branch = PrefabRoot("BtnBranch");
 		Child("Label", branch.transform).AddComponent<TextMesh>();
@@ -93,16 +92,16 @@ public static partial class Scenes
 		GameObject root = PrefabRoot("MemoryList");
 		MemoriesMenuCtrl memories = root.AddComponent<MemoriesMenuCtrl>();
 		memories._MissionListBox = Child("MittionListBox", root.transform);
-		memories.ArrowRight = PutAt(Button(Child("BtnRight", root.transform), root), 5, -4);
-		memories.ArrowLeft = PutAt(Button(Child("BtnLeft", root.transform), root), -5, -4);
+		memories.ArrowRight = At(Button(Child("BtnRight", root.transform), root), 5, -4);
+		memories.ArrowLeft = At(Button(Child("BtnLeft", root.transform), root), -5, -4);
 		memories._MissionButton = TextButton(PrefabRoot("BtnChapter"), 1).AddComponent<ChapterButtonCtrl>().gameObject;
 		GameObject window = PrefabRoot("MemoryWindow");
 		MemoryWindowCtrl w = window.AddComponent<MemoryWindowCtrl>();
 		w.memoryButton = TextButton(PrefabRoot("BtnScenario"), 2).AddComponent<scenarioButtonCtrl>().gameObject;
 		w._Story = story;
-		w.ArrowRight = PutAt(Button(Child("ArrowRight", window.transform), window), 5, -4.5f);
-		w.ArrowLeft = PutAt(Button(Child("ArrowLeft", window.transform), window), -5, -4.5f);
-		PutAt(Button(Child("CloseWindow", window.transform), window), 5, 4);
+		w.ArrowRight = At(Button(Child("ArrowRight", window.transform), window), 5, -4.5f);
+		w.ArrowLeft = At(Button(Child("ArrowLeft", window.transform), window), -5, -4.5f);
+		At(Button(Child("CloseWindow", window.transform), window), 5, 4);
 		memories.MissionWindow = Host.Prefab(window);
 		Host.Prefab(memories._MissionButton);
 		Host.Prefab(w.memoryButton);
@@ -122,8 +121,8 @@ public static partial class Scenes
 	{
 		GameObject root = PrefabRoot("HelpMenu");
 		HelpCtrl help = root.AddComponent<HelpCtrl>();
-		help.rightArrow = PutAt(Button(Child("RightArrow", root.transform), root), 5, -4.5f);
-		help.leftArrow = PutAt(Button(Child("LeftArrow", root.transform), root), -5, -4.5f);
+		help.rightArrow = At(Button(Child("RightArrow", root.transform), root), 5, -4.5f);
+		help.leftArrow = At(Button(Child("LeftArrow", root.transform), root), -5, -4.5f);
 		GameObject icon = Button(PrefabRoot("ViewHelp"), null, "ViewHelp");
 		HelpMenuCtrl topic = icon.AddComponent<HelpMenuCtrl>();
 		topic.BtnMessage = Child("BtnMessage", icon.transform).AddComponent<TextMesh>();

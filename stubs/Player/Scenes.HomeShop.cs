@@ -9,7 +9,7 @@ public static partial class Scenes
 		home._GachaMenuArea = GachaMenu();
 		home._ShopMenuArea = ShopMenu();
 		HomeMenuCtrl menu = home._HomeMenu.GetComponent<HomeMenuCtrl>();
-		if (menu._PresentBoxMenu == null) menu._PresentBoxMenu = PresentBoxMenu();
+		menu._PresentBoxMenu = PresentBoxMenu();
 	}
 
 	// The gacha menu: point, gun, costume and event gachas, the description, the header; its banners are the buttons.
@@ -17,11 +17,11 @@ public static partial class Scenes
 	{
 		GameObject root = PrefabRoot("GachaMenuArea");
 		GachaMenuCtrl g = root.AddComponent<GachaMenuCtrl>();
-		g.Normal = PutAt(Button(Child("BtnNormal", root.transform), root), -3, 2);
-		g.RareGunGachaSprite = PutAt(Button(Child("BtnRare", root.transform), root), 3, 2).GetComponent<SpriteRenderer>();
-		g.CostumeGachaSprite = PutAt(Button(Child("BtnRareCos", root.transform), root), -3, -1).GetComponent<SpriteRenderer>();
-		PutAt(Button(Child("BtnEvent", root.transform), root), 3, -1);
-		PutAt(Button(Child("BtnGachaDescription", root.transform), root), 0, -3);
+		g.Normal = At(Button(Child("BtnNormal", root.transform), root), -3, 2);
+		g.RareGunGachaSprite = At(Button(Child("BtnRare", root.transform), root), 3, 2).GetComponent<SpriteRenderer>();
+		g.CostumeGachaSprite = At(Button(Child("BtnRareCos", root.transform), root), -3, -1).GetComponent<SpriteRenderer>();
+		At(Button(Child("BtnEvent", root.transform), root), 3, -1);
+		At(Button(Child("BtnGachaDescription", root.transform), root), 0, -3);
 		g.NormalGunGachaSprite = g.Normal.GetComponent<SpriteRenderer>();
 		g._Header = Header(PrefabRoot("Header"), false);
 		g._GachaDescription = PolicyWindow();
@@ -36,7 +36,7 @@ public static partial class Scenes
 	{
 		GameObject root = PrefabRoot("GachaSingle");
 		GachaSingleCtrl s = root.AddComponent<GachaSingleCtrl>();
-		s.BtnOK = PutAt(Button(Child("BtnMenuTouch", root.transform), root), 6, -4);
+		s.BtnOK = At(Button(Child("BtnMenuTouch", root.transform), root), 6, -4);
 		s.BtnOK.GetComponent<BoxCollider>().center = new Vector3(0, 0, -10);	// over the home's get-menu button there
 		s.go = Child("go", root.transform);
 		s.go.AddComponent<SpriteRenderer>();
@@ -45,18 +45,18 @@ public static partial class Scenes
 		s.exproSprite = Child("exproSprite", root.transform);
 		s.exproSprite.AddComponent<Animator>();
 		s.GachaRareText = Many<GameObject>("GachaRareText", 3, root.transform);
-		s.getRarity = SpriteSet("getRarity", 3);
-		s.stoneBroken = SpriteSet("stoneBroken", 9);
+		s.getRarity = Sprites("getRarity", 3);
+		s.stoneBroken = Sprites("stoneBroken", 9);
 		s.BeamSprite = Child("BeamSprite", root.transform).AddComponent<SpriteAnimation>();
 		s.ExploadSprite = Child("ExploadSprite", root.transform).AddComponent<SpriteAnimation>();
 		s.ExploadSpriteLeft = Child("ExploadSpriteLeft", root.transform).AddComponent<SpriteAnimation>();
 		s._gachaAction = GachaAction(root, s);
 		SetGunData gun = ResultView("GunView", "GunData").AddComponent<SetGunData>();
-		gun.LIMIT_SPRITE = SpriteSet("LIMIT_SPRITE", 2);
+		gun.LIMIT_SPRITE = Sprites("LIMIT_SPRITE", 2);
 		s.viewGun = Host.Prefab(Fill(gun).transform.parent.gameObject);
 		SetCostumeData cos = ResultView("CosView", "CosData").AddComponent<SetCostumeData>();
-		cos.TYPE_SPRITE = SpriteSet("TYPE_SPRITE", 5);
-		cos.RARITY_SPRITE = SpriteSet("RARITY_SPRITE", 3);
+		cos.TYPE_SPRITE = Sprites("TYPE_SPRITE", 5);
+		cos.RARITY_SPRITE = Sprites("RARITY_SPRITE", 3);
 		s.cosView = Host.Prefab(Fill(cos).transform.parent.gameObject);
 		Fill(s);
 		return Host.Prefab(root);
@@ -98,7 +98,7 @@ public static partial class Scenes
 	static GameObject Header(GameObject root, bool part)
 	{
 		root.AddComponent<MenuHeaderScript>();
-		PutAt(Button(Child("BackBtn", root.transform), root), -5, 5);
+		At(Button(Child("BackBtn", root.transform), root), 4.5f, 4.5f, -2);
 		Fill(root.GetComponent<MenuHeaderScript>());
 		return part ? root : Host.Prefab(root);
 	}
@@ -110,7 +110,7 @@ public static partial class Scenes
 		ShopMenuCtrl shop = root.AddComponent<ShopMenuCtrl>();
 		shop.ShopMainButton = Child("ShopMainButton", root.transform);
 		string[] buttons = { "BtnPurchase", "BtnExpand", "BtnFriendExpand", "BtnRecover" };
-		for (int i = 0; i < buttons.Length; i++) PutAt(Button(Child(buttons[i], shop.ShopMainButton.transform), root), 0, 3 - 2 * i);
+		for (int i = 0; i < buttons.Length; i++) At(Button(Child(buttons[i], shop.ShopMainButton.transform), root), 0, 3 - 2 * i);
 		shop.Header = Header(Child("Header", root.transform), true).GetComponent<MenuHeaderScript>();
 		GameObject purchase = PrefabRoot("purchaseCtrl");
 		purchase.AddComponent<PurchasesCtr>();
@@ -150,27 +150,20 @@ public static partial class Scenes
 		p.presentContainer.AddComponent<BoxCollider>().center = new Vector3(0, 0, 1);
 		p.presentContainer.AddComponent<BtnScrollCtrl>();
 		string[] buttons = { "BtnCheckAll", "BtnRemoveCheck", "BtnReceive", "BtnBack" };
-		for (int i = 0; i < buttons.Length; i++) PutAt(Button(Child(buttons[i], root.transform), root), 5, 3 - 2 * i);
+		for (int i = 0; i < buttons.Length; i++) At(Button(Child(buttons[i], root.transform), root), 5, 3 - 2 * i);
 		GameObject row = PrefabRoot("BtnPresent");
 		Button(row, null);
 		BtnPresentCtrl b = row.AddComponent<BtnPresentCtrl>();
-		b.ITEM_SPRITES = SpriteSet("ITEM_SPRITES", 9);
+		b.ITEM_SPRITES = Sprites("ITEM_SPRITES", 9);
 		Fill(b);
 		p._BtnPresentBox = Host.Prefab(row);
 		Fill(p);
 		return Host.Prefab(root);
 	}
 
-	static GameObject PutAt(GameObject go, float x, float y)
+	static GameObject At(GameObject go, float x, float y, float z = 0)
 	{
-		go.transform.localPosition = new Vector3(x, y, 0);
+		go.transform.localPosition = new Vector3(x, y, z);
 		return go;
-	}
-
-	static Sprite[] SpriteSet(string name, int n)
-	{
-		var sprites = new Sprite[n];
-		for (int i = 0; i < n; i++) sprites[i] = new Sprite { name = name + i };
-		return sprites;
 	}
 }

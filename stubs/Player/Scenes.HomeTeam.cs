@@ -10,13 +10,13 @@ public static partial class Scenes
 		home._EvoluctionMenu = TeamParts.Composition();
 	}
 
-	// The Others menu's list and option prefabs, where its prefab leaves them unset.
+	// The Others menu's list and option prefabs.
 	public static void OtherLists(OtherMenuCtrl other)
 	{
-		if (other._characterList == null) other._characterList = TeamParts.CharacterList();
-		if (other._CosList == null) other._CosList = TeamParts.CosList();
-		if (other._GunList == null) other._GunList = TeamParts.GunList();
-		if (other._UserOption == null) other._UserOption = TeamParts.UserOption();
+		other._characterList = TeamParts.CharacterList();
+		other._CosList = TeamParts.CosList();
+		other._GunList = TeamParts.GunList();
+		other._UserOption = TeamParts.UserOption();
 	}
 
 	static class TeamParts
@@ -32,12 +32,12 @@ public static partial class Scenes
 			t.haveMember.AddComponent<ScrollObjCtrl>().distance = 2.75f;
 			t.TeamPositionCtrl = TeamPosition();
 			t.CharacterFrame = MemberFrame();
-			t.HeaderObj = Header("Header");
+			t.HeaderObj = Header(PrefabRoot("Header"), false);
 			t.FlickCtrl = At(Child("FlickCtrl", root.transform), 0, 4);
 			t.FlickCtrl.AddComponent<BoxCollider>().size = new Vector3(6, 1.5f, 1);
 			t.FlickCtrl.AddComponent<FlickCtrl>()._RecvObject = root;
 			t.sceneName = Sprites("scene", 4);
-			t.ViewCharacterData = CharacterInfo();
+			t.ViewCharacterData = CharacterInfo("CharacterInfo");
 			t.ScnarioRoom = Host.Prefab(PrefabRoot("ScenarioRoom"));
 			t.WeaponGunList = GunWeaponList();
 			t.WeaponCosList = CosWeaponList();
@@ -105,21 +105,12 @@ public static partial class Scenes
 			return Host.Prefab(root);
 		}
 
-		// A menu header (MenuHeaderScript) whose BackBtn calls actionBackBtn on the menu that made it.
-		static GameObject Header(string name)
+		// A girl's detail (TeamCharacterView): stats, gun and costume panels, and the buttons that open the gun list
+		// (BtnGun), the costume list (BtnCos), her scenario room and her union; the friend and helper views remove
+		// the buttons they do not use.
+		public static GameObject CharacterInfo(string name)
 		{
 			GameObject root = PrefabRoot(name);
-			MenuHeaderScript h = root.AddComponent<MenuHeaderScript>();
-			At(Button(Child("BackBtn", root.transform), root), 4.5f, 4.5f, -2);
-			FillBut(h, "_callObj");
-			return Host.Prefab(root);
-		}
-
-		// A girl's detail from team edit (TeamCharacterView): stats, gun and costume panels, and the buttons that open
-		// the gun list (BtnGun), the costume list (BtnCos), her scenario room and her union.
-		static GameObject CharacterInfo()
-		{
-			GameObject root = PrefabRoot("CharacterInfo");
 			TeamCharacterView v = root.AddComponent<TeamCharacterView>();
 			v.setGun = GunPanel(root.transform);
 			v.setCos = CosPanel(root.transform);
@@ -277,7 +268,7 @@ public static partial class Scenes
 			s.BTN_GIRL_CHANGE = At(Button(Child("BtnChangeGirl", root.transform), root), -2, -4);
 			s.BTN_POWER_UP = At(Button(Child("BtnPowerUp", root.transform), root), 2, -4);
 			At(Button(Child("BtnHexagon", root.transform), root), 0, 0);
-			s._ItemSprite = Host.Prefab(Sprite(PrefabRoot("ItemSprite")));
+			s._ItemSprite = Kit.Prefab("ItemSprite", p => p.AddComponent<SpriteRenderer>());
 			s.POWER_UP_ITEM_SPRITES = Sprites("item", 9);
 			s.GIRLS_UNION_RESULT = GirlsResult();
 			s._MaterialSelectionMenu = GirlsMaterialSelection();
@@ -300,7 +291,7 @@ public static partial class Scenes
 			root.transform.position = new Vector3(0, 0, -5);
 			Button(root, null).GetComponent<BoxCollider>().size = new Vector3(10, 10, 1);
 			GirlUnionResultCtrl r = root.AddComponent<GirlUnionResultCtrl>();
-			r._baseCharacter = Sprite(Child("baseCharacter", root.transform));
+			r._baseCharacter = Kit.Sprite("baseCharacter", root.transform);
 			Fill(r);
 			return Host.Prefab(root);
 		}
@@ -414,9 +405,9 @@ public static partial class Scenes
 		// A gun's picture with its level (ItemLevel) and type (ItemGunType), as the union menu finds them.
 		static GameObject GunSprite(GameObject go)
 		{
-			Sprite(go);
+			go.AddComponent<SpriteRenderer>();
 			Child("ItemLevel", go.transform).AddComponent<BmpFontNum>().numSprite = new Sprite[10];
-			Sprite(Child("ItemGunType", go.transform));
+			Kit.Sprite("ItemGunType", go.transform);
 			return go;
 		}
 
@@ -426,7 +417,7 @@ public static partial class Scenes
 			root.transform.position = new Vector3(0, 0, -5);
 			Button(root, null).GetComponent<BoxCollider>().size = new Vector3(10, 10, 1);
 			GunUnionResultCtrl r = root.AddComponent<GunUnionResultCtrl>();
-			r.mTarget = Sprite(Child("Target", root.transform));
+			r.mTarget = Kit.Sprite("Target", root.transform);
 			Fill(r);
 			return Host.Prefab(root);
 		}
@@ -452,7 +443,7 @@ public static partial class Scenes
 			v.loveSprite = Sprites("love", 3);
 			v.charaName = Sprites("name", 6);
 			v.ViewWindow = Many<GameObject>("ViewWindow", 2, root.transform);
-			v.Character = Sprite(Child("Character", root.transform)).AddComponent<MainCharacterSpriteCtrl>();
+			v.Character = Kit.Sprite("Character", root.transform).AddComponent<MainCharacterSpriteCtrl>();
 			v.Character.shadowSprites = Sprites("shadow", 6);
 			Fill(v.Character);
 			At(Button(Child("BtnLeft", root.transform), root), -2, -4);
@@ -516,18 +507,6 @@ public static partial class Scenes
 			At(Button(Child("BtnCommentChange", root.transform), root), 2, 0);
 			Fill(u);
 			return Host.Prefab(root);
-		}
-
-		static GameObject At(GameObject go, float x, float y, float z = 0)
-		{
-			go.transform.localPosition = new Vector3(x, y, z);
-			return go;
-		}
-
-		static GameObject Sprite(GameObject go)
-		{
-			go.AddComponent<SpriteRenderer>();
-			return go;
 		}
 
 		// Fill, leaving empty the named object fields that the code sets at run time.
