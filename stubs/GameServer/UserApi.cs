@@ -57,7 +57,7 @@ static partial class Server
 				.Concat(Rows("SELECT DISTINCT folder FROM m_asset_files ORDER BY folder").Select(f => ((Dictionary<string, object>)f)["folder"])
 					.Select(f => (object)new Dictionary<string, object> { { "type", "3" }, { "server_path", f }, { "local_path", f } })).ToList();
 		};
-		Api["update-management/update-table-difference"] = Api["update-management/update-table"] = r =>
+		Api["update-management/update-table-difference"] = r =>
 			(r.Str("names") ?? "").Split(',').Where(MasterTables.Contains).Select(t => (object)Table(t, Rows("SELECT * FROM " + t))).ToList();
 
 		// After login: the player's params and friends, and the presents newer than the client's newest (itemNo).

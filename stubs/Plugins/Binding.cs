@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class Binding
 {
-	// The version name of the installed build; a test may set another to play an app update.
+	// The version name of the installed build.
 	public static string versionName = "1.0.0";
 
 	public string GetVersionName(GameObject caller)

@@ -1,4 +1,4 @@
-// Stands in for the native dialog plug-in (DialogManager): dialogs are recorded; the host answers them with DialogManager.Answer.
+// Stands in for the native dialog plug-in (DialogManager): dialogs are recorded.
 using System;
 using System.Collections.Generic;
 
@@ -38,16 +38,5 @@ public class DialogManager
 		open.Add(new Dialog { id = ++lastId, title = title, message = message, select = select, callback = callback,
 			decideLabel = decide, cancelLabel = cancel, closeLabel = close });
 		return lastId;
-	}
-
-	// The user presses the decide (true) or cancel (false) button of the newest dialog; false if none is open.
-	public static bool Answer(bool decide)
-	{
-		List<Dialog> open = Instance.open;
-		if (open.Count == 0) return false;
-		Dialog d = open[open.Count - 1];
-		open.RemoveAt(open.Count - 1);
-		if (d.callback != null) d.callback(decide);
-		return true;
 	}
 }

@@ -7,7 +7,6 @@ public static class iabWrapper
 	public delegate void cbFunc(object[] ret);
 
 	public static readonly List<string> requested = new List<string>();  // skus asked for
-	public static readonly List<string> consumed = new List<string>();   // purchase data consumed
 	static readonly List<string> owned = new List<string>();             // paid, not yet consumed
 	static bool nextPaid;
 	static int orders;
@@ -50,9 +49,7 @@ public static class iabWrapper
 
 	public static void consume_inapp(string purchaseData, string signature, cbFunc cb)
 	{
-		bool ok = owned.Remove(purchaseData);
-		if (ok) consumed.Add(purchaseData);
-		Answer(cb, ok);
+		Answer(cb, owned.Remove(purchaseData));
 	}
 
 	public static void dispose()

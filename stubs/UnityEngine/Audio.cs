@@ -18,7 +18,6 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) => Values[name] = value ? 1 : 0;
 		public bool GetBool(string name) => Values.TryGetValue(name, out int v) && v != 0;
 		public void SetInteger(string name, int value) => Values[name] = value;
-		public int GetInteger(string name) => Values.TryGetValue(name, out int v) ? v : 0;
 		// No state machine consumes a trigger here, so it stays set (read back with GetBool).
 		public void SetTrigger(string name) => Values[name] = 1;
 		public void Play(string stateName) => playing = stateName;

@@ -74,7 +74,6 @@ namespace UnityEngine
 			return Coroutines.Start(this, routine, methodName);
 		}
 		public void StopCoroutine(string methodName) => Coroutines.Stop(this, methodName);
-		public void StopAllCoroutines() => Coroutines.Stop(this, null);
 
 		public void Invoke(string methodName, float time) => Invokes.Add(this, methodName, time);
 	}

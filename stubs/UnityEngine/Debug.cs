@@ -19,7 +19,6 @@ namespace UnityEngine
 		public static void LogWarning(object message) => Write("WARNING: ", message);
 		public static void LogError(object message) => Write("ERROR: ", message);
 		public static void LogException(Exception exception) => Write("ERROR: ", exception);
-		public static void Break() { }
 	}
 
 	public enum Space { World = 0, Self = 1 }

@@ -46,15 +46,6 @@ namespace UnityEngine
 			for (float t = 0; t < seconds - dt * 0.001f; t += dt) Frame(dt);
 		}
 
-		public static bool RunUntil(Func<bool> done, float maxSeconds, float dt = 1 / 60f)
-		{
-			for (float t = 0; t < maxSeconds; t += dt) {
-				if (done()) return true;
-				Frame(dt);
-			}
-			return done();
-		}
-
 		// The app going to / coming back from the background: OnApplicationPause(bool) on every active object.
 		public static void ApplicationPause(bool paused) => Messages.SendToAll("OnApplicationPause", true, paused);
 

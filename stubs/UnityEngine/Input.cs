@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine: Input (mouse, touches and keys set by the host, as a finger would), Touch, TouchPhase, TouchScreenKeyboard.
+// Stand-in for UnityEngine: Input (mouse and touches set by the host, as a finger would; a phone has no keys), Touch, TouchPhase, TouchScreenKeyboard.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -24,20 +24,17 @@ namespace UnityEngine
 	{
 		static Vector3 nextMouse, mouse;
 		static bool nextPressed, pressed, wasPressed;
-		static readonly HashSet<string> nextKeys = new HashSet<string>(), keys = new HashSet<string>(), lastKeys = new HashSet<string>();
 		static Touch[] nextTouches, current = new Touch[0];
 
 		// Host side: the state from the next frame on.
 		public static void SetMouse(Vector3 screenPos, bool down) { nextMouse = screenPos; nextPressed = down; }
 		public static void SetTouches(params Touch[] touches) => nextTouches = (Touch[])touches.Clone();
-		public static void SetKey(string key, bool down) { if (down) nextKeys.Add(key.ToLowerInvariant()); else nextKeys.Remove(key.ToLowerInvariant()); }
 
 		// Start of a frame: takes what the host set. Touches not set again since the last frame go on as a finger
 		// held still: Began/Moved become Stationary, Ended/Canceled are lifted.
 		internal static void BeginFrame()
 		{
 			wasPressed = pressed; pressed = nextPressed; mouse = nextMouse;
-			lastKeys.Clear(); lastKeys.UnionWith(keys); keys.Clear(); keys.UnionWith(nextKeys);
 			if (nextTouches != null) { current = nextTouches; nextTouches = null; return; }
 			var held = new List<Touch>();
 			foreach (Touch t in current) {
@@ -58,19 +55,10 @@ namespace UnityEngine
 		public static int touchCount => current.Length;
 		public static Touch GetTouch(int index) => current[index];
 
-		public static bool GetKey(string name) => keys.Contains(name.ToLowerInvariant());
-		public static bool GetKeyDown(string name) => keys.Contains(name.ToLowerInvariant()) && !lastKeys.Contains(name.ToLowerInvariant());
-		public static bool GetKeyUp(string name) => !keys.Contains(name.ToLowerInvariant()) && lastKeys.Contains(name.ToLowerInvariant());
-
-		// Unsmoothed: the arrow/letter keys of the axis give -1, 0 or 1.
-		public static float GetAxis(string axisName)
-		{
-			switch (axisName) {
-			case "Horizontal": return (GetKey("right") || GetKey("d") ? 1 : 0) - (GetKey("left") || GetKey("a") ? 1 : 0);
-			case "Vertical": return (GetKey("up") || GetKey("w") ? 1 : 0) - (GetKey("down") || GetKey("s") ? 1 : 0);
-			default: return 0;
-			}
-		}
+		// No keyboard: no key is held and the key axes rest at 0.
+		public static bool GetKey(string name) => false;
+		public static bool GetKeyDown(string name) => false;
+		public static float GetAxis(string axisName) => 0;
 	}
 
 	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
