@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # The start: builds the game, starts the stand-in server and asset host on a loopback port, and runs the Player
-# with http_proxy pointing at it (the game's URLs stay as written). Input lines: "tap NAME", "type TEXT", "wait SECONDS".
+# with http_proxy pointing at it (the game's URLs stay as written). Input: one action a line (verbs: see README.md).
 # Usage: bash play.sh [DATA_DIR]   (default: ./playerdata; the server keeps its state in DATA_DIR/server)
 set -euo pipefail
 cd "$(dirname "$0")"

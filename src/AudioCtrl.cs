@@ -11,7 +11,13 @@ public class AudioCtrl : MonoBehaviour
 		private	static	AudioCtrl instance;
 		public	float		_PositionZ = -5f;
 		// _SE indices by purpose (Const.SE_*)
-		public static class eAudioSE { public const int Confirm = Const.SE_KETTEI, Check = Const.SE_KETTEI, Alert = Const.SE_CANCEL, GetCoin = Const.SE_ITEM_GET; }
+		public static class eAudioSE
+		{
+			public const int Confirm = Const.SE_KETTEI;
+			public const int Check = Const.SE_KETTEI;
+			public const int Alert = Const.SE_CANCEL;
+			public const int GetCoin = Const.SE_ITEM_GET;
+		}
 		//---------------------------------------------------------------------
 	
 	//Function---------------------------------------------------------------
