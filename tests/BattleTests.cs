@@ -1,10 +1,6 @@
 using System;
 using System.Collections;
-using System.Collections.Specialized;
 using System.Linq;
-using System.Net;
-using System.Text;
-using Mono.Data.Sqlite;
 using UnityEngine;
 using Xunit;
 
@@ -14,107 +10,56 @@ using Xunit;
 // on touches.
 public class BattleTests
 {
-	// A call to the server as another phone would make it ("id", id, "uuid", uuid, ...): its result list.
-	static IList Post(Server s, string path, params object[] fields)
-	{
-		var form = new NameValueCollection();
-		for (int i = 0; i < fields.Length; i += 2) form[(string)fields[i]] = fields[i + 1].ToString();
-		using (var web = new WebClient { Proxy = null }) {
-			byte[] answer = web.UploadValues("http://127.0.0.1:" + s.Port + "/game/public/" + path, form);
-			return (IList)((IDictionary)MiniJSON.Json.Deserialize(Encoding.UTF8.GetString(answer)))["result"];
-		}
-	}
-
-	static object ServerValue(Server s, string sql, params object[] args)
-	{
-		using (var c = new SqliteConnection("Data Source=" + s.Db)) {
-			c.Open();
-			using (var cmd = new SqliteCommand(sql, c)) {
-				foreach (object a in args) cmd.Parameters.Add(new SqliteParameter { Value = a });
-				return cmd.ExecuteScalar();
-			}
-		}
-	}
-
 	static DataRow Local(string sql) => new SqliteDatabase("girls.db").ExecuteQuery(sql).Rows[0];
 
 	// The other phone's account; returns the device-change id and code.
 	static string[] Account(Server s, int stamina, bool missionCleared = false)
 	{
-		var user = (IDictionary)((IList)((IDictionary)Post(s, "login/create-user", "name", "Ace")[0])["data"])[0];
+		var user = (IDictionary)((IList)((IDictionary)Flow.Post(s, "login/create-user", "name", "Ace")[0])["data"])[0];
 		object[] me = { "id", user["id"], "uuid", user["uuid"] };
 		Func<object[], object[]> with = f => me.Concat(f).ToArray();
-		Post(s, "character/character-update", with(new object[] { "characterParam", MiniJSON.Json.Serialize(Enumerable.Range(1, 6)
+		Flow.Post(s, "character/character-update", with(new object[] { "characterParam", MiniJSON.Json.Serialize(Enumerable.Range(1, 6)
 			.Select(n => new Hashtable { { "m_chara_id", n }, { "level", 1 }, { "love_level", 1 }, { "attack", 50 }, { "unlocked", 0 } }).ToList()) }));
-		Post(s, "item/item-add", with(new object[] { "itemParam", MiniJSON.Json.Serialize(Enumerable.Range(1, 9)
+		Flow.Post(s, "item/item-add", with(new object[] { "itemParam", MiniJSON.Json.Serialize(Enumerable.Range(1, 9)
 			.Select(n => new Hashtable { { "m_items_id", n }, { "volume", 1 } }).ToList()) }));
-		for (int n = 1; n <= 6; n++) Post(s, "battle/new-character", with(new object[] { "characterId", n }));
-		long id = Convert.ToInt64(user["id"]), team = (long)ServerValue(s, "SELECT MIN(id) FROM t_teams WHERE user_id = ?", id);
-		object serina = ServerValue(s, "SELECT m.id FROM t_team_members m JOIN t_characters c ON c.id = m.t_characters_id WHERE m.t_teams_id = ? AND c.m_chara_id = 2", team);
-		Post(s, "team/team-edit-update", with(new object[] { "teamMemberData", MiniJSON.Json.Serialize(new[] { new Hashtable { { "id", serina }, { "position", 7 } } }),
+		for (int n = 1; n <= 6; n++) Flow.Post(s, "battle/new-character", with(new object[] { "characterId", n }));
+		long id = Convert.ToInt64(user["id"]), team = (long)Flow.ServerScalar(s, "SELECT MIN(id) FROM t_teams WHERE user_id = ?", id);
+		object serina = Flow.ServerScalar(s, "SELECT m.id FROM t_team_members m JOIN t_characters c ON c.id = m.t_characters_id WHERE m.t_teams_id = ? AND c.m_chara_id = 2", team);
+		Flow.Post(s, "team/team-edit-update", with(new object[] { "teamMemberData", MiniJSON.Json.Serialize(new[] { new Hashtable { { "id", serina }, { "position", 7 } } }),
 			"userData", MiniJSON.Json.Serialize(new Hashtable { { "main_team_id", team }, { "magic_stone", 10 } }) }));
-		Post(s, "login/param-update", with(new object[] { "userParam", MiniJSON.Json.Serialize(new Hashtable { { "stamina", stamina } }) }));
-		for (int stage = 1; missionCleared && stage <= 2; stage++) Post(s, "stage/stage-update", with(new object[] { "stageData", MiniJSON.Json.Serialize(
+		Flow.Post(s, "login/param-update", with(new object[] { "userParam", MiniJSON.Json.Serialize(new Hashtable { { "stamina", stamina } }) }));
+		for (int stage = 1; missionCleared && stage <= 2; stage++) Flow.Post(s, "stage/stage-update", with(new object[] { "stageData", MiniJSON.Json.Serialize(
 			new Hashtable { { "m_stages_id", stage }, { "play_count", 1 }, { "clear_count", 1 }, { "is_cleared", 1 }, { "best_clear_rank", "A" } }) }));
-		var change = (IDictionary)Post(s, "user-mobile-change/issue-change-code", me)[0];
+		var change = (IDictionary)Flow.Post(s, "user-mobile-change/issue-change-code", me)[0];
 		return new[] { change["temporary_id"].ToString(), (string)change["mobile_change_code"] };
 	}
 
 	static void Until(Func<bool> done, float seconds, string what, float dt = 1 / 60f) => Game.Until(done, seconds, what, dt);
 
-	static void Tap(string name)
-	{
-		int hash = name.LastIndexOf('#');   // NAME#N: the N-th of that name
-		Until(() => hash < 0 ? GameObject.Find(name) != null
-			: Host.AllObjects().Count(g => g.activeInHierarchy && g.name == name.Substring(0, hash)) >= int.Parse(name.Substring(hash + 1)), 60, name);
-		Host.Run(0.1f);     // a button takes taps from its second frame
-		Assert.True(Player.Tap(name), name);
-		Host.Run(0.3f);
-	}
-
-	static void Type(string text)
-	{
-		Until(() => TouchScreenKeyboard.Current != null, 5, "keyboard");
-		TouchScreenKeyboard.Submit(text);
-		Host.Run(0.3f);
-	}
-
-	static string Popup() => string.Join("|", AlertViewCtrl.Instance.messageText.Select(t => t.text));
-
 	// This phone: title, the account moved in, home (first the shop, which sets up stone payments), then the map's
 	// first chapter, mission and stage.
-	static void ToStage(string[] account, bool shop, string mission = "BtnMissions")
+	static void ToStage(Server server, string[] account, bool shop, string mission = "BtnMissions")
 	{
-		Game.Start();
 		held = null;
-		Until(() => GameObject.Find("BtnDataMigration") != null, 30, "title");
-		Host.Run(1);
-		Tap("BtnDataMigration");
-		Tap("pwInputColider");
-		Type(account[0]);
-		Tap("codeInputColider");
-		Type(account[1]);
-		Tap("SendCode");
-		Tap("YesButton");
-		Until(() => PlayerPrefs.GetInt("MobileChangeFlg") == 1, 30, "the account");
-		Tap("BtnMoveHome");
+		Flow.Migrate(server, account);
+		Flow.Tap("BtnMoveHome");
 		Until(() => GameObject.Find("BtnMenuMission") != null, 120, "home");
 		Host.Run(2);
 		if (shop) {
-			Tap("BtnMenuShop");
+			Flow.Tap("BtnMenuShop");
 			Until(() => PurchasesCtr.Instance != null, 20, "shop");
 		}
 		Map();
-		Tap("BtnMap");
+		Flow.Tap("BtnMap");
 		Host.Run(1);        // each list slides in before it takes taps
-		Tap(mission);
+		Flow.Tap(mission);
 		Host.Run(1.5f);
-		Tap("BtnStages");
+		Flow.Tap("BtnStages");
 	}
 
 	static void Map()
 	{
-		Tap("BtnMenuMission");
+		Flow.Tap("BtnMenuMission");
 		Until(() => GameObject.Find("MapScene") != null && GameObject.Find("MapScene").GetComponent<MapScene>().setComplete, 60, "map");
 		Host.Run(1);
 	}
@@ -122,12 +67,12 @@ public class BattleTests
 	static void HelperAndTeamIntoBattle(bool story = false)
 	{
 		Until(() => GameObject.Find("BtnPlusOne") != null, 30, "helpers");
-		Tap("BtnPlusOne");
+		Flow.Tap("BtnPlusOne");
 		Until(() => GameObject.Find("TeamSelectMenu") != null && GameObject.Find("TeamSelectMenu").GetComponent<TeamSelectMenuCtrl>().isSetTeamData, 30, "teams");
-		Tap("start");
+		Flow.Tap("start");
 		if (story) {
 			Until(() => Application.loadedLevelName == "Sc03Home" && GameObject.Find("BtnSkip") != null, 30, "the story before the stage");
-			Tap("BtnSkip");
+			Flow.Tap("BtnSkip");
 		}
 		Until(() => Battle() != null && Battle()._teamGirlsCtrl.startFlg, 120, "the battle");
 	}
@@ -185,47 +130,47 @@ public class BattleTests
 	{
 		using (var server = new Server()) {
 			string[] account = Account(server, 9);
-			ToStage(account, true);
+			ToStage(server, account, true);
 			// J13: the helpers from get-support-leader (the two resident players); J14: the first team and start.
 			Until(() => GameObject.Find("BtnPlusOne") != null, 30, "helpers");
 			Assert.Equal(2, Host.AllObjects().Count(g => g.name == "BtnPlusOne" && g.activeInHierarchy));
 			Host.Run(1);        // the list slides in
 			Assert.True(Player.Hold("BtnPlusOne", 1.5f));   // a long tap: the helper's detail, then back to the list
 			Until(() => GameObject.Find("ViewCharacter(Clone)") != null && GameObject.Find("PlusOneBtnList") == null, 10, "the helper's detail");
-			Tap("BtnBack");
+			Flow.Tap("BtnBack");
 			Until(() => GameObject.Find("PlusOneBtnList") != null, 5, "the helpers again");
 			HelperAndTeamIntoBattle();
 			Assert.Equal("Sc05Battle", Application.loadedLevelName);
 			Assert.Equal(3, Battle()._teamGirlsCtrl._girlCtrl.Count);
 			Assert.Equal(4, (int)Local("SELECT stamina FROM t_user_params")["stamina"]);
-			Assert.Equal(4L, ServerValue(server, "SELECT stamina FROM t_user_params WHERE user_id = ?", long.Parse(Local("SELECT id FROM t_users")["id"].ToString())));
+			Assert.Equal(4L, Flow.ServerScalar(server, "SELECT stamina FROM t_user_params WHERE user_id = ?", long.Parse(Local("SELECT id FROM t_users")["id"].ToString())));
 			Assert.Equal(1, (int)Local("SELECT play_count FROM t_stages WHERE m_stages_id = 1")["play_count"]);
 
 			// J16: no shots; the monsters reach the dead line three times (each time a life, and they are pushed back).
 			Until(() => Battle()._lifeCtrl.getLifeNum() == 2, 60, "a life lost", 1 / 20f);
 			Until(() => Battle()._ResetTouchView.activeInHierarchy, 120, "game over", 1 / 20f);
-			Tap("ResetTouchView");
-			Assert.Contains("GAME OVER", Popup());
-			Tap("YesButton");   // use 5 stones
+			Flow.Tap("ResetTouchView");
+			Assert.Contains("GAME OVER", Flow.Popup());
+			Flow.Tap("YesButton");   // use 5 stones
 			Until(() => Battle()._lifeCtrl.getLifeNum() == 3 && !Battle().isGameOver, 10, "continue");
 			Until(() => GameCtrl.GetInstance().getPlayer().stone == 5, 10, "5 stones spent");
-			Until(() => (long)ServerValue(server, "SELECT COUNT(*) FROM t_stone_consumption_records") == 1, 10, "the stone record");
+			Until(() => (long)Flow.ServerScalar(server, "SELECT COUNT(*) FROM t_stone_consumption_records") == 1, 10, "the stone record");
 			Until(() => Battle()._ResetTouchView.activeInHierarchy, 200, "game over again", 1 / 20f);
-			Tap("ResetTouchView");
-			Tap("NoButton");    // give up
-			Assert.Contains("あきらめる", Popup());
-			Tap("NoButton");    // yes
+			Flow.Tap("ResetTouchView");
+			Flow.Tap("NoButton");    // give up
+			Assert.Contains("あきらめる", Flow.Popup());
+			Flow.Tap("NoButton");    // yes
 			Until(() => Application.loadedLevelName == "Sc03Home" && GameObject.Find("BtnMenuMission") != null, 60, "home");
 
 			// J12 rule, on the event stage: 4 stamina left for a stage that costs 5 offers a refill for 3 stones.
 			Host.Run(2);
 			Map();
-			Tap("BtnEventMap");
+			Flow.Tap("BtnEventMap");
 			Host.Run(1.5f);
-			Tap("BtnStages");
-			Assert.Contains("スタミナが足りません", Popup());
+			Flow.Tap("BtnStages");
+			Assert.Contains("スタミナが足りません", Flow.Popup());
 			Assert.Null(GameObject.Find("PlusOnePlayerMenu"));
-			Tap("YesButton");
+			Flow.Tap("YesButton");
 			PlayerEntity player = GameCtrl.GetInstance().getPlayer();
 			Until(() => player.stamina == player.staminaMax && player.stone == 2, 10, "the refill");
 		}
@@ -235,7 +180,7 @@ public class BattleTests
 	public void ShotsClearTheStageWhichIsSavedAndTheResultLeadsHome()
 	{
 		using (var server = new Server()) {
-			ToStage(Account(server, 20), false);
+			ToStage(server, Account(server, 20), false);
 			HelperAndTeamIntoBattle();
 			// J15: the first wave walks in; shots kill it and the second (with the boss) comes.
 			Until(() => Monsters().Length == 3, 10, "the first wave");
@@ -247,22 +192,22 @@ public class BattleTests
 			// J17: the clear was sent (stage-clear, user-data-sync) and saved in girls.db: the stage, exp and the girls.
 			DataRow stage = Local("SELECT * FROM t_stages WHERE m_stages_id = 1");
 			Assert.Equal(new[] { 1, 1, 1 }, new[] { (int)stage["is_cleared"], (int)stage["clear_count"], (int)stage["play_count"] });
-			Assert.Equal(1L, ServerValue(server, "SELECT is_cleared FROM t_stages WHERE m_stages_id = 1"));
+			Assert.Equal(1L, Flow.ServerScalar(server, "SELECT is_cleared FROM t_stages WHERE m_stages_id = 1"));
 			Assert.Equal(30, (int)Local("SELECT exp FROM t_user_params")["exp"]);
 			Assert.Equal(30, (int)Local("SELECT exp FROM t_characters WHERE m_chara_id = 1")["exp"]);
 
 			// J18: the result pages, the rank reward, the friend request to the (not yet friend) helper, then home.
-			Tap("ResetTouchView");
+			Flow.Tap("ResetTouchView");
 			Until(() => GameObject.Find("ResultWindow") != null && GameObject.Find("ResultWindow").GetComponent<StageClearResult>().isEndSetParam, 30, "the result");
-			Tap("TouchObj");
+			Flow.Tap("TouchObj");
 			Host.Run(1);
-			Tap("TouchObj");
-			if (Popup().Contains("スコアランク")) Tap("NoButton");    // OK
-			Assert.Contains("フレンド申請", Popup());
-			Tap("YesButton");
-			Until(() => (long)ServerValue(server, "SELECT COUNT(*) FROM t_friend_requests") == 1, 10, "the friend request");
-			Tap("NoButton");    // OK
-			Tap("TouchObj");
+			Flow.Tap("TouchObj");
+			if (Flow.Popup().Contains("スコアランク")) Flow.Tap("NoButton");    // OK
+			Assert.Contains("フレンド申請", Flow.Popup());
+			Flow.Tap("YesButton");
+			Until(() => (long)Flow.ServerScalar(server, "SELECT COUNT(*) FROM t_friend_requests") == 1, 10, "the friend request");
+			Flow.Tap("NoButton");    // OK
+			Flow.Tap("TouchObj");
 			Until(() => Application.loadedLevelName == "Sc03Home" && GameObject.Find("MapScene") != null, 60, "home and its map");
 		}
 	}
@@ -273,14 +218,11 @@ public class BattleTests
 		using (var server = new Server()) {
 			// The first wave of stage 1-2-1 (after a story) made of five green golems in the middle lane (Serina's), carrying fever and skill
 			// items (dropped when killed by their own colour), and a red slime in the top lane (Emika's, blue).
-			using (var c = new SqliteConnection("Data Source=" + server.Db)) {
-				c.Open();
-				new SqliteCommand("DELETE FROM m_stage_monsters WHERE m_stages_id = 3 AND wave = 1; INSERT INTO m_stage_monsters (m_stages_id, "
-					+ "m_monsters_id, level, wave, position_x, position_y, is_boss, has_coin, has_skill, has_fever, m_treasure_boxes_id) VALUES "
-					+ "(3, 3, 1, 1, 0, 1, 0, 0, 1, 1, 0), (3, 3, 1, 1, 0, 1, 0, 0, 1, 1, 0), (3, 3, 1, 1, 1, 1, 0, 0, 1, 1, 0), "
-					+ "(3, 3, 1, 1, 1, 1, 0, 0, 1, 1, 0), (3, 3, 1, 1, 2, 1, 0, 0, 1, 1, 0), (3, 1, 1, 1, 0, 2, 0, 0, 0, 0, 0)", c).ExecuteNonQuery();
-			}
-			ToStage(Account(server, 20, true), false, "BtnMissions#2");
+			Flow.ServerExec(server, "DELETE FROM m_stage_monsters WHERE m_stages_id = 3 AND wave = 1; INSERT INTO m_stage_monsters (m_stages_id, "
+				+ "m_monsters_id, level, wave, position_x, position_y, is_boss, has_coin, has_skill, has_fever, m_treasure_boxes_id) VALUES "
+				+ "(3, 3, 1, 1, 0, 1, 0, 0, 1, 1, 0), (3, 3, 1, 1, 0, 1, 0, 0, 1, 1, 0), (3, 3, 1, 1, 1, 1, 0, 0, 1, 1, 0), "
+				+ "(3, 3, 1, 1, 1, 1, 0, 0, 1, 1, 0), (3, 3, 1, 1, 2, 1, 0, 0, 1, 1, 0), (3, 1, 1, 1, 0, 2, 0, 0, 0, 0, 0)");
+			ToStage(server, Account(server, 20, true), false, "BtnMissions#2");
 			HelperAndTeamIntoBattle(true);
 			BattleGameManager b = Battle();
 			var girls = b._teamGirlsCtrl._girlCtrl;
@@ -297,12 +239,12 @@ public class BattleTests
 			Assert.Equal(new[] { emika.impactValue }, firstHit.Where(h => h.Key.attribute == ConstValues.ATTRIBUTE.RED).Select(h => h.Value));
 			// Five fever items fill the gauge: the fever runs while its points drain, then ends.
 			Assert.True(b._feverManager.isFeverReady);
-			Tap("FeverLabel");
+			Flow.Tap("FeverLabel");
 			Until(() => b._feverManager.isFeverMode, 5, "fever");
 			Until(() => !b._feverManager.isFeverMode, 20, "the fever's end", 1 / 20f);
 			// Five skill items fill Serina's skill power; her slot button starts her skill, which drains it.
 			Assert.True(serina.isSkillReady);
-			Tap("BtnSlot" + girls.IndexOf(serina));
+			Flow.Tap("BtnSlot" + girls.IndexOf(serina));
 			Until(() => serina.isSkillActivating, 5, "the skill");
 			Until(() => serina.skillPower == 0 && !serina.isSkillActivating, 10, "the skill's end", 1 / 20f);
 		}

@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
-using System.Collections.Specialized;
 using System.Linq;
-using System.Net;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -12,8 +9,6 @@ using Xunit;
 // through the server's own calls.
 public class FriendTests
 {
-	static string Popup() => string.Join("|", AlertViewCtrl.Instance.messageText.Select(t => t.text));
-
 	static void Home(Server server)
 	{
 		Flow.ToHome(server);
@@ -24,42 +19,17 @@ public class FriendTests
 	static void FriendMenu()
 	{
 		Flow.Tap("BtnMenuFriends");
-		Flow.Until(() => Popup().Contains("現在、フレンドはいません。"), "empty friend list");
+		Flow.Until(() => Flow.Popup().Contains("現在、フレンドはいません。"), "empty friend list");
 		Flow.Tap("NoButton");
-	}
-
-	// A server call as the given player (who = {"id", id, "uuid", uuid}, or none for create-user): its result list.
-	static IList Post(Server s, string path, object[] who, params object[] fields)
-	{
-		var form = new NameValueCollection();
-		foreach (object[] f in new[] { who, fields })
-			for (int i = 0; i < f.Length; i += 2) form[(string)f[i]] = f[i + 1].ToString();
-		using (var web = new WebClient { Proxy = null }) {
-			byte[] answer = web.UploadValues("http://127.0.0.1:" + s.Port + "/game/public/" + path, form);
-			return (IList)((IDictionary)MiniJSON.Json.Deserialize(Encoding.UTF8.GetString(answer)))["result"];
-		}
 	}
 
 	// A new player (created as the game's first run creates one); with a girl, also her teams, led by her.
 	static object[] NewPlayer(Server s, bool withGirl = true)
 	{
-		var user = (IDictionary)((IList)((IDictionary)Post(s, "login/create-user", new object[0], "name", "フレンド")[0])["data"])[0];
+		var user = (IDictionary)((IList)((IDictionary)Flow.Post(s, "login/create-user", "name", "フレンド")[0])["data"])[0];
 		object[] who = { "id", user["id"], "uuid", user["uuid"] };
-		if (withGirl) Post(s, "battle/new-character", who, "characterId", 2);
+		if (withGirl) Flow.Post(s, "battle/new-character", who.Concat(new object[] { "characterId", 2 }).ToArray());
 		return who;
-	}
-
-	// The title's data migration on a fresh phone (a new data folder).
-	static void Migrate(string id, string code)
-	{
-		Flow.ToTitle();
-		Flow.Tap("BtnDataMigration");
-		Flow.Tap("pwInputColider");
-		Flow.Type(id);
-		Flow.Tap("codeInputColider");
-		Flow.Type(code);
-		Flow.Tap("SendCode");
-		Flow.Tap("YesButton");
 	}
 
 	static long Count(Server s, string sql, params object[] args) => (long)Flow.ServerScalar(s, sql, args);
@@ -71,7 +41,7 @@ public class FriendTests
 	{
 		using (var server = new Server()) {
 			object[] friend = NewPlayer(server);
-			Post(server, "friend/friend-request-add", friend, "request_user_id", 1);
+			Flow.Post(server, "friend/friend-request-add", friend.Concat(new object[] { "request_user_id", 1 }).ToArray());
 			Home(server);
 			FriendMenu();
 			Flow.Tap("BtnTabApproval");
@@ -87,7 +57,7 @@ public class FriendTests
 			Assert.Null(GameObject.Find("ViewCharacter(Clone)"));
 
 			Flow.Tap("BtnRemoveFriend");
-			Flow.Until(() => Popup().Contains("フレンドを解除しました"), "removal notice");
+			Flow.Until(() => Flow.Popup().Contains("フレンドを解除しました"), "removal notice");
 			Assert.Equal(0, Count(server, Friends, friend[1], friend[1]));
 			Assert.Equal(0, Flow.Local("SELECT id FROM t_friend_lists").Rows.Count);
 		}
@@ -100,11 +70,11 @@ public class FriendTests
 			object[] refused = NewPlayer(server), full = NewPlayer(server);
 			for (int i = 0; i < 20; i++) {
 				object[] other = NewPlayer(server, false);
-				Post(server, "friend/friend-request-add", other, "request_user_id", full[1]);
-				Post(server, "friend/friend-request-approve", full, "friend_user_id", other[1]);
+				Flow.Post(server, "friend/friend-request-add", other.Concat(new[] { "request_user_id", full[1] }).ToArray());
+				Flow.Post(server, "friend/friend-request-approve", full.Concat(new[] { "friend_user_id", other[1] }).ToArray());
 			}
-			Post(server, "friend/friend-request-add", refused, "request_user_id", 1);
-			Post(server, "friend/friend-request-add", full, "request_user_id", 1);
+			Flow.Post(server, "friend/friend-request-add", refused.Concat(new object[] { "request_user_id", 1 }).ToArray());
+			Flow.Post(server, "friend/friend-request-add", full.Concat(new object[] { "request_user_id", 1 }).ToArray());
 			Home(server);
 			FriendMenu();
 			Flow.Tap("BtnTabApproval");
@@ -116,7 +86,7 @@ public class FriendTests
 
 			Flow.Tap("BtnTabApproval");
 			Flow.Tap("BtnApproveFriend");
-			Flow.Until(() => Popup().Contains("アプリケーションエラー"), "refusal");
+			Flow.Until(() => Flow.Popup().Contains("アプリケーションエラー"), "refusal");
 			Assert.Equal(0, Count(server, Friends, full[1], full[1]));
 			Assert.Equal(1, Count(server, "SELECT COUNT(*) FROM t_friend_requests WHERE t_sender_users_id = ? AND answer_flg = 0", full[1]));
 		}
@@ -126,7 +96,7 @@ public class FriendTests
 	public void TheInviteTabShowsTheOwnCodeAndInvitesLeftAndSharesItByMailLineAndTwitter()
 	{
 		using (var server = new Server()) {
-			Post(server, "friend/get-friend-invite-receive", NewPlayer(server), "inviteData", "{\"serial_number\":100000001}");
+			Flow.Post(server, "friend/get-friend-invite-receive", NewPlayer(server).Concat(new[] { "inviteData", "{\"serial_number\":100000001}" }).ToArray());
 			Home(server);
 			FriendMenu();
 			Flow.Tap("BtnTabInvite");
@@ -159,7 +129,7 @@ public class FriendTests
 				Flow.Type(code.ToString());
 				Flow.Tap("SendCode");
 				Flow.Tap("YesButton");
-				Flow.Until(() => Popup().Contains(code == serial ? "招待コード処理完了" : "その招待コードはすでに入力済みです！"), "answer to " + code);
+				Flow.Until(() => Flow.Popup().Contains(code == serial ? "招待コード処理完了" : "その招待コードはすでに入力済みです！"), "answer to " + code);
 				Assert.Equal(code == serial ? 1 : 0, Flow.Local("SELECT id FROM t_present_box_items WHERE present_message = '招待コード入力ボーナス'").Rows.Count);
 				Flow.Tap("NoButton");
 			}
@@ -180,11 +150,10 @@ public class FriendTests
 			string id = window.InputText.text, code = window.DeviceCode.text;
 			Assert.Contains(DateTime.Now.AddDays(7).ToString("yyyy年MM月dd日"), window.LeftText.text);
 
-			Migrate(id, "WRONG234");
-			Flow.Until(() => Popup().Contains("ユーザー認証不可"), "refusal");
+			Flow.EnterCode(new[] { id, "WRONG234" });
+			Flow.Until(() => Flow.Popup().Contains("ユーザー認証不可"), "refusal");
 			Assert.Equal(0, Flow.Local("SELECT id FROM t_users").Rows.Count);
-			Migrate(id, code);
-			Flow.Until(() => PlayerPrefs.GetInt("MobileChangeFlg") == 1, "migration");
+			Flow.Migrate(server, new[] { id, code });
 			Assert.Equal(Flow.ServerScalar(server, "SELECT uuid FROM t_users WHERE id = 1"), Flow.Local("SELECT uuid FROM t_users WHERE id = 1").Rows.Single()["uuid"]);
 		}
 	}

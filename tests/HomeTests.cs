@@ -7,8 +7,6 @@ using Xunit;
 // the login bonus and friend point notices, stamina.
 public class HomeTests
 {
-	static string Popup() => string.Join("|", AlertViewCtrl.Instance.messageText.Select(t => t.text));
-
 	static string Text(string path) => GameObject.Find(path).GetComponent<TextMesh>().text;
 
 	[Fact]
@@ -77,9 +75,9 @@ public class HomeTests
 			Assert.Equal(2, Flow.Local("SELECT id FROM t_login_bonus_records").Rows.Count);
 
 			Flow.Tap("NewsWindow(Clone)/BtnClose");
-			Flow.Until(() => Popup().Contains("週間ログインボーナス2日目"), "login bonus notice");
+			Flow.Until(() => Flow.Popup().Contains("週間ログインボーナス2日目"), "login bonus notice");
 			Flow.Tap("NoButton");
-			Assert.Contains("30Pt獲得しました。", Popup());
+			Assert.Contains("30Pt獲得しました。", Flow.Popup());
 		}
 	}
 

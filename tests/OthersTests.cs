@@ -9,7 +9,6 @@ public class OthersTests
 {
 	static T Find<T>() where T : UnityEngine.Object => (T)UnityEngine.Object.FindObjectOfType(typeof(T));
 	internal static StoryCtrl Story() => Find<StoryCtrl>();
-	internal static string Popup() => string.Join("|", AlertViewCtrl.Instance.messageText.Select(t => t.text));
 
 	// A first start up to Sc03Home (settings: the inspector's, set before the title): terms closed and agreed; a new
 	// player's tutorial starts there with the prologue.
@@ -161,7 +160,7 @@ public class OthersTests
 			Flow.ServerExec(server, "UPDATE server_settings SET value = '1' WHERE name = 'maintenance'");
 			TitleCtrl title = Find<TitleCtrl>();
 			Flow.Tap("BtnMoveHome");
-			Flow.Until(() => Popup().Contains("メンテナンス中"), "maintenance popup");
+			Flow.Until(() => Flow.Popup().Contains("メンテナンス中"), "maintenance popup");
 			Flow.Tap("NoButton");
 			Flow.Until(() => title == null && Find<TitleCtrl>() != null, "the title again");
 		}
@@ -175,7 +174,7 @@ public class OthersTests
 			string proxy = Environment.GetEnvironmentVariable("http_proxy");
 			Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
 			Flow.Tap("BtnMoveHome");
-			Flow.Until(() => Popup().Contains("通信エラー"), "retry popup");
+			Flow.Until(() => Flow.Popup().Contains("通信エラー"), "retry popup");
 			Environment.SetEnvironmentVariable("http_proxy", proxy);
 			Flow.Tap("NoButton");
 			Flow.Until(() => Story() != null, "the tutorial's home after the retry");

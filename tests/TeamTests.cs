@@ -38,8 +38,6 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 
 	static long Value(Server s, string sql) => Convert.ToInt64(Flow.ServerScalar(s, sql));
 
-	static string Popup() => string.Join("|", AlertViewCtrl.Instance.messageText.Select(t => t.text));
-
 	// A finger on from, held (a long press), moved onto to and lifted.
 	internal static void Drag(string from, string to)
 	{
@@ -111,7 +109,7 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 			Flow.Tap("BtnItemIcon#13");	// 100 love
 			Flow.Tap("BtnOK");
 			Flow.Tap("BtnPowerUp");
-			Flow.Until(() => Popup().Contains("サイドミッション解放"), "side story alert");
+			Flow.Until(() => Flow.Popup().Contains("サイドミッション解放"), "side story alert");
 			Flow.Tap("NoButton");
 			Flow.Tap("GirlsUnionResult");
 			Assert.Null(GameObject.Find("GirlsUnionResult"));
@@ -173,7 +171,7 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 			Flow.Tap("BtnUser");
 			Flow.Tap("BtnNameChange");
 			Flow.Type("運営です");
-			Flow.Until(() => Popup().Contains("不適切な単語"), "NG word");
+			Flow.Until(() => Flow.Popup().Contains("不適切な単語"), "NG word");
 			Flow.Tap("NoButton");
 			Flow.Type("ハナコ");
 			Flow.Until(() => (string)Flow.ServerScalar(s, "SELECT name FROM t_users WHERE id = 1") == "ハナコ", "name saved");

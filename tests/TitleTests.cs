@@ -204,6 +204,9 @@ public static class Flow
 		return " (scene " + Application.loadedLevelName + (popup == null ? "" : ", popup " + string.Join("|", popup.GetComponentsInChildren<TextMesh>().Select(t => t.text))) + ")";
 	}
 
+	// The open popup's lines.
+	public static string Popup() => string.Join("|", AlertViewCtrl.Instance.messageText.Select(t => t.text));
+
 	// Frames for some game seconds, each with a millisecond of real time (for the game's threads and the server).
 	public static void Run(float seconds)
 	{
@@ -286,6 +289,14 @@ public static class Flow
 			ServerExec(server, "INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, expiration_date) VALUES (1, ?, ?, ?)",
 				code[0], code[1], DateTime.Now.AddDays(7).ToString("yyyy-MM-dd HH:mm:ss"));
 		}
+		string dir = EnterCode(code);
+		Until(() => PlayerPrefs.GetInt("MobileChangeFlg") == 1, "migration");
+		return dir;
+	}
+
+	// A fresh phone's title: the ID and code typed on the migration window and sent.
+	public static string EnterCode(string[] code)
+	{
 		string dir = ToTitle();
 		Tap("BtnDataMigration");
 		Tap("pwInputColider");
@@ -294,7 +305,6 @@ public static class Flow
 		Type(code[1]);
 		Tap("SendCode");
 		Tap("YesButton");
-		Until(() => PlayerPrefs.GetInt("MobileChangeFlg") == 1, "migration");
 		return dir;
 	}
 

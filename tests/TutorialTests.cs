@@ -248,7 +248,7 @@ public class TutorialTests
 			Read("tutorialComplete");
 			Flow.Tap("NoButton");	// home unsaved, as the bubble points
 			Read("");
-			Flow.Until(() => OthersTests.Popup().Contains("チュートリアルクリア"), "the reward notice");
+			Flow.Until(() => Flow.Popup().Contains("チュートリアルクリア"), "the reward notice");
 
 			Assert.Equal("allComplete", Step());
 			Assert.Equal(1, PlayerPrefs.GetInt(TutorialManager.TUTORIAL_COMPLETE_FLG));
