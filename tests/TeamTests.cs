@@ -36,7 +36,7 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 		Flow.Tap("NoButton");	// the login bonus notice
 	}
 
-	static long Value(Server s, string sql) => Convert.ToInt64(Flow.ServerScalar(s, sql));
+	static long Value(Server s, string sql, params object[] args) => Convert.ToInt64(Flow.ServerScalar(s, sql, args));
 
 	// A finger on from, held (a long press), moved onto to and lifted.
 	internal static void Drag(string from, string to)
@@ -60,7 +60,7 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 		Flow.Until(() => GameObject.Find("HomeMenu") != null, "team saved");
 	}
 
-	const string Member = "SELECT COUNT(*) FROM t_team_members WHERE t_teams_id = 1 AND t_characters_id = ";
+	const string Member = "SELECT COUNT(*) FROM t_team_members WHERE t_teams_id = 1 AND t_characters_id = ? AND position = ?";
 
 	[Fact]
 	public void TeamEditFlicksTeamsAndAGirlDraggedToAnotherSlotIsSaved()
@@ -75,8 +75,8 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 			Assert.Equal(0, edit.selectTeamNo);
 			Drag("CharaFrame(Clone)#2", "CharaFrame(Clone)#5");	// girl 2 from slot 1 to slot 4
 			SaveTeam();
-			Assert.Equal(1, Value(s, Member + "11 AND position = 4"));
-			Assert.Equal(1, Value(s, Member + "1 AND position = 0 AND is_leader = 1"));
+			Assert.Equal(1, Value(s, Member, 11, 4));
+			Assert.Equal(1, Value(s, Member + " AND is_leader = 1", 1, 0));
 			Assert.Equal(4, Flow.Local("SELECT position FROM t_team_members WHERE id = 11").Rows[0]["position"]);
 		}
 	}
@@ -192,9 +192,9 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 			Drag("CharacterFrame#3", "CharaFrame(Clone)#4");
 			Drag("CharacterFrame#4", "CharaFrame(Clone)#5");	// girl 4 is refused
 			SaveTeam();
-			Assert.Equal(1, Value(s, Member + "11 AND position = 1 AND is_leader = 1"));
+			Assert.Equal(1, Value(s, Member + " AND is_leader = 1", 11, 1));
 			Assert.Equal(3, Value(s, "SELECT COUNT(*) FROM t_team_members WHERE t_teams_id = 1 AND position <> 8"));
-			Assert.Equal(1, Value(s, Member + "13 AND position = 8"));
+			Assert.Equal(1, Value(s, Member, 13, 8));
 		}
 	}
 
