@@ -64,7 +64,7 @@ public class TitleTests
 	public void ACreateUserAnswerRefusingTheNameWith801LeavesNoUser()
 	{
 		using (var server = new Server()) {
-			Flow.ServerExec(server, "INSERT INTO m_ng_words (word) VALUES ('gggirls')");
+			Flow.ServerExec(server, "INSERT INTO m_ng_words (word) VALUES ('user')");
 			Flow.ToTitle();
 			Flow.Tap("BtnMoveHome");
 			Flow.Tap("CloseWindow");
