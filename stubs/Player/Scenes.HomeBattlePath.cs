@@ -18,6 +18,11 @@ public static partial class Scenes
 		Fill(root.AddComponent<MapBackGroundManager>());
 		map._BtnBack = Button(Child("BtnBack", root.transform), root);
 		map._BtnBack.transform.localPosition = new Vector3(-4, 6, -8);
+		// The lock message's cover: hidden until a locked icon's tap shows it, a tap on it closes the message.
+		map.LockBtn = Button(Child("LockBtn", root.transform), root, "TutorialTap");
+		map.LockBtn.GetComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+		map.LockBtn.transform.localPosition = new Vector3(0, 0, -9);
+		map.LockBtn.SetActive(false);
 		map.mTitle = Kit.Sprite("Title", root.transform).GetComponent<SpriteRenderer>();
 		map.BLIND_VIEW_OBJ = Kit.Prefab("BlindView", p => Kit.Sprite("BackGround", p.transform));
 		map.ONLY_BLIND = Kit.Prefab("Blind", p => p.AddComponent<SpriteRenderer>());
