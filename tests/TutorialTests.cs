@@ -9,7 +9,8 @@ using Xunit;
 // player's two battles, their lessons shown as bubbles that wait for the finger (a tap on the bubble, or on the button
 // its arrow points at), with the name, the map and a refused tap outside the guided one between them; from the second
 // battle's checkpoint a girl's and a gun's union and the two draws; from the draws' checkpoint her gun and costume
-// changed, the team edited, to the tutorial's end. Each part checks its saved steps and the server's tutorial-log.
+// changed, the team edited, to the tutorial's end, then the map's lock on the met girl's chapter. Each part checks its
+// saved steps and the server's tutorial-log.
 public class TutorialTests
 {
 	static TutorialWindowCtrl Bubble() => (TutorialWindowCtrl)UnityEngine.Object.FindObjectOfType(typeof(TutorialWindowCtrl));
@@ -187,6 +188,9 @@ public class TutorialTests
 			Flow.Post(server, "battle/new-character", who.Concat(new object[] { "characterId", 2 }).ToArray());
 			Flow.Post(server, "character/gun-add", who.Concat(new object[] { "gunParam", "[{\"m_guns_id\":7,\"level\":1,\"level_max\":30}]" }).ToArray());
 			Flow.Post(server, "character/costume-add", who.Concat(new object[] { "costumeParam", "[{\"m_costumes_id\":10,\"level\":1}]" }).ToArray());
+			// the girls not yet met, locked as a first start sends them
+			Flow.Post(server, "character/character-update", who.Concat(new object[] { "characterParam",
+				"[" + string.Join(",", new[] { 3, 4, 5, 6 }.Select(g => "{\"m_chara_id\":" + g + ",\"unlocked\":0}")) + "]" }).ToArray());
 			string dir = Flow.Migrate(server, code);
 			PlayerPrefs.SetInt("MobileChangeFlg", 0);
 			PlayerPrefs.SetInt(TutorialManager.TUTORIAL_COMPLETE_FLG, 0);
@@ -257,6 +261,18 @@ public class TutorialTests
 			Assert.Equal(1L, Flow.ServerScalar(server, "SELECT COUNT(*) FROM t_present_box_items WHERE user_id = ? AND present_message = 'チュートリアル報酬'", Flow.User));
 			Assert.Equal(Flow.ServerScalar(server, "SELECT id FROM t_guns WHERE user_id = ? AND m_guns_id = 7", Flow.User),
 				Flow.ServerScalar(server, "SELECT t_guns_id FROM t_characters WHERE user_id = ? AND m_chara_id = 1", Flow.User));
+
+			// On the map, chapter 1 (girl 1 met) stays closed while other girls are unmet: its tap shows the lock
+			// message, which a tap on it closes.
+			Flow.Tap("NoButton");	// the notice's one button
+			Flow.Tap("BtnMenuMission");
+			Flow.Until(() => GameObject.Find("MapScene") != null && GameObject.Find("MapScene").GetComponent<MapScene>().setComplete, "the map");
+			Flow.Tap("BtnMap");
+			Flow.Run(1);
+			Assert.Null(GameObject.Find("BtnMissions"));
+			Assert.True(GameObject.Find("LockBtn").activeInHierarchy);
+			Flow.Tap("LockBtn");
+			Flow.Until(() => GameObject.Find("LockBtn") == null, "the lock message closed");
 		}
 	}
 }
