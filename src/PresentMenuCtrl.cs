@@ -364,7 +364,7 @@ public class PresentMenuCtrl : MonoBehaviour {
     //素材の更新
     private IEnumerator updateTItems(List<TItems> pItemList) {
         mIsUpdateTItemsDone = false;
-        SingletonMonoBehaviour<BGApi_item>.Instance.updateItem(pItemList, updateTItemsCallBack);
+        SingletonMonoBehaviour<BGApi_item>.Instance.addItem(pItemList, updateTItemsCallBack);
         while (mIsUpdateTItemsDone == false) {
             yield return null;
         }

@@ -127,8 +127,8 @@ public class ShopTests
 		}
 	}
 
-	// The box holds the login bonus (1 stone, 1000 coins) and a gun and three of item 2.
-	const string Presents = "INSERT INTO t_present_box_items (items_id, volume, present_message, item_type, user_id) VALUES (3, 1, 'gun', 1, 1), (2, 3, 'item', 2, 1);";
+	// The box holds the login bonus (1 stone, 1000 coins) and a gun and three of item 1 (player 1 owns one).
+	const string Presents = "INSERT INTO t_present_box_items (items_id, volume, present_message, item_type, user_id) VALUES (3, 1, 'gun', 1, 1), (1, 3, 'item', 2, 1);";
 
 	[Fact]
 	public void ReceivingAllPresentsFillsEachBox()
@@ -141,7 +141,8 @@ public class ShopTests
 			Flow.Tap("BtnReceive");
 			Game.Until(() => Popup().Contains("プレゼントを受け取りました"), 10, "the presents");
 			Assert.Equal(guns + 1, Scalar(Girls, "SELECT COUNT(*) FROM t_guns"));
-			Assert.Equal(3, Scalar(Girls, "SELECT volume FROM t_items WHERE m_items_id = 2"));
+			Assert.Equal(4, Scalar(Girls, "SELECT volume FROM t_items WHERE m_items_id = 1"));
+			Assert.Equal(4, Scalar(server.Db, "SELECT volume FROM t_items WHERE user_id = 1 AND m_items_id = 1"));
 			Assert.Equal(coins + 1000, Scalar(Girls, "SELECT coin FROM t_user_params"));
 			Assert.Equal(1, Scalar(Girls, "SELECT magic_stone FROM t_users"));
 			Assert.Equal(0, Scalar(server.Db, "SELECT COUNT(*) FROM t_present_box_items WHERE user_id = 1 AND receipt_flg = 0"));
