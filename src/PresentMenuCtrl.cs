@@ -217,6 +217,7 @@ public class PresentMenuCtrl : MonoBehaviour {
                         yield return StartCoroutine(checkCanGetItem(mPresentList[i]));
                         if (mCanGetGunFlg) {
                             confirmedPresentList.Add(mPresentList[i]);
+                            _mGameCtrl.getPlayer().gunsCount++;
                         }
                     } else {
                         mPresentList[i].isChecked = false;
@@ -358,6 +359,7 @@ public class PresentMenuCtrl : MonoBehaviour {
     }
 
     private void updateTGunsCallBack(IDictionary iDict) {
+        DataCtrl.updatePlayerFlg = true;
         mIsUpdateTGunsDone = true;
     }
 
@@ -416,7 +418,7 @@ public class PresentMenuCtrl : MonoBehaviour {
     }
 
     private bool checkIsGunBoxMax() {
-        if (_mGameCtrl.getPlayer().gunsCount == _mGameCtrl.getPlayer().gunBoxMax) {
+        if (_mGameCtrl.getPlayer().gunsCount >= _mGameCtrl.getPlayer().gunBoxMax) {
             return true;
         }
         return false;

@@ -153,14 +153,20 @@ public class ShopTests
 	public void FullGunBoxRefusesAGunPresent()
 	{
 		using (var server = new Server()) {
-			AtHome(server, Presents + "UPDATE t_user_params SET gun_box_max = 1 WHERE user_id = 1;");
+			// One gun owned in a box of 3; the first gun alone leaves one free slot for the next two.
+			AtHome(server, Presents + "INSERT INTO t_present_box_items (items_id, volume, present_message, item_type, user_id) VALUES (4, 1, 'gun', 1, 1), (5, 1, 'gun', 1, 1);"
+				+ "UPDATE t_user_params SET gun_box_max = 3 WHERE user_id = 1;");
 			Flow.Tap("BtnPresentBox");
+			Flow.Tap("BtnPresent#1");
+			Flow.Tap("BtnReceive");
+			Game.Until(() => Popup().Contains("プレゼントを受け取りました"), 10, "the first gun");
+			Flow.Tap("NoButton");
 			Flow.Tap("BtnCheckAll");
 			Flow.Tap("BtnReceive");
 			Assert.StartsWith("・合成から銃を合成", Popup().Trim('|'));
 			Flow.Tap("NoButton");
 			Game.Until(() => Popup().Contains("プレゼントを受け取りました"), 10, "the other presents");
-			Assert.Equal(1, Scalar(Girls, "SELECT COUNT(*) FROM t_guns"));
+			Assert.Equal(3, Scalar(Girls, "SELECT COUNT(*) FROM t_guns"));
 			Assert.Equal(1, Scalar(server.Db, "SELECT COUNT(*) FROM t_present_box_items WHERE user_id = 1 AND receipt_flg = 0 AND item_type = 1"));
 		}
 	}
