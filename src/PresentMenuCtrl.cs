@@ -217,6 +217,7 @@ public class PresentMenuCtrl : MonoBehaviour {
                         yield return StartCoroutine(checkCanGetItem(mPresentList[i]));
                         if (mCanGetGunFlg) {
                             confirmedPresentList.Add(mPresentList[i]);
+                            _mGameCtrl.getPlayer().gunsCount++;
                         }
                     } else {
                         mPresentList[i].isChecked = false;
@@ -358,13 +359,14 @@ public class PresentMenuCtrl : MonoBehaviour {
     }
 
     private void updateTGunsCallBack(IDictionary iDict) {
+        DataCtrl.updatePlayerFlg = true;
         mIsUpdateTGunsDone = true;
     }
 
     //素材の更新
     private IEnumerator updateTItems(List<TItems> pItemList) {
         mIsUpdateTItemsDone = false;
-        SingletonMonoBehaviour<BGApi_item>.Instance.updateItem(pItemList, updateTItemsCallBack);
+        SingletonMonoBehaviour<BGApi_item>.Instance.addItem(pItemList, updateTItemsCallBack);
         while (mIsUpdateTItemsDone == false) {
             yield return null;
         }

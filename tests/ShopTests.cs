@@ -99,8 +99,8 @@ public class ShopTests
 		}
 	}
 
-	// The box holds the login bonus (1 stone, 1000 coins) and a gun and three of item 2.
-	const string Presents = "INSERT INTO t_present_box_items (items_id, volume, present_message, item_type, user_id) VALUES (3, 1, 'gun', 1, 1), (2, 3, 'item', 2, 1);";
+	// The box holds the login bonus (1 stone, 1000 coins) and a gun and three of item 1 (player 1 owns one).
+	const string Presents = "INSERT INTO t_present_box_items (items_id, volume, present_message, item_type, user_id) VALUES (3, 1, 'gun', 1, 1), (1, 3, 'item', 2, 1);";
 
 	[Fact]
 	public void ReceivingAllPresentsFillsEachBox()
@@ -113,7 +113,8 @@ public class ShopTests
 			Flow.Tap("BtnReceive");
 			Game.Until(() => Flow.Popup().Contains("プレゼントを受け取りました"), 10, "the presents");
 			Assert.Equal(guns + 1, Scalar("SELECT COUNT(*) FROM t_guns"));
-			Assert.Equal(3, Scalar("SELECT volume FROM t_items WHERE m_items_id = 2"));
+			Assert.Equal(4, Scalar("SELECT volume FROM t_items WHERE m_items_id = 1"));
+			Assert.Equal(4, Scalar(server, "SELECT volume FROM t_items WHERE user_id = 1 AND m_items_id = 1"));
 			Assert.Equal(coins + 1000, Scalar("SELECT coin FROM t_user_params"));
 			Assert.Equal(1, Scalar("SELECT magic_stone FROM t_users"));
 			Assert.Equal(0, Scalar(server, "SELECT COUNT(*) FROM t_present_box_items WHERE user_id = 1 AND receipt_flg = 0"));
@@ -124,14 +125,20 @@ public class ShopTests
 	public void FullGunBoxRefusesAGunPresent()
 	{
 		using (var server = new Server()) {
-			AtHome(server, Presents + "UPDATE t_user_params SET gun_box_max = 1 WHERE user_id = 1;");
+			// One gun owned in a box of 3; the first gun alone leaves one free slot for the next two.
+			AtHome(server, Presents + "INSERT INTO t_present_box_items (items_id, volume, present_message, item_type, user_id) VALUES (4, 1, 'gun', 1, 1), (5, 1, 'gun', 1, 1);"
+				+ "UPDATE t_user_params SET gun_box_max = 3 WHERE user_id = 1;");
 			Flow.Tap("BtnPresentBox");
+			Flow.Tap("BtnPresent#1");
+			Flow.Tap("BtnReceive");
+			Game.Until(() => Flow.Popup().Contains("プレゼントを受け取りました"), 10, "the first gun");
+			Flow.Tap("NoButton");
 			Flow.Tap("BtnCheckAll");
 			Flow.Tap("BtnReceive");
 			Assert.StartsWith("・合成から銃を合成", Flow.Popup().Trim('|'));
 			Flow.Tap("NoButton");
 			Game.Until(() => Flow.Popup().Contains("プレゼントを受け取りました"), 10, "the other presents");
-			Assert.Equal(1, Scalar("SELECT COUNT(*) FROM t_guns"));
+			Assert.Equal(3, Scalar("SELECT COUNT(*) FROM t_guns"));
 			Assert.Equal(1, Scalar(server, "SELECT COUNT(*) FROM t_present_box_items WHERE user_id = 1 AND receipt_flg = 0 AND item_type = 1"));
 		}
 	}
