@@ -165,7 +165,8 @@ namespace UnityEngine
 
 	public sealed class TextMesh : Component
 	{
-		public string text { get; set; } = "";
+		string _text = "";
+		public string text { get => _text; set => _text = value ?? ""; }	// as Unity's, never null
 		public int fontSize { get; set; }
 		public Color color { get; set; } = Color.white;
 		public float lineSpacing { get; set; } = 1;
