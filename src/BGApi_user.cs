@@ -346,11 +346,11 @@ public class BGApi_user : BGApi<BGApi_user>
 	
 	public IEnumerator OnCompleteUserUpdateEx (IList iList, string methodName)
 	{
-		SqliteDatabase sqlDB = TransactionStart ();
 		if (iList == null) {
 			CallBack ();
 			yield break;
 		}
+		SqliteDatabase sqlDB = TransactionStart ();
 		List<TUsers> datas = BaseEntity.convertJsonToData<TUsers> (iList);
 		yield return StartCoroutine (BaseEntity.deleteInsert (sqlDB, datas));
 		if (!BaseEntity.exceptionFlg) {
