@@ -470,16 +470,11 @@ public class GirlsUnionItemSelectionCtrl : CompositionMenuBase {
 
         //所持数の変化をみるresultItemsList
         var usedTItemsList = new List<TItems>();
-        // One counter per owned entry, all starting at zero. The subtraction below pairs these
-        // slots with nowTItemsList by position, so it assumes the i-th owned entry belongs to item
-        // id i+1.
+        // One counter per owned entry, all starting at zero, paired with nowTItemsList by position.
         for(var i = 0; i < nowTItemsList.Count; i++) {
             var item = new TItems();
-            item.mItemsId = (i + 1);//Itemsに持つインデックスは０から始まっているが、
-            //Itemsを所持しているかをどうかを判定する時、１から始まっては条件判定が難しいので１でサーチ
+            item.mItemsId = nowTItemsList[i].mItemsId;
             item.volume = 0;
-            // Slots are keyed by mItemsId: slot k holds mItemsId k+1, so lookups later use
-            // mItemsId - 1 as the index. Example: 6 owned entries give ids 1..6 in slots 0..5.
             usedTItemsList.Add(item);
         }
 
@@ -488,13 +483,11 @@ public class GirlsUnionItemSelectionCtrl : CompositionMenuBase {
             PowerUpItemEntity itemEntity = selectedItemsList[i].GetComponent<BtnItemIconCtrl>().mItemEntity;
             var item = new TItems();
             item.mItemsId = itemEntity.mItemsId;
-            // The check is by id, so a selected item whose id has no slot (larger than the owned
-            // list count) is not counted and its stock is left as is.
             var hasItem = isContainsItem(usedTItemsList, item.mItemsId);
             if(hasItem) {
                 // Selecting the same item several times adds one per pick. Example: two picks of
-                // item 3 make slot 2 hold 2.
-                usedTItemsList[item.mItemsId - 1].volume++; 
+                // item 3 make its slot hold 2.
+                usedTItemsList.Find(t => t.mItemsId == item.mItemsId).volume++;
             }
         }
 
