@@ -96,7 +96,7 @@ public class GunListCtrl : MonoBehaviour {
 	/// </summary>
 	void actionBtnView () {
 		
-		GunEntity[] mArray = haveGun;
+		GunEntity[] mArray = (GunEntity[])haveGun.Clone();
 		
 		GunEntity[] sortArray = new GunEntity[haveGun.Length];
 		
