@@ -5,7 +5,7 @@ using Xunit;
 
 // Team edit (J23, J24), girls and guns union (J25, J26), the gun box (J35) and user options (J36) on taps and drags
 // from the home screen, as the server's resident player 1 (moved to this phone with a change code) with more girls,
-// guns, costumes and items; then the union and team rules they rest on.
+// guns, costumes and items (user options as a new player); then the union and team rules they rest on.
 public class TeamTests
 {
 	// Player 1's stock: girls 2-4 (5 and 6 locked), guns 11-19 (14 a second handgun, 15-17 handguns as materials),
@@ -27,10 +27,11 @@ UPDATE t_items SET volume = 3 WHERE id = 1;
 INSERT INTO t_items (id, m_items_id, volume, user_id) SELECT 10 + id, id, 3, 1 FROM m_items WHERE id > 1;
 INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, expiration_date) VALUES (1, 123456, 'ABCD2345', '2999-01-01 00:00:00');";
 
-	static void Home(Server s)
+	// Home as player 1 with the stock, or as the player of another phone's change code.
+	static void Home(Server s, string[] code = null)
 	{
-		Flow.ServerExec(s, Stock);
-		Flow.Migrate(s, new[] { "123456", "ABCD2345" });
+		if (code == null) Flow.ServerExec(s, Stock);
+		Flow.Migrate(s, code ?? new[] { "123456", "ABCD2345" });
 		Flow.ToHome();
 		Flow.Tap("NewsWindow(Clone)/BtnClose");
 		Flow.Tap("NoButton");	// the login bonus notice
@@ -102,13 +103,14 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 	public void ItemsPowerUpAGirlWhoseLoveLevelOpensHerSideStory()
 	{
 		using (var s = new Server()) {
+			Flow.ServerExec(s, "DELETE FROM t_items WHERE user_id = 1 AND m_items_id = 1");	// no continue ticket: items 2-9
 			Home(s);
 			Flow.Tap("BtnMenuComposition");
 			Flow.Tap("BtnGirlsPowerUp");
 			Flow.Tap("1");
 			Flow.Tap("BtnHexagon");
-			Flow.Tap("BtnItemIcon#7");	// 500 exp (and love)
-			Flow.Tap("BtnItemIcon#13");	// 100 love
+			Flow.Tap("BtnItemIcon#4");	// item 3: 500 exp (and love)
+			Flow.Tap("BtnItemIcon#10");	// item 5: 100 love
 			Flow.Tap("BtnOK");
 			Flow.Tap("BtnPowerUp");
 			Flow.Until(() => Popup().Contains("サイドミッション解放"), "side story alert");
@@ -118,6 +120,8 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 			Assert.Equal(11, Value(s, "SELECT level FROM t_characters WHERE id = 1"));	// 500 exp: level 10 (500) -> 11
 			Assert.Equal(12, Value(s, "SELECT love_level FROM t_characters WHERE id = 1"));	// 170 + 600: 9 -> 12
 			Assert.Equal(2, Value(s, "SELECT volume FROM t_items WHERE user_id = 1 AND m_items_id = 3"));
+			Assert.Equal(2, Value(s, "SELECT volume FROM t_items WHERE user_id = 1 AND m_items_id = 5"));
+			Assert.Equal(22, Value(s, "SELECT SUM(volume) FROM t_items WHERE user_id = 1"));	// only the picked two used up
 			Assert.Equal(11, Flow.Local("SELECT level FROM t_characters WHERE id = 1").Rows[0]["level"]);
 		}
 	}
@@ -147,28 +151,33 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 	}
 
 	[Fact]
-	public void TwoGunsSoldFromTheGunBoxBringTheirPrice()
+	public void TwoGunsSoldFromTheSortedGunBoxBringTheirPriceAndTheGunUnionOpensAfter()
 	{
 		using (var s = new Server()) {
 			Home(s);
 			Flow.Tap("BtnMenuOthers");
 			Flow.Tap("BtnGunList");
+			Flow.Tap("BtnView");	// by rarity: the N guns 1, 11-13, 15-19, then the R gun 14
 			Flow.Tap("BtnBuy");
+			Flow.Tap("GunIcon(Clone)#8");
 			Flow.Tap("GunIcon(Clone)#9");
-			Flow.Tap("GunIcon(Clone)#10");
 			Flow.Tap("BtnBuy");
 			Assert.Equal("2", AlertViewCtrl.Instance.SellNum.text);
 			Flow.Tap("YesButton");
 			Flow.Until(() => Value(s, "SELECT COUNT(*) FROM t_guns WHERE id IN (18, 19) AND disabled = 1") == 2, "guns sold");
 			Assert.Equal(1200, Value(s, "SELECT coin FROM t_user_params WHERE user_id = 1"));
+			Flow.Until(() => Flow.Local("SELECT id FROM t_guns WHERE disabled = 0").Rows.Count == 8, "guns gone from girls.db");
+			Flow.Tap("BtnMenuComposition");
+			Flow.Tap("BtnGunsUnion");
+			Flow.Until(() => GameObject.Find("BtnGunIcon") != null, "gun union");
 		}
 	}
 
 	[Fact]
-	public void ANameWithAnNgWordIsAskedAgainAndTheNextIsSaved()
+	public void ANewPlayersNameWithAnNgWordIsAskedAgainAndTheNextIsSaved()
 	{
 		using (var s = new Server()) {
-			Home(s);
+			Home(s, Flow.OldPhone(s));	// a new player: her comment is empty
 			Flow.Tap("BtnMenuOthers");
 			Flow.Tap("BtnUser");
 			Flow.Tap("BtnNameChange");
@@ -176,8 +185,11 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 			Flow.Until(() => Popup().Contains("不適切な単語"), "NG word");
 			Flow.Tap("NoButton");
 			Flow.Type("ハナコ");
-			Flow.Until(() => (string)Flow.ServerScalar(s, "SELECT name FROM t_users WHERE id = 1") == "ハナコ", "name saved");
+			Flow.Until(() => (string)Flow.ServerScalar(s, "SELECT name FROM t_users WHERE id = ?", Flow.User) == "ハナコ", "name saved");
 			Assert.Equal("ハナコ", GameObject.Find("UserOption/userName").GetComponent<TextMesh>().text);
+			Assert.Equal("３０文字以内で入力してください。", GameObject.Find("UserOption/userComment").GetComponent<TextMesh>().text);
+			string girls = System.IO.Path.Combine(Application.persistentDataPath, "girls.db");
+			Flow.Until(() => (string)Flow.Scalar(girls, "SELECT name FROM t_users") == "ハナコ", "name in girls.db");
 		}
 	}
 

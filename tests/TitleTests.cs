@@ -325,9 +325,12 @@ public static class Flow
 		}
 	}
 
-	public static object ServerScalar(Server s, string sql, params object[] args)
+	public static object ServerScalar(Server s, string sql, params object[] args) => Scalar(s.Db, sql, args);
+
+	// A value from a database file as it stands on disk (what another connection, or the next start, reads).
+	public static object Scalar(string db, string sql, params object[] args)
 	{
-		using (var c = new SqliteConnection("Data Source=" + s.Db)) {
+		using (var c = new SqliteConnection("Data Source=" + db)) {
 			c.Open();
 			using (var cmd = new SqliteCommand(sql, c)) {
 				foreach (object a in args) cmd.Parameters.Add(new SqliteParameter { Value = a });
