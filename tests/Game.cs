@@ -8,10 +8,11 @@ using Xunit;
 // Starts the game as the Player does, on a fresh data folder, and drives its frames.
 public static class Game
 {
-	public static string Start()
+	// On a fresh data folder, or on the given one of an earlier start.
+	public static string Start(string dir = null)
 	{
 		Host.Reset();
-		string dir = Path.Combine(Path.GetTempPath(), "girls-test-" + Guid.NewGuid().ToString("N"));
+		dir = dir ?? Path.Combine(Path.GetTempPath(), "girls-test-" + Guid.NewGuid().ToString("N"));
 		Player.Start(dir);
 		return dir;
 	}

@@ -7,16 +7,18 @@ using System.Net.Sockets;
 using System.Threading;
 
 // The stand-in game server (stubs/GameServer, built beside the tests) on a free loopback port with a fresh data
-// folder; http_proxy points the game's WWW at it until disposed.
+// folder (or an earlier start's); http_proxy points the game's WWW at it until disposed.
 public sealed class Server : IDisposable
 {
 	public readonly int Port;
-	public readonly string DataDir = Path.Combine(Path.GetTempPath(), "girls-server-" + Guid.NewGuid().ToString("N"));
+	public readonly string DataDir;
 	readonly Process process;
 	bool disposed;
 
-	public Server()
+	// A fresh data folder, or the given one of an earlier start.
+	public Server(string dataDir = null)
 	{
+		DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "girls-server-" + Guid.NewGuid().ToString("N"));
 		var l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
 		Port = ((IPEndPoint)l.LocalEndpoint).Port;

@@ -97,8 +97,12 @@ public class TitleTests
 	[Fact]
 	public void TheNextTitleTapLogsInUpdatesMasterDataDownloadsAssetsAndGoesHome()
 	{
-		using (var server = new Server()) {
-			string dir = Flow.Migrate(server, Flow.OldPhone(server));
+		// Resident player 1 moved here; then the next start, server (master.sql again) and game, on the same data.
+		var first = new Server();
+		string dir;
+		using (first) dir = Flow.Migrate(first);
+		using (var server = new Server(first.DataDir)) {
+			Flow.ToTitle(dir);
 			Assert.Equal(0, Flow.Local("SELECT id FROM m_items").Rows.Count);
 			Flow.Tap("BtnMoveHome");
 			TextMesh progress = GameObject.Find("TitleCtrl").GetComponent<TitleCtrl>()._DownloadView.GetComponent<DownloadView>()._ProgressText;
@@ -239,9 +243,9 @@ public static class Flow
 		Run(0.3f);
 	}
 
-	public static string ToTitle()
+	public static string ToTitle(string dir = null)
 	{
-		string dir = Game.Start();
+		dir = Game.Start(dir);
 		Flow.Until(() => Application.loadedLevelName == "Sc02Title", "title");
 		Host.Run(1);	// the start button shows 0.4 s after the title's start
 		return dir;

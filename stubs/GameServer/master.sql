@@ -1,6 +1,6 @@
 -- Stand-in for the game server's data: server-only tables, the master data a first run needs (title -> battle -> back)
 -- and two resident players whose team leaders serve as helpers. Small and plain; all values invented, no art.
--- Run at every start after girls.db.sql: master rows are replaced, settings are kept.
+-- Run at every start after girls.db.sql: master rows are replaced, settings and resident players are kept.
 
 -- server-only tables
 CREATE TABLE IF NOT EXISTS server_settings (name TEXT PRIMARY KEY, value TEXT);
@@ -133,20 +133,21 @@ INSERT OR REPLACE INTO m_asset_files (folder, name, kind) VALUES
  ('ScenarioCharacters/5', '01_mizuki', 'Sprite'), ('ScenarioCharacters/6', '00_ren', 'Sprite'), ('ScenarioCharacters/6', '01_ren', 'Sprite'),
  ('Animations/1', 'anim_01', 'GameObject'), ('Animations/2', 'GachaAnimationScript', 'GameObject+GachaAnimationScriptCtrl');
 
--- resident players (no uuid: nobody logs in as them); their team leaders are the helpers of get-support-leader
-INSERT OR REPLACE INTO t_users (id, uuid, name, magic_stone, paid_magic_stone, serial_number, main_team_id, created, modified) VALUES
+-- resident players (no uuid until a device change takes one over), put in once and then kept; their team leaders are
+-- the helpers of get-support-leader
+INSERT OR IGNORE INTO t_users (id, uuid, name, magic_stone, paid_magic_stone, serial_number, main_team_id, created, modified) VALUES
  (1, NULL, 'ハルカ', 0, 0, 100000001, 1, '2024-01-01 00:00:00', '2024-01-01 00:00:00'),
  (2, NULL, 'ナツメ', 0, 0, 100000002, 2, '2024-01-01 00:00:00', '2024-01-01 00:00:00');
-INSERT OR REPLACE INTO t_user_params (id, m_rank_params_id, life, stamina, coin, exp, friend_point, helper_count, friend_box_max, gun_box_max, user_id, comment) VALUES
+INSERT OR IGNORE INTO t_user_params (id, m_rank_params_id, life, stamina, coin, exp, friend_point, helper_count, friend_box_max, gun_box_max, user_id, comment) VALUES
  (1, 5, 3, 24, 1000, 1000, 0, 0, 20, 50, 1, 'よろしく'), (2, 8, 3, 27, 3000, 2500, 0, 0, 20, 50, 2, 'がんばろう');
-INSERT OR REPLACE INTO t_guns (id, m_guns_id, limit_break_count, exp, level, level_max, disabled, user_id) VALUES (1, 1, 0, 0, 10, 20, 0, 1), (2, 8, 0, 0, 15, 30, 0, 2);
-INSERT OR REPLACE INTO t_costumes (id, m_costumes_id, level, user_id) VALUES (1, 1, 1, 1), (2, 8, 2, 2);
-INSERT OR REPLACE INTO t_characters (id, m_chara_id, t_guns_id, level, exp, attack, love_level, love_exp, unlocked, user_id, friend_leader_flg) VALUES
+INSERT OR IGNORE INTO t_guns (id, m_guns_id, limit_break_count, exp, level, level_max, disabled, user_id) VALUES (1, 1, 0, 0, 10, 20, 0, 1), (2, 8, 0, 0, 15, 30, 0, 2);
+INSERT OR IGNORE INTO t_costumes (id, m_costumes_id, level, user_id) VALUES (1, 1, 1, 1), (2, 8, 2, 2);
+INSERT OR IGNORE INTO t_characters (id, m_chara_id, t_guns_id, level, exp, attack, love_level, love_exp, unlocked, user_id, friend_leader_flg) VALUES
  (1, 1, 1, 10, 0, 77, 1, 0, 1, 1, 1), (2, 2, 2, 20, 0, 109, 2, 0, 1, 2, 1);
-INSERT OR REPLACE INTO t_teams (id, name, user_id) VALUES (1, 'チーム1', 1), (2, 'チーム1', 2);
-INSERT OR REPLACE INTO t_team_members (id, t_characters_id, t_teams_id, t_costumes_id, position, is_leader, is_helper, user_id) VALUES
+INSERT OR IGNORE INTO t_teams (id, name, user_id) VALUES (1, 'チーム1', 1), (2, 'チーム1', 2);
+INSERT OR IGNORE INTO t_team_members (id, t_characters_id, t_teams_id, t_costumes_id, position, is_leader, is_helper, user_id) VALUES
  (1, 1, 1, 1, 0, 1, 0, 1), (2, 2, 2, 2, 0, 1, 0, 2);
-INSERT OR REPLACE INTO t_items (id, m_items_id, volume, user_id) VALUES (1, 1, 1, 1), (2, 1, 1, 2);
+INSERT OR IGNORE INTO t_items (id, m_items_id, volume, user_id) VALUES (1, 1, 1, 1), (2, 1, 1, 2);
 
 -- stories (t_stories: the scenario script a line a row, read by StoryCtrl; t_scenario_lists: what plays when, and the
 -- memories list): the prologue in two parts (1 before the first battle, 2 after it) and a story before stage 1-2-1;
