@@ -105,6 +105,8 @@ public class HomeTests
 			Flow.Until(() => Text("HeaderArea/TxtStamina") == "20/20", "stamina filled");
 			Assert.Equal(3L, Flow.ServerScalar(server, "SELECT SUM(value) FROM t_stone_consumption_records WHERE user_id = ?", Flow.User));
 			Assert.Equal("2", Text("HeaderArea/NumStone"));
+			Assert.Equal(2L, Flow.ServerScalar(server, "SELECT magic_stone FROM t_users WHERE id = ?", Flow.User));
+			Assert.Equal(20L, Flow.ServerScalar(server, "SELECT stamina FROM t_user_params WHERE user_id = ?", Flow.User));
 		}
 	}
 }

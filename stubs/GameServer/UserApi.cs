@@ -113,8 +113,20 @@ static partial class Server
 		};
 		Api["purchase/purchase-records"] = r => new List<object> { Save("t_purchase_records", r.User, r.Obj("purchaseLogRecords")) };
 		Api["purchase/purchase-update"] = r => SaveAll("t_purchase_records", r.User, new[] { r.Obj("purchaseLogRecords") }, "id");
-		Api["purchase/stone-consumption-records"] = r => new List<object> {
-			Table("t_stone_consumption_records", r.List("stoneConsumption").Select(f => (object)Save("t_stone_consumption_records", r.User, f)).ToList()) };
+		// A stamina refill (consumption type 1) and a battle's continue (5) send no totals of their own (PurchasesCtr), so
+		// their stones (stone_type 0 free, 1 paid) come off here and a refill fills the stamina to the rank's maximum;
+		// gacha and box expansions (2-4) send their totals themselves.
+		Api["purchase/stone-consumption-records"] = r => {
+			var spent = r.List("stoneConsumption");
+			foreach (var f in spent.Where(f => ToLong(f["consumption_type"]) == 1 || ToLong(f["consumption_type"]) == 5)) {
+				string column = ToLong(f["stone_type"]) == 1 ? "paid_magic_stone" : "magic_stone";
+				Exec("UPDATE t_users SET " + column + " = " + column + " - ?, modified = ? WHERE id = ?", ToLong(f["value"]), Now(), r.User);
+			}
+			if (spent.Any(f => ToLong(f["consumption_type"]) == 1)) {
+				Exec("UPDATE t_user_params SET stamina = (SELECT stamina FROM m_rank_params WHERE id = m_rank_params_id), modified = ? WHERE user_id = ?", Now(), r.User);
+			}
+			return new List<object> { Table("t_stone_consumption_records", spent.Select(f => (object)Save("t_stone_consumption_records", r.User, f)).ToList()) };
+		};
 		Api["resources/resources-update"] = r => {
 			foreach (var f in r.List("resourcesData")) Save("t_resources_manager", r.User, f);
 			return new List<object>();
