@@ -81,9 +81,8 @@ public class BattleTests
 
 	static string Popup() => string.Join("|", AlertViewCtrl.Instance.messageText.Select(t => t.text));
 
-	// This phone: title, the account moved in, home (first the shop, which sets up stone payments), then the map's
-	// first chapter, mission and stage.
-	static void ToStage(string[] account, bool shop, string mission = "BtnMissions")
+	// This phone: title, the account moved in, home, then the map's first chapter, mission and stage.
+	static void ToStage(string[] account, string mission = "BtnMissions")
 	{
 		Game.Start();
 		held = null;
@@ -100,10 +99,6 @@ public class BattleTests
 		Tap("BtnMoveHome");
 		Until(() => GameObject.Find("BtnMenuMission") != null, 120, "home");
 		Host.Run(2);
-		if (shop) {
-			Tap("BtnMenuShop");
-			Until(() => PurchasesCtr.Instance != null, 20, "shop");
-		}
 		Map();
 		Tap("BtnMap");
 		Host.Run(1);        // each list slides in before it takes taps
@@ -185,7 +180,7 @@ public class BattleTests
 	{
 		using (var server = new Server()) {
 			string[] account = Account(server, 9);
-			ToStage(account, true);
+			ToStage(account);
 			// J13: the helpers from get-support-leader (the two resident players); J14: the first team and start.
 			Until(() => GameObject.Find("BtnPlusOne") != null, 30, "helpers");
 			Assert.Equal(2, Host.AllObjects().Count(g => g.name == "BtnPlusOne" && g.activeInHierarchy));
@@ -198,7 +193,8 @@ public class BattleTests
 			Assert.Equal("Sc05Battle", Application.loadedLevelName);
 			Assert.Equal(3, Battle()._teamGirlsCtrl._girlCtrl.Count);
 			Assert.Equal(4, (int)Local("SELECT stamina FROM t_user_params")["stamina"]);
-			Assert.Equal(4L, ServerValue(server, "SELECT stamina FROM t_user_params WHERE user_id = ?", long.Parse(Local("SELECT id FROM t_users")["id"].ToString())));
+			long me = long.Parse(Local("SELECT id FROM t_users")["id"].ToString());
+			Assert.Equal(4L, ServerValue(server, "SELECT stamina FROM t_user_params WHERE user_id = ?", me));
 			Assert.Equal(1, (int)Local("SELECT play_count FROM t_stages WHERE m_stages_id = 1")["play_count"]);
 
 			// J16: no shots; the monsters reach the dead line three times (each time a life, and they are pushed back).
@@ -210,6 +206,7 @@ public class BattleTests
 			Until(() => Battle()._lifeCtrl.getLifeNum() == 3 && !Battle().isGameOver, 10, "continue");
 			Until(() => GameCtrl.GetInstance().getPlayer().stone == 5, 10, "5 stones spent");
 			Until(() => (long)ServerValue(server, "SELECT COUNT(*) FROM t_stone_consumption_records") == 1, 10, "the stone record");
+			Assert.Equal(5L, ServerValue(server, "SELECT magic_stone FROM t_users WHERE id = ?", me));
 			Until(() => Battle()._ResetTouchView.activeInHierarchy, 200, "game over again", 1 / 20f);
 			Tap("ResetTouchView");
 			Tap("NoButton");    // give up
@@ -228,6 +225,8 @@ public class BattleTests
 			Tap("YesButton");
 			PlayerEntity player = GameCtrl.GetInstance().getPlayer();
 			Until(() => player.stamina == player.staminaMax && player.stone == 2, 10, "the refill");
+			Until(() => (long)ServerValue(server, "SELECT magic_stone FROM t_users WHERE id = ?", me) == 2, 10, "the refill's stones on the server");
+			Assert.Equal((long)player.staminaMax, ServerValue(server, "SELECT stamina FROM t_user_params WHERE user_id = ?", me));
 		}
 	}
 
@@ -235,7 +234,7 @@ public class BattleTests
 	public void ShotsClearTheStageWhichIsSavedAndTheResultLeadsHome()
 	{
 		using (var server = new Server()) {
-			ToStage(Account(server, 20), false);
+			ToStage(Account(server, 20));
 			HelperAndTeamIntoBattle();
 			// J15: the first wave walks in; shots kill it and the second (with the boss) comes.
 			Until(() => Monsters().Length == 3, 10, "the first wave");
@@ -280,7 +279,7 @@ public class BattleTests
 					+ "(3, 3, 1, 1, 0, 1, 0, 0, 1, 1, 0), (3, 3, 1, 1, 0, 1, 0, 0, 1, 1, 0), (3, 3, 1, 1, 1, 1, 0, 0, 1, 1, 0), "
 					+ "(3, 3, 1, 1, 1, 1, 0, 0, 1, 1, 0), (3, 3, 1, 1, 2, 1, 0, 0, 1, 1, 0), (3, 1, 1, 1, 0, 2, 0, 0, 0, 0, 0)", c).ExecuteNonQuery();
 			}
-			ToStage(Account(server, 20, true), false, "BtnMissions#2");
+			ToStage(Account(server, 20, true), "BtnMissions#2");
 			HelperAndTeamIntoBattle(true);
 			BattleGameManager b = Battle();
 			var girls = b._teamGirlsCtrl._girlCtrl;

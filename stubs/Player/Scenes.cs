@@ -49,7 +49,7 @@ public static partial class Scenes
 	static partial void HomeOthers(Sc03HomeViewCtrl home);		// others menu, story, memories, help (Scenes.HomeOthers.cs)
 
 	// What the first scene holds for the persistent controllers: _GameControllers and its parts, the main camera,
-	// the dialog and the text-input controllers.
+	// the dialog, the text-input and the purchase controllers.
 	static void Controllers()
 	{
 		GameObject gc = Root("_GameControllers");
@@ -90,6 +90,7 @@ public static partial class Scenes
 		alert.ButtonName = Many<TextMesh>("ButtonName", 3, alert.transform);
 		alert.buttonSprite = new Sprite[] { new Sprite(), new Sprite(), new Sprite() };
 		Fill(Root("InputTextDate").AddComponent<InputTextDate>());
+		Root("purchaseCtrl").AddComponent<PurchasesCtr>();	// kept by its own Start; the shop looks for it by this name
 		BackDownload back = gc.AddComponent<BackDownload>();
 		back.DownloadViewObj = PrefabRoot("DownloadView");
 		back.DownloadViewObj.AddComponent<DownloadView>()._ProgressText = Child("_ProgressText", back.DownloadViewObj.transform).AddComponent<TextMesh>();
