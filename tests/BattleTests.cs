@@ -36,19 +36,14 @@ public class BattleTests
 
 	static void Until(Func<bool> done, float seconds, string what, float dt = 1 / 60f) => Game.Until(done, seconds, what, dt);
 
-	// This phone: title, the account moved in, home (first the shop, which sets up stone payments), then the map's
-	// first chapter, mission and stage.
-	static void ToStage(Server server, string[] account, bool shop, string mission = "BtnMissions")
+	// This phone: title, the account moved in, home, then the map's first chapter, mission and stage.
+	static void ToStage(Server server, string[] account, string mission = "BtnMissions")
 	{
 		held = null;
 		Flow.Migrate(server, account);
 		Flow.Tap("BtnMoveHome");
 		Until(() => GameObject.Find("BtnMenuMission") != null, 120, "home");
 		Host.Run(2);
-		if (shop) {
-			Flow.Tap("BtnMenuShop");
-			Until(() => PurchasesCtr.Instance != null, 20, "shop");
-		}
 		Map();
 		Flow.Tap("BtnMap");
 		Host.Run(1);        // each list slides in before it takes taps
@@ -130,7 +125,7 @@ public class BattleTests
 	{
 		using (var server = new Server()) {
 			string[] account = Account(server, 9);
-			ToStage(server, account, true);
+			ToStage(server, account);
 			// J13: the helpers from get-support-leader (the two resident players); J14: the first team and start.
 			Until(() => GameObject.Find("BtnPlusOne") != null, 30, "helpers");
 			Assert.Equal(2, Host.AllObjects().Count(g => g.name == "BtnPlusOne" && g.activeInHierarchy));
@@ -143,7 +138,8 @@ public class BattleTests
 			Assert.Equal("Sc05Battle", Application.loadedLevelName);
 			Assert.Equal(3, Battle()._teamGirlsCtrl._girlCtrl.Count);
 			Assert.Equal(4, (int)Local("SELECT stamina FROM t_user_params")["stamina"]);
-			Assert.Equal(4L, Flow.ServerScalar(server, "SELECT stamina FROM t_user_params WHERE user_id = ?", long.Parse(Local("SELECT id FROM t_users")["id"].ToString())));
+			long me = long.Parse(Local("SELECT id FROM t_users")["id"].ToString());
+			Assert.Equal(4L, Flow.ServerScalar(server, "SELECT stamina FROM t_user_params WHERE user_id = ?", me));
 			Assert.Equal(1, (int)Local("SELECT play_count FROM t_stages WHERE m_stages_id = 1")["play_count"]);
 
 			// J16: no shots; the monsters reach the dead line three times (each time a life, and they are pushed back).
@@ -155,6 +151,7 @@ public class BattleTests
 			Until(() => Battle()._lifeCtrl.getLifeNum() == 3 && !Battle().isGameOver, 10, "continue");
 			Until(() => GameCtrl.GetInstance().getPlayer().stone == 5, 10, "5 stones spent");
 			Until(() => (long)Flow.ServerScalar(server, "SELECT COUNT(*) FROM t_stone_consumption_records") == 1, 10, "the stone record");
+			Assert.Equal(5L, Flow.ServerScalar(server, "SELECT magic_stone FROM t_users WHERE id = ?", me));
 			Until(() => Battle()._ResetTouchView.activeInHierarchy, 200, "game over again", 1 / 20f);
 			Flow.Tap("ResetTouchView");
 			Flow.Tap("NoButton");    // give up
@@ -173,6 +170,8 @@ public class BattleTests
 			Flow.Tap("YesButton");
 			PlayerEntity player = GameCtrl.GetInstance().getPlayer();
 			Until(() => player.stamina == player.staminaMax && player.stone == 2, 10, "the refill");
+			Until(() => (long)Flow.ServerScalar(server, "SELECT magic_stone FROM t_users WHERE id = ?", me) == 2, 10, "the refill's stones on the server");
+			Assert.Equal((long)player.staminaMax, Flow.ServerScalar(server, "SELECT stamina FROM t_user_params WHERE user_id = ?", me));
 		}
 	}
 
@@ -180,7 +179,7 @@ public class BattleTests
 	public void ShotsClearTheStageWhichIsSavedAndTheResultLeadsHome()
 	{
 		using (var server = new Server()) {
-			ToStage(server, Account(server, 20), false);
+			ToStage(server, Account(server, 20));
 			HelperAndTeamIntoBattle();
 			// J15: the first wave walks in; shots kill it and the second (with the boss) comes.
 			Until(() => Monsters().Length == 3, 10, "the first wave");
@@ -222,7 +221,7 @@ public class BattleTests
 				+ "m_monsters_id, level, wave, position_x, position_y, is_boss, has_coin, has_skill, has_fever, m_treasure_boxes_id) VALUES "
 				+ "(3, 3, 1, 1, 0, 1, 0, 0, 1, 1, 0), (3, 3, 1, 1, 0, 1, 0, 0, 1, 1, 0), (3, 3, 1, 1, 1, 1, 0, 0, 1, 1, 0), "
 				+ "(3, 3, 1, 1, 1, 1, 0, 0, 1, 1, 0), (3, 3, 1, 1, 2, 1, 0, 0, 1, 1, 0), (3, 1, 1, 1, 0, 2, 0, 0, 0, 0, 0)");
-			ToStage(server, Account(server, 20, true), false, "BtnMissions#2");
+			ToStage(server, Account(server, 20, true), "BtnMissions#2");
 			HelperAndTeamIntoBattle(true);
 			BattleGameManager b = Battle();
 			var girls = b._teamGirlsCtrl._girlCtrl;
