@@ -268,6 +268,36 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void AOneGirlTeamAndHerHelperPlayTheirFever()
+	{
+		using (var server = new Server()) {
+			// Stage 1-1-1's first wave: five weak blue bats in the top lane (Emika's), carrying fever items.
+			Flow.ServerExec(server, "UPDATE m_monster_levels SET hp = 50 WHERE m_monsters_id = 2 AND level = 1; "
+				+ "DELETE FROM m_stage_monsters WHERE m_stages_id = 1 AND wave = 1; INSERT INTO m_stage_monsters (m_stages_id, m_monsters_id, "
+				+ "level, wave, position_x, position_y, is_boss, has_coin, has_skill, has_fever, m_treasure_boxes_id) SELECT 1, 2, 1, 1, 0, 2, 0, 0, 0, 1, 0 FROM "
+				+ "(SELECT 0 AS n UNION SELECT 1 UNION SELECT 2 UNION SELECT 3 UNION SELECT 4)");
+			Flow.ToHome(server);	// resident player 1: her team is Emika and the helper's slot
+			held = null;
+			Tap("NewsWindow(Clone)/BtnClose");
+			Tap("NoButton");
+			Map();
+			Tap("BtnMap");
+			Host.Run(1);
+			Tap("BtnMissions");
+			Host.Run(1.5f);
+			Tap("BtnStages");
+			HelperAndTeamIntoBattle();
+			BattleGameManager b = Battle();
+			Assert.Equal(2, b._teamGirlsCtrl._girlCtrl.Count);
+			Until(() => Monsters().Length == 5 && Monsters().All(m => m.transform.position.x > -23), 10, "the bats in reach");
+			for (float t = 0; t < 60 && !b._feverManager.isFeverReady; t += 1 / 30f) Finger("BtnShot", 1 / 30f);
+			Finger(null, 1 / 30f);
+			Tap("FeverLabel");
+			Until(() => b._feverManager.isFeverMode, 5, "fever");
+		}
+	}
+
+	[Fact]
 	public void ColourKillsDropItemsThatFillFeverAndSkillWhichRunOut()
 	{
 		using (var server = new Server()) {

@@ -133,7 +133,8 @@ INSERT OR REPLACE INTO m_asset_files (folder, name, kind) VALUES
  ('ScenarioCharacters/5', '01_mizuki', 'Sprite'), ('ScenarioCharacters/6', '00_ren', 'Sprite'), ('ScenarioCharacters/6', '01_ren', 'Sprite'),
  ('Animations/1', 'anim_01', 'GameObject'), ('Animations/2', 'GachaAnimationScript', 'GameObject+GachaAnimationScriptCtrl');
 
--- resident players (no uuid: nobody logs in as them); their team leaders are the helpers of get-support-leader
+-- resident players (no uuid: nobody logs in as them); their team leaders are the helpers of get-support-leader; each
+-- team has its helper's slot (position 6), as battle/new-character makes it
 INSERT OR REPLACE INTO t_users (id, uuid, name, magic_stone, paid_magic_stone, serial_number, main_team_id, created, modified) VALUES
  (1, NULL, 'ハルカ', 0, 0, 100000001, 1, '2024-01-01 00:00:00', '2024-01-01 00:00:00'),
  (2, NULL, 'ナツメ', 0, 0, 100000002, 2, '2024-01-01 00:00:00', '2024-01-01 00:00:00');
@@ -145,7 +146,7 @@ INSERT OR REPLACE INTO t_characters (id, m_chara_id, t_guns_id, level, exp, atta
  (1, 1, 1, 10, 0, 77, 1, 0, 1, 1, 1), (2, 2, 2, 20, 0, 109, 2, 0, 1, 2, 1);
 INSERT OR REPLACE INTO t_teams (id, name, user_id) VALUES (1, 'チーム1', 1), (2, 'チーム1', 2);
 INSERT OR REPLACE INTO t_team_members (id, t_characters_id, t_teams_id, t_costumes_id, position, is_leader, is_helper, user_id) VALUES
- (1, 1, 1, 1, 0, 1, 0, 1), (2, 2, 2, 2, 0, 1, 0, 2);
+ (1, 1, 1, 1, 0, 1, 0, 1), (2, 2, 2, 2, 0, 1, 0, 2), (3, 0, 1, 0, 6, 0, 1, 1), (4, 0, 2, 0, 6, 0, 1, 2);
 INSERT OR REPLACE INTO t_items (id, m_items_id, volume, user_id) VALUES (1, 1, 1, 1), (2, 1, 1, 2);
 
 -- stories (t_stories: the scenario script a line a row, read by StoryCtrl; t_scenario_lists: what plays when, and the
