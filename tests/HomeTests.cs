@@ -20,6 +20,7 @@ public class HomeTests
 			Flow.Migrate(server, code);
 			Flow.ServerExec(server, "UPDATE t_user_params SET coin = 1500, m_rank_params_id = 3, stamina = 22 WHERE user_id = ?", Flow.User);
 			Flow.ToHome();
+			lock (server.Output) Assert.Equal(3, server.Output.Count(l => l.Contains("/loading/Gacha/") && l.EndsWith(" 200")));	// the gacha banners
 			Flow.Until(() => GameObject.Find("HomeMenu/Girl").GetComponent<SpriteRenderer>().sprite != null, "leader portrait");
 			Assert.Equal("001_costumes", GameObject.Find("HomeMenu/Girl").GetComponent<SpriteRenderer>().sprite.name);
 			Assert.Equal("Saki", Text("HeaderArea/TxtUserName"));

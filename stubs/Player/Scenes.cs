@@ -77,6 +77,7 @@ public static partial class Scenes
 		ctrl._isDemo = Environment.GetEnvironmentVariable("GAME_DEMO") == "1";	// the demo build (Sc03Demo for the home)
 		ctrl.tutorialMission = 10;	// the tutorial's first battle: the first stage of its own mission (master data)
 		Fill(ctrl);
+		ctrl.CostumeGachaSprite = ctrl.NormalGunGachaSprite = ctrl.RareGunGachaSprite = null;	// the gacha banners: fetched by LoadGachaTexture
 		ctrl._Background.AddComponent<SpriteRenderer>();
 		Fill(ctrl._LoadingView);
 		Fill(ctrl._smallLoadingCtrl).bg.AddComponent<SpriteRenderer>();
