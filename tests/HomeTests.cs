@@ -45,12 +45,14 @@ public class HomeTests
 	public void NewsWindowOpensOnTheFirstVisitShowsAnItemAndTheBannerLinksToItsMenu()
 	{
 		using (var server = new Server()) {
+			Flow.ServerExec(server, "INSERT INTO t_news (id, title, content, is_shown, is_banner_shown, created) VALUES (0, 'メンテナンス', '終了しました。', 1, 0, '2023-12-31 00:00:00')");
 			Flow.ToHome(server);
 			Flow.Until(() => GameObject.Find("NewsWindow(Clone)") != null, "news window");
-			Assert.Equal(2, GameObject.Find("NewsWindow(Clone)/NewsList").transform.childCount);
+			Assert.Equal(3, GameObject.Find("NewsWindow(Clone)/NewsList").transform.childCount);
 			Flow.Tap("NewsList/BtnNewsItem");
 			Assert.Contains("ガチャ画面からどうぞ", Text("PolicyWindow(Clone)/HelpMessage"));
-			Flow.Tap("PolicyWindow(Clone)/CloseWindow");
+			Flow.Tap("PolicyWindow(Clone)/CloseWindow");	// over the third row: the tap closes the detail only
+			Assert.Null(GameObject.Find("PolicyWindow(Clone)"));
 			Flow.Tap("NewsWindow(Clone)/BtnClose");
 			Flow.Until(() => GameObject.Find("NewsWindow(Clone)") == null, "news closed");
 			Flow.Tap("NoButton");

@@ -98,6 +98,9 @@ public class OthersTests
 	{
 		using (var server = new Server()) {
 			OthersMenu(server);
+			Assert.True(Player.Tap("HeaderArea/TxtUserName"));	// the home's header, moved off for the menu: nothing under it
+			Flow.Run(0.5f);
+			Assert.Null(GameObject.Find("UserOption"));
 			Flow.Tap("BtnPolicy");
 			Assert.Equal("利用規約", Find<PolyceCtrl>().TitleText.text);
 			Flow.Tap("PrivacyBtn");

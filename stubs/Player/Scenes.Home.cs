@@ -54,6 +54,8 @@ public static partial class Scenes
 		foreach (GameObject t in new[] { h._NumCoins, h._NumStone, h._TxtOnlyStamina, h._TxtOnlyExp, h._TxtRank }) t.AddComponent<TextMesh>();
 		h._BarExp = Child("BarExp", root.transform);
 		h._BarStamina = Child("BarStamina", root.transform);
+		for (int i = 0; i < root.transform.childCount; i++)	// along the top (the home moves it up by 3, off the screen)
+			root.transform.GetChild(i).localPosition = new Vector3(2 * i - 7, 4.3f, 0);
 		return Host.Prefab(root);
 	}
 

@@ -38,6 +38,7 @@ public static partial class Scenes
 		w.btnScrollCtrl = scroll.AddComponent<BtnScrollCtrl>();
 		Button(Child("CloseWindow", root.transform), root).transform.localPosition = new Vector3(0, -4, -3);
 		Fill(w);
+		root.transform.position = new Vector3(0, 0, -8);	// in front of what opens it (the news list lies at z -7)
 		return Host.Prefab(root);
 	}
 
