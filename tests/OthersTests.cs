@@ -57,8 +57,9 @@ public class OthersTests
 		using (new Server()) {
 			NewPlayerAtHome();
 			Read(() => GameObject.Find("BtnBranch1") != null);
-			Assert.Equal("エミカ", Story()._CharaName.text);
-			Assert.NotNull(Story().transform.Find("emika/emika_face"));
+			Assert.Equal("ヒナノ", Story()._CharaName.text);
+			SpriteRenderer face = Story().transform.Find("hinano/hinano_face").GetComponent<SpriteRenderer>();
+			Flow.Until(() => face.sprite != null, "her face, from the files the tutorial fetched");
 			Flow.Tap("BtnScreen");	// a branch waits for its buttons
 			Assert.NotNull(GameObject.Find("BtnBranch0"));
 			Flow.Tap("BtnBranch1");

@@ -57,6 +57,8 @@ public class TitleTests
 			// ScenarioCharacters 7-10 and ChapterBackground 1 and 7, through BackDownload's download view
 			Assert.Equal(6, Flow.Local("SELECT id FROM t_resources_manager").Rows.Count);
 			Assert.True(File.Exists(Path.Combine(dir, "Android/ChapterBackground/1/001_chapter_background")));
+			foreach (string folder in new[] { "ScenarioCharacters/7", "ScenarioCharacters/8", "ScenarioCharacters/9", "ScenarioCharacters/10", "ChapterBackground/7" })
+				Assert.True(Directory.Exists(Path.Combine(dir, "Android", folder)) && Directory.GetFiles(Path.Combine(dir, "Android", folder)).Length > 0, folder);
 		}
 	}
 

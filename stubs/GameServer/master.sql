@@ -131,6 +131,8 @@ INSERT OR REPLACE INTO m_asset_files (folder, name, kind) VALUES
  ('ScenarioCharacters/2', '01_serina', 'Sprite'), ('ScenarioCharacters/3', '00_yuri', 'Sprite'), ('ScenarioCharacters/3', '01_yuri', 'Sprite'),
  ('ScenarioCharacters/4', '00_sakura', 'Sprite'), ('ScenarioCharacters/4', '01_sakura', 'Sprite'), ('ScenarioCharacters/5', '00_mizuki', 'Sprite'),
  ('ScenarioCharacters/5', '01_mizuki', 'Sprite'), ('ScenarioCharacters/6', '00_ren', 'Sprite'), ('ScenarioCharacters/6', '01_ren', 'Sprite'),
+ ('ScenarioCharacters/7', '00_hinanoRori', 'Sprite'), ('ScenarioCharacters/7', '01_hinanoRori', 'Sprite'), ('ScenarioCharacters/8', '00_hinano', 'Sprite'),
+ ('ScenarioCharacters/8', '01_hinano', 'Sprite'), ('ScenarioCharacters/9', 'normal_C_scenario', 'Sprite'), ('ScenarioCharacters/10', 'strong_D_scenario', 'Sprite'),
  ('Animations/1', 'anim_01', 'GameObject'), ('Animations/2', 'GachaAnimationScript', 'GameObject+GachaAnimationScriptCtrl');
 
 -- resident players (no uuid: nobody logs in as them); their team leaders are the helpers of get-support-leader; each
@@ -153,17 +155,19 @@ INSERT OR REPLACE INTO t_items (id, m_items_id, volume, user_id) VALUES (1, 1, 1
 -- memories list): the prologue in two parts (1 before the first battle, 2 after it) and a story before stage 1-2-1;
 -- its background and the local push notices (m_push_admin.time in seconds after the app is left)
 WITH l(n, story, cmd) AS (VALUES
- (1, '1', '#背景:bg=prologue/bg_1'), (2, '1', '#BGM:bgm_1'), (3, '1', '#キャラ登場:chara=01_emika,type=body,pos=0|0|0,scale=1|1|1'),
- (4, '1', '@エミカ:01_emika'), (5, '1', '○○、起きて！|BR|街に魔獣が来てるよ！'), (6, '1', '#効果音:type=通常,num=3'),
- (7, '1', '#分岐:戦う=;fight,逃げる=;run'), (8, '1', '@エミカ:01_emika'), (9, '1', 'どうする？'), (10, '1', ';fight'),
- (11, '1', '@エミカ:01_emika'), (12, '1', 'そうこなくっちゃ！'), (13, '1', '#ジャンプ:to=;end'), (14, '1', ';run'),
- (15, '1', '@ナレーター:no_one'), (16, '1', '逃げ道はなかった。'), (17, '1', ';end'), (18, '1', '#キャラ退場:chara=01_emika'),
- (1, '2', '#背景:bg=prologue/bg_1'), (2, '2', '#キャラ登場:chara=01_serina,type=body,pos=1|0|0,scale=1|1|1'),
- (3, '2', '@セリナ:01_serina'), (4, '2', 'おつかれさま。|BR|まずは名前を教えてくれる？'),
+ (1, '1', '#背景:bg=prologue/bg_7'), (2, '1', '#BGM:bgm_1'), (3, '1', '#キャラ登場:chara=01_hinano,type=body,pos=0|0|0,scale=1|1|1'),
+ (4, '1', '@ヒナノ:01_hinano'), (5, '1', '○○、起きて！|BR|街に魔獣が来てるよ！'), (6, '1', '#効果音:type=通常,num=3'),
+ (7, '1', '#分岐:戦う=;fight,逃げる=;run'), (8, '1', '@ヒナノ:01_hinano'), (9, '1', 'どうする？'), (10, '1', ';fight'),
+ (11, '1', '@ヒナノ:01_hinano'), (12, '1', 'そうこなくっちゃ！'), (13, '1', '#ジャンプ:to=;end'), (14, '1', ';run'),
+ (15, '1', '@ナレーター:no_one'), (16, '1', '逃げ道はなかった。'), (17, '1', ';end'), (18, '1', '#キャラ退場:chara=01_hinano'),
+ (19, '1', '#キャラ登場:chara=01_monster,type=body,pos=1|0|0,scale=1|1|1'), (20, '1', '@ナレーター:no_one'), (21, '1', '魔獣が現れた！'),
+ (1, '2', '#背景:bg=prologue/bg_7'), (2, '2', '#キャラ登場:chara=01_hinanoRori,type=body,pos=1|0|0,scale=1|1|1'),
+ (3, '2', '@ヒナ:01_hinanoRori'), (4, '2', 'おつかれさま。|BR|まずは名前を教えてくれる？'), (5, '2', '#キャラ退場:chara=01_hinanoRori'),
+ (6, '2', '#キャラ登場:chara=02_monster,type=body,pos=1|0|0,scale=1|1|1'), (7, '2', '@ナレーター:no_one'), (8, '2', '大きな魔獣の影が見える。'),
  (1, '3', '#背景:bg=town/bg_1'), (2, '3', '@ナレーター:no_one'), (3, '3', '商店街に影が伸びる。'))
 INSERT OR REPLACE INTO t_stories (id, story_id, order_num, command) SELECT CAST(story AS INTEGER) * 100 + n, story, n, cmd FROM l;
 INSERT OR REPLACE INTO t_scenario_lists (id, scenario_id, name, stage_code, is_before) VALUES
  (1, '1', 'プロローグ前編', NULL, 1), (2, '2', 'プロローグ後編', NULL, 1), (3, '3', '商店街の影', '1-2-1', 1);
-INSERT OR REPLACE INTO m_asset_files (folder, name, kind) VALUES ('ChapterBackground/1', 'bg_1', 'Sprite');
+INSERT OR REPLACE INTO m_asset_files (folder, name, kind) VALUES ('ChapterBackground/1', 'bg_1', 'Sprite'), ('ChapterBackground/7', 'bg_7', 'Sprite');
 INSERT OR REPLACE INTO m_push_admin (id, title, message, time, modified) VALUES
  (1, 'ガンガンガールズ', 'スタミナが回復したよ！', 86400, '2024-01-01 00:00:00'), (2, 'ガンガンガールズ', '魔獣が街に現れた！', 259200, '2024-01-01 00:00:00');
