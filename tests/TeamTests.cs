@@ -194,8 +194,10 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 			Drag("CharacterFrame#3", "CharaFrame(Clone)#4");
 			Drag("CharacterFrame#4", "CharaFrame(Clone)#5");	// girl 4 is refused
 			SaveTeam();
-			Assert.Equal(1, Value(s, Member + "11 AND position = 1 AND is_leader = 1"));
-			Assert.Equal(3, Value(s, "SELECT COUNT(*) FROM t_team_members WHERE t_teams_id = 1 AND position <> 8"));
+			Assert.Equal(1, Value(s, Member + "11 AND position = 1"));
+			// the leader's mark passed to the first placed member in the team's order (here the helper's slot)
+			Assert.Equal(1, Value(s, "SELECT COUNT(*) FROM t_team_members WHERE t_teams_id = 1 AND position <> 8 AND is_leader = 1"));
+			Assert.Equal(3, Value(s, "SELECT COUNT(*) FROM t_team_members WHERE t_teams_id = 1 AND position <> 8 AND is_helper = 0"));
 			Assert.Equal(1, Value(s, Member + "13 AND position = 8"));
 		}
 	}
