@@ -18,8 +18,8 @@ namespace UnityEngine
 
 		public static IEnumerable<GameObject> AllObjects() => objects.FindAll(g => !g.destroyed);
 
-		// One frame: time, input, Start, physics, Update, coroutines and Invokes, LateUpdate, end-of-frame
-		// coroutines, a pending scene load, then the objects whose Destroy is due.
+		// One frame: time, input, Start, physics, Update, coroutines and Invokes, Start of what they made, LateUpdate,
+		// end-of-frame coroutines, a pending scene load, then the objects whose Destroy is due.
 		public static void Frame(float dt = 1 / 60f)
 		{
 			Time.Advance(dt);
@@ -30,6 +30,7 @@ namespace UnityEngine
 				if (b.started && Live(b)) Call(b, Messages.Of(b).Update);
 			Coroutines.Resume();
 			Invokes.Run();
+			RunStarts();	// what Update, the coroutines and Invokes made starts within this frame, before its Destroys
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				if (b.started && Live(b)) Call(b, Messages.Of(b).LateUpdate);
 			Coroutines.ResumeEndOfFrame();
