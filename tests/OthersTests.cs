@@ -56,8 +56,9 @@ public class OthersTests
 		using (new Server()) {
 			NewPlayerAtHome();
 			Read(() => GameObject.Find("BtnBranch1") != null);
-			Assert.Equal("エミカ", Story()._CharaName.text);
-			Assert.NotNull(Story().transform.Find("emika/emika_face"));
+			Assert.Equal("ヒナノ", Story()._CharaName.text);
+			SpriteRenderer face = Story().transform.Find("hinano/hinano_face").GetComponent<SpriteRenderer>();
+			Flow.Until(() => face.sprite != null, "her face, from the files the tutorial fetched");
 			Flow.Tap("BtnScreen");	// a branch waits for its buttons
 			Assert.NotNull(GameObject.Find("BtnBranch0"));
 			Flow.Tap("BtnBranch1");
@@ -97,6 +98,9 @@ public class OthersTests
 	{
 		using (var server = new Server()) {
 			OthersMenu(server);
+			Assert.True(Player.Tap("HeaderArea/TxtUserName"));	// the home's header, moved off for the menu: nothing under it
+			Flow.Run(0.5f);
+			Assert.Null(GameObject.Find("UserOption"));
 			Flow.Tap("BtnPolicy");
 			Assert.Equal("利用規約", Find<PolyceCtrl>().TitleText.text);
 			Flow.Tap("PrivacyBtn");
