@@ -222,21 +222,21 @@ public class BattleTests
 				+ "(SELECT 0 AS n UNION SELECT 1 UNION SELECT 2 UNION SELECT 3 UNION SELECT 4)");
 			Flow.ToHome(server);	// resident player 1: her team is Emika and the helper's slot
 			held = null;
-			Tap("NewsWindow(Clone)/BtnClose");
-			Tap("NoButton");
+			Flow.Tap("NewsWindow(Clone)/BtnClose");
+			Flow.Tap("NoButton");
 			Map();
-			Tap("BtnMap");
+			Flow.Tap("BtnMap");
 			Host.Run(1);
-			Tap("BtnMissions");
+			Flow.Tap("BtnMissions");
 			Host.Run(1.5f);
-			Tap("BtnStages");
+			Flow.Tap("BtnStages");
 			HelperAndTeamIntoBattle();
 			BattleGameManager b = Battle();
 			Assert.Equal(2, b._teamGirlsCtrl._girlCtrl.Count);
 			Until(() => Monsters().Length == 5 && Monsters().All(m => m.transform.position.x > -23), 10, "the bats in reach");
 			for (float t = 0; t < 60 && !b._feverManager.isFeverReady; t += 1 / 30f) Finger("BtnShot", 1 / 30f);
 			Finger(null, 1 / 30f);
-			Tap("FeverLabel");
+			Flow.Tap("FeverLabel");
 			Until(() => b._feverManager.isFeverMode, 5, "fever");
 		}
 	}
