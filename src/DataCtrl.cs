@@ -983,13 +983,13 @@ public class DataCtrl
 		return ids;
 	}
 
-	// The first chapter and each chapter whose predecessor is cleared, in order.
+	// Chapters 1 to 6 (the girls' areas, open side by side) and each later chapter whose predecessor is cleared, in order.
 	public List<int> getAvailableChaptersIdMain()
 	{
 		List<int> ids = new List<int>();
 		MChapter[] chapters = getChapterList();
 		for (int i = 0; i < chapters.Length; i++) {
-			if (i > 0 && !isChapterCleared(chapters[i - 1].id)) break;
+			if (i > 0 && chapters[i].id > 6 && !isChapterCleared(chapters[i - 1].id)) break;
 			ids.Add(chapters[i].id);
 		}
 		return ids;
