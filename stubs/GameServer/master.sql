@@ -70,18 +70,24 @@ INSERT OR REPLACE INTO m_items (id, name, type, effect, description) VALUES
  (7, '親愛のリボン(大)', 3, 800, '親愛度が800増える'), (8, 'スタミナドリンク', 4, 10, 'スタミナが10回復する'),
  (9, 'スタミナドリンクDX', 4, 100, 'スタミナが全回復する');
 
--- one chapter of three missions, two stages each, two waves per stage
-INSERT OR REPLACE INTO m_chapter (id, name) VALUES (1, 'はじまりの街');
+-- chapter 1 of three missions, two stages each, two waves per stage; chapters 2 to 6 (girl n's area, met in its first
+-- stage n-1-1) of three missions of one stage each (a chapter is cleared with its third mission's last stage)
+INSERT OR REPLACE INTO m_chapter (id, name) VALUES (1, 'はじまりの街'), (2, '港の倉庫'), (3, '森の神社'), (4, '桜並木'), (5, '湖の研究所'), (6, '古城');
 INSERT OR REPLACE INTO m_missions (id, m_chapter_id, name) VALUES (1, 1, '駅前の異変'), (2, 1, '商店街の影'), (3, 1, '時計塔の主');
+WITH c(n) AS (VALUES (2), (3), (4), (5), (6)), m(k) AS (VALUES (1), (2), (3))
+INSERT OR REPLACE INTO m_missions (id, m_chapter_id, name) SELECT n * 3 + k + 4, n, (SELECT name FROM m_chapter WHERE id = n) || ' その' || k FROM c, m;
 INSERT OR REPLACE INTO m_stages (id, m_missions_id, stage_code, main_color, cost_stamina, exp, coin, wave, m_stage_background, story_has_before, story_has_after) VALUES
  (1, 1, '1-1-1', 1, 5, 30, 50, 2, 1, 0, 0), (2, 1, '1-1-2', 2, 5, 35, 60, 2, 1, 0, 0),
  (3, 2, '1-2-1', 3, 6, 40, 70, 2, 1, 0, 0), (4, 2, '1-2-2', 1, 6, 45, 80, 2, 1, 0, 0),
  (5, 3, '1-3-1', 2, 7, 50, 90, 2, 1, 0, 0), (6, 3, '1-3-2', 3, 7, 60, 120, 2, 1, 0, 0);
+WITH c(n) AS (VALUES (2), (3), (4), (5), (6)), m(k) AS (VALUES (1), (2), (3))
+INSERT OR REPLACE INTO m_stages (id, m_missions_id, stage_code, main_color, cost_stamina, exp, coin, wave, m_stage_background, story_has_before, story_has_after)
+ SELECT n * 3 + k + 4, n * 3 + k + 4, n || '-' || k || '-1', k, 5, 30, 50, 2, 1, 0, 0 FROM c, m;
 INSERT OR REPLACE INTO m_stage_background (id, name) VALUES (1, 1);
 INSERT OR REPLACE INTO m_monsters (id, name, description, type, color, resource_url) VALUES
  (1, 'スライム', 'ぷよぷよ進んでくる', 1, 1, '001_monsters'), (2, 'コウモリ', '素早く飛んでくる', 2, 2, '002_monsters'), (3, 'ゴーレム', '硬くて大きい', 1, 3, '003_monsters'),
  (4, 'ゴーレム(黄)', '硬くて大きい', 1, 4, '004_monsters'), (5, 'ゴーレム(紫)', '硬くて大きい', 1, 5, '005_monsters');
-WITH RECURSIVE lv(n) AS (SELECT 1 UNION ALL SELECT n + 1 FROM lv WHERE n < 10)
+WITH RECURSIVE lv(n) AS (SELECT 1 UNION ALL SELECT n + 1 FROM lv WHERE n < 25)
 INSERT OR REPLACE INTO m_monster_levels (id, m_monsters_id, level, hp, speed) SELECT m.id * 100 + n, m.id, n, 100 * n * m.id, 60 + 10 * m.type FROM m_monsters m, lv;
 WITH w(n, monster, wave, x, y, boss, coin, fever) AS (VALUES (1, 1, 1, 0, 0, 0, 1, 0), (2, 1, 1, 1, 1, 0, 0, 0), (3, 2, 1, 2, 2, 0, 0, 1),
  (4, 2, 2, 0, 0, 0, 1, 0), (5, 1, 2, 1, 2, 0, 0, 0), (6, 3, 2, 2, 1, 1, 1, 0))
