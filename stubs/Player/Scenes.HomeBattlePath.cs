@@ -72,17 +72,18 @@ public static partial class Scenes
 		return Host.Prefab(root);
 	}
 
-	// The area map: chapter 1's icon and the event icon, each a button to MapScene (actionBtnMap) with its point marker.
+	// The area map: the icons of chapters 1 to 6 (in chapter order, as MapScene hands them their chapters; BtnMap#N is
+	// chapter N) and the event icon, each a button to MapScene (actionBtnMap) with its point marker.
 	static GameObject WholeMap()
 	{
 		GameObject root = PrefabRoot("WholeMap");
 		MapMove move = root.AddComponent<MapMove>();
 		move.mapIconList = new System.Collections.Generic.List<GameObject>();
-		for (int i = 0; i < 2; i++) {
-			GameObject icon = Button(Child(i == 0 ? "BtnMap" : "BtnEventMap", root.transform), null, "BtnMap");
-			icon.transform.localPosition = new Vector3(-2 + 4 * i, -1, -0.2f);
+		for (int i = 0; i < 7; i++) {
+			GameObject icon = Button(Child(i < 6 ? "BtnMap" : "BtnEventMap", root.transform), null, "BtnMap");
+			icon.transform.localPosition = new Vector3(-2 + 2 * (i % 3), -1 + 2 * (i / 3), -0.2f);
 			MapIconBtn btn = icon.AddComponent<MapIconBtn>();
-			btn.isEvent = i == 1;
+			btn.isEvent = i == 6;
 			MapIconPointCtrl point = Child("Point", icon.transform).AddComponent<MapIconPointCtrl>();
 			point._PointArrow = Kit.Sprite("Arrow", point.transform);
 			point._PointArrow.AddComponent<FloatingAnimation>();
