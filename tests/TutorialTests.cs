@@ -9,8 +9,8 @@ using Xunit;
 // player's two battles, their lessons shown as bubbles that wait for the finger (a tap on the bubble, or on the button
 // its arrow points at), with the name, the map and a refused tap outside the guided one between them; from the second
 // battle's checkpoint a girl's and a gun's union and the two draws; from the draws' checkpoint her gun and costume
-// changed, the team edited, to the tutorial's end, then the map's lock on the met girl's chapter. Each part checks its
-// saved steps and the server's tutorial-log.
+// changed, the team edited, to the tutorial's end, then the map's lock on the met girl's chapter and an unmet girl's
+// chapter open. Each part checks its saved steps and the server's tutorial-log.
 public class TutorialTests
 {
 	static TutorialWindowCtrl Bubble() => (TutorialWindowCtrl)UnityEngine.Object.FindObjectOfType(typeof(TutorialWindowCtrl));
@@ -273,6 +273,10 @@ public class TutorialTests
 			Assert.True(GameObject.Find("LockBtn").activeInHierarchy);
 			Flow.Tap("LockBtn");
 			Flow.Until(() => GameObject.Find("LockBtn") == null, "the lock message closed");
+			// The chapters of the girls not met are open side by side: chapter 3 (girl 2 is met too) shows its missions.
+			Flow.Tap("BtnMap#3");
+			Flow.Until(() => GameObject.Find("BtnMissions") != null, "chapter 3's missions");
+			Assert.Equal("森の神社 その1", GameObject.Find("BtnMissions").GetComponent<MissionBtn>().mName.text);
 		}
 	}
 }
