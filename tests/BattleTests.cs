@@ -215,17 +215,18 @@ public class BattleTests
 	public void AOneGirlTeamAndHerHelperPlayTheirFever()
 	{
 		using (var server = new Server()) {
-			// Stage 1-1-1's first wave: five weak blue bats in the top lane (Emika's), carrying fever items.
+			// Stage 2-1-1's first wave (chapter 1 is locked while she has met only Emika): five weak blue bats in the top
+			// lane (Emika's), carrying fever items.
 			Flow.ServerExec(server, "UPDATE m_monster_levels SET hp = 50 WHERE m_monsters_id = 2 AND level = 1; "
-				+ "DELETE FROM m_stage_monsters WHERE m_stages_id = 1 AND wave = 1; INSERT INTO m_stage_monsters (m_stages_id, m_monsters_id, "
-				+ "level, wave, position_x, position_y, is_boss, has_coin, has_skill, has_fever, m_treasure_boxes_id) SELECT 1, 2, 1, 1, 0, 2, 0, 0, 0, 1, 0 FROM "
+				+ "DELETE FROM m_stage_monsters WHERE m_stages_id = 11 AND wave = 1; INSERT INTO m_stage_monsters (m_stages_id, m_monsters_id, "
+				+ "level, wave, position_x, position_y, is_boss, has_coin, has_skill, has_fever, m_treasure_boxes_id) SELECT 11, 2, 1, 1, 0, 2, 0, 0, 0, 1, 0 FROM "
 				+ "(SELECT 0 AS n UNION SELECT 1 UNION SELECT 2 UNION SELECT 3 UNION SELECT 4)");
 			Flow.ToHome(server);	// resident player 1: her team is Emika and the helper's slot
 			held = null;
 			Flow.Tap("NewsWindow(Clone)/BtnClose");
 			Flow.Tap("NoButton");
 			Map();
-			Flow.Tap("BtnMap");
+			Flow.Tap("BtnMap#2");
 			Host.Run(1);
 			Flow.Tap("BtnMissions");
 			Host.Run(1.5f);

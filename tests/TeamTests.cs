@@ -15,7 +15,7 @@ INSERT INTO t_guns (id, m_guns_id, limit_break_count, exp, level, level_max, dis
  (11, 2, 0, 0, 5, 20, 0, 1), (12, 3, 0, 0, 5, 20, 0, 1), (13, 4, 0, 0, 5, 20, 0, 1), (14, 7, 0, 0, 3, 30, 0, 1),
  (15, 1, 0, 0, 1, 20, 0, 1), (16, 1, 0, 0, 1, 20, 0, 1), (17, 1, 0, 0, 1, 20, 0, 1), (18, 5, 0, 0, 1, 20, 0, 1), (19, 6, 0, 0, 1, 20, 0, 1);
 INSERT INTO t_costumes (id, m_costumes_id, level, user_id) VALUES (11, 2, 1, 1), (12, 3, 1, 1), (13, 4, 1, 1), (14, 7, 1, 1);
-INSERT INTO t_characters (id, m_chara_id, t_guns_id, level, exp, attack, love_level, love_exp, unlocked, user_id) VALUES
+INSERT OR REPLACE INTO t_characters (id, m_chara_id, t_guns_id, level, exp, attack, love_level, love_exp, unlocked, user_id) VALUES
  (11, 2, 11, 5, 0, 64, 1, 0, 1, 1), (12, 3, 12, 5, 0, 60, 1, 0, 1, 1), (13, 4, 13, 5, 0, 62, 1, 0, 1, 1),
  (14, 5, 0, 1, 0, 55, 1, 0, 0, 1), (15, 6, 0, 1, 0, 53, 1, 0, 0, 1);
 UPDATE t_characters SET love_level = 9, love_exp = 170 WHERE id = 1;

@@ -142,7 +142,8 @@ INSERT OR REPLACE INTO m_asset_files (folder, name, kind) VALUES
  ('Animations/1', 'anim_01', 'GameObject'), ('Animations/2', 'GachaAnimationScript', 'GameObject+GachaAnimationScriptCtrl');
 
 -- resident players (no uuid until a device change takes one over), put in once and then kept; their team leaders are
--- the helpers of get-support-leader; each team has its helper's slot (position 6), as battle/new-character makes it
+-- the helpers of get-support-leader; each team has its helper's slot (position 6), as battle/new-character makes it;
+-- the girls not met yet stand locked, as a first start sends them
 INSERT OR IGNORE INTO t_users (id, uuid, name, magic_stone, paid_magic_stone, serial_number, main_team_id, created, modified) VALUES
  (1, NULL, 'ハルカ', 0, 0, 100000001, 1, '2024-01-01 00:00:00', '2024-01-01 00:00:00'),
  (2, NULL, 'ナツメ', 0, 0, 100000002, 2, '2024-01-01 00:00:00', '2024-01-01 00:00:00');
@@ -151,7 +152,10 @@ INSERT OR IGNORE INTO t_user_params (id, m_rank_params_id, life, stamina, coin, 
 INSERT OR IGNORE INTO t_guns (id, m_guns_id, limit_break_count, exp, level, level_max, disabled, user_id) VALUES (1, 1, 0, 0, 10, 20, 0, 1), (2, 8, 0, 0, 15, 30, 0, 2);
 INSERT OR IGNORE INTO t_costumes (id, m_costumes_id, level, user_id) VALUES (1, 1, 1, 1), (2, 8, 2, 2);
 INSERT OR IGNORE INTO t_characters (id, m_chara_id, t_guns_id, level, exp, attack, love_level, love_exp, unlocked, user_id, friend_leader_flg) VALUES
- (1, 1, 1, 10, 0, 77, 1, 0, 1, 1, 1), (2, 2, 2, 20, 0, 109, 2, 0, 1, 2, 1);
+ (1, 1, 1, 10, 0, 77, 1, 0, 1, 1, 1), (2, 2, 2, 20, 0, 109, 2, 0, 1, 2, 1),
+ (11, 2, 0, 1, 0, 50, 1, 0, 0, 1, 0), (12, 3, 0, 1, 0, 50, 1, 0, 0, 1, 0), (13, 4, 0, 1, 0, 50, 1, 0, 0, 1, 0), (14, 5, 0, 1, 0, 50, 1, 0, 0, 1, 0),
+ (15, 6, 0, 1, 0, 50, 1, 0, 0, 1, 0), (21, 1, 0, 1, 0, 50, 1, 0, 0, 2, 0), (22, 3, 0, 1, 0, 50, 1, 0, 0, 2, 0), (23, 4, 0, 1, 0, 50, 1, 0, 0, 2, 0),
+ (24, 5, 0, 1, 0, 50, 1, 0, 0, 2, 0), (25, 6, 0, 1, 0, 50, 1, 0, 0, 2, 0);
 INSERT OR IGNORE INTO t_teams (id, name, user_id) VALUES (1, 'チーム1', 1), (2, 'チーム1', 2);
 INSERT OR IGNORE INTO t_team_members (id, t_characters_id, t_teams_id, t_costumes_id, position, is_leader, is_helper, user_id) VALUES
  (1, 1, 1, 1, 0, 1, 0, 1), (2, 2, 2, 2, 0, 1, 0, 2), (3, 0, 1, 0, 6, 0, 1, 1), (4, 0, 2, 0, 6, 0, 1, 2);
