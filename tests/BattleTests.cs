@@ -185,6 +185,10 @@ public class BattleTests
 			Until(() => Monsters().Length == 3, 10, "the first wave");
 			Fight(() => Monsters().Any(m => m.isBossEnemy), 60);
 			Assert.Equal(3, Monsters().Length);
+			// The boss changes colour on the field only: its coroutines end when it leaves it (the game's log from here).
+			var console = Console.Out;
+			var log = new System.IO.StringWriter();
+			Console.SetOut(log);
 			Fight(() => Battle() == null || Battle()._ResetTouchView.activeInHierarchy, 120);
 			Until(() => Battle()._ResetTouchView.activeInHierarchy && GameCtrl.GetInstance().isSaveLocalDB, 60, "the clear");
 
@@ -208,6 +212,8 @@ public class BattleTests
 			Flow.Tap("NoButton");    // OK
 			Flow.Tap("TouchObj");
 			Until(() => Application.loadedLevelName == "Sc03Home" && GameObject.Find("MapScene") != null, 60, "home and its map");
+			Console.SetOut(console);
+			Assert.DoesNotContain("is inactive!", log.ToString());
 		}
 	}
 

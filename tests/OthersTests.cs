@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Stories (J22), memories (J32), the Others menu with help, legal texts, support and credits
+// Stories (J22), memories (J32), the Others menu with the costume list (J34), help, legal texts, support and credits
 // (J31, J37, J38), push notices (J40), error popups (J41) and the demo mode (J42), on the Player's scenes and taps.
 public class OthersTests
 {
@@ -116,6 +116,23 @@ public class OthersTests
 			Host.Run(0.5f);	// its collider comes on once it has faded in
 			Flow.Tap("Credit");
 			Assert.Null(GameObject.Find("Credit"));
+		}
+	}
+
+	[Fact]
+	public void ACostumesDetailClosesToTheCostumeListWhichTurnsItsPages()
+	{
+		using (var server = new Server()) {
+			OthersMenu(server);
+			Flow.Tap("BtnCosList");
+			Flow.Tap("CosIcon(Clone)#1");	// Emika's first costume, the one player 1 owns
+			Flow.Until(() => GameObject.Find("CosView(Clone)") != null, "the costume's detail");
+			Flow.Tap("CosView(Clone)/BtnClose");
+			Assert.Null(GameObject.Find("CosView(Clone)"));
+			Flow.Tap("BtnBottom");
+			Assert.True(GameObject.Find("BtnBottom") == null && GameObject.Find("BtnTop") != null, "the second page");
+			Flow.Tap("BtnTop");
+			Assert.NotNull(GameObject.Find("BtnBottom"));
 		}
 	}
 

@@ -34,6 +34,10 @@ public class ShopTests
 			Flow.Tap("BtnMenuTouch");
 			Flow.Tap("BackgroundImage");
 			Game.Until(() => draw.touchCount == 1 || draw.BtnOK.activeSelf, 10, "the result");
+			// The prize's view, closed with its back button, ends the draw in the gacha menu.
+			Flow.Tap("BtnMenuTouch");
+			Flow.Tap("GunView(Clone)/BackBtn");
+			Flow.Until(() => GameObject.Find("GunView(Clone)") == null && GameObject.Find("GachaMenuArea/BtnRare") != null, "the gacha menu");
 			Assert.Equal(guns + 1, Scalar("SELECT COUNT(*) FROM t_guns"));
 			Assert.Equal(1, Scalar("SELECT COUNT(*) FROM t_gacha_records WHERE item_type = 'RGUN'"));
 			Game.Until(() => Scalar(server, "SELECT magic_stone FROM t_users WHERE id = 1") == 5, 10, "15 stones spent");

@@ -98,7 +98,7 @@ public static partial class Scenes
 	static GameObject Header(GameObject root, bool part)
 	{
 		root.AddComponent<MenuHeaderScript>();
-		At(Button(Child("BackBtn", root.transform), root), 4.5f, 4.5f, -2);
+		At(Button(Child("BackBtn", root.transform), root), -5, 5, -2);
 		Fill(root.GetComponent<MenuHeaderScript>());
 		return part ? root : Host.Prefab(root);
 	}

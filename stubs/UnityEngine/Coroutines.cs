@@ -119,11 +119,11 @@ namespace UnityEngine
 			running.RemoveAll(c => c.done);
 		}
 
-		// Stops the owner's coroutines started by that method name.
+		// Stops the owner's coroutines: those started by that method name, or all when name is null.
 		internal static void Stop(MonoBehaviour owner, string methodName)
 		{
 			foreach (Coroutine c in running)
-				if (ReferenceEquals(c.owner, owner) && c.methodName == methodName) c.done = true;
+				if (ReferenceEquals(c.owner, owner) && (methodName == null || c.methodName == methodName)) c.done = true;
 		}
 
 		internal static void Clear() => running.Clear();
