@@ -189,30 +189,33 @@ public class BattleTests
 			var console = Console.Out;
 			var log = new System.IO.StringWriter();
 			Console.SetOut(log);
-			Fight(() => Battle() == null || Battle()._ResetTouchView.activeInHierarchy, 120);
-			Until(() => Battle()._ResetTouchView.activeInHierarchy && GameCtrl.GetInstance().isSaveLocalDB, 60, "the clear");
+			try {
+				Fight(() => Battle() == null || Battle()._ResetTouchView.activeInHierarchy, 120);
+				Until(() => Battle()._ResetTouchView.activeInHierarchy && GameCtrl.GetInstance().isSaveLocalDB, 60, "the clear");
 
-			// J17: the clear was sent (stage-clear, user-data-sync) and saved in girls.db: the stage, exp and the girls.
-			DataRow stage = Local("SELECT * FROM t_stages WHERE m_stages_id = 1");
-			Assert.Equal(new[] { 1, 1, 1 }, new[] { (int)stage["is_cleared"], (int)stage["clear_count"], (int)stage["play_count"] });
-			Assert.Equal(1L, Flow.ServerScalar(server, "SELECT is_cleared FROM t_stages WHERE m_stages_id = 1"));
-			Assert.Equal(30, (int)Local("SELECT exp FROM t_user_params")["exp"]);
-			Assert.Equal(30, (int)Local("SELECT exp FROM t_characters WHERE m_chara_id = 1")["exp"]);
+				// J17: the clear was sent (stage-clear, user-data-sync) and saved in girls.db: the stage, exp and the girls.
+				DataRow stage = Local("SELECT * FROM t_stages WHERE m_stages_id = 1");
+				Assert.Equal(new[] { 1, 1, 1 }, new[] { (int)stage["is_cleared"], (int)stage["clear_count"], (int)stage["play_count"] });
+				Assert.Equal(1L, Flow.ServerScalar(server, "SELECT is_cleared FROM t_stages WHERE m_stages_id = 1"));
+				Assert.Equal(30, (int)Local("SELECT exp FROM t_user_params")["exp"]);
+				Assert.Equal(30, (int)Local("SELECT exp FROM t_characters WHERE m_chara_id = 1")["exp"]);
 
-			// J18: the result pages, the rank reward, the friend request to the (not yet friend) helper, then home.
-			Flow.Tap("ResetTouchView");
-			Until(() => GameObject.Find("ResultWindow") != null && GameObject.Find("ResultWindow").GetComponent<StageClearResult>().isEndSetParam, 30, "the result");
-			Flow.Tap("TouchObj");
-			Host.Run(1);
-			Flow.Tap("TouchObj");
-			if (Flow.Popup().Contains("スコアランク")) Flow.Tap("NoButton");    // OK
-			Assert.Contains("フレンド申請", Flow.Popup());
-			Flow.Tap("YesButton");
-			Until(() => (long)Flow.ServerScalar(server, "SELECT COUNT(*) FROM t_friend_requests") == 1, 10, "the friend request");
-			Flow.Tap("NoButton");    // OK
-			Flow.Tap("TouchObj");
-			Until(() => Application.loadedLevelName == "Sc03Home" && GameObject.Find("MapScene") != null, 60, "home and its map");
-			Console.SetOut(console);
+				// J18: the result pages, the rank reward, the friend request to the (not yet friend) helper, then home.
+				Flow.Tap("ResetTouchView");
+				Until(() => GameObject.Find("ResultWindow") != null && GameObject.Find("ResultWindow").GetComponent<StageClearResult>().isEndSetParam, 30, "the result");
+				Flow.Tap("TouchObj");
+				Host.Run(1);
+				Flow.Tap("TouchObj");
+				if (Flow.Popup().Contains("スコアランク")) Flow.Tap("NoButton");    // OK
+				Assert.Contains("フレンド申請", Flow.Popup());
+				Flow.Tap("YesButton");
+				Until(() => (long)Flow.ServerScalar(server, "SELECT COUNT(*) FROM t_friend_requests") == 1, 10, "the friend request");
+				Flow.Tap("NoButton");    // OK
+				Flow.Tap("TouchObj");
+				Until(() => Application.loadedLevelName == "Sc03Home" && GameObject.Find("MapScene") != null, 60, "home and its map");
+			} finally {
+				Console.SetOut(console);
+			}
 			Assert.DoesNotContain("is inactive!", log.ToString());
 		}
 	}
