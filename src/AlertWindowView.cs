@@ -25,6 +25,7 @@ public class AlertWindowView : MonoBehaviour {
 	IEnumerator MoveStart ()
 	{
 		iTween miTween = gameObject.GetComponent<iTween> ();
+		float targetScale = scale;
 		iTween.Stop (gameObject);
 		// Waits until the stopped tween component is really destroyed so the new ScaleTo is not
 		// cancelled with it.
@@ -32,8 +33,8 @@ public class AlertWindowView : MonoBehaviour {
 			yield return null;	
 		}
 		iTween.ScaleTo (gameObject, iTween.Hash ("time", 0.2f
-	                        , "x", scale
-	                        , "y", scale
+	                        , "x", targetScale
+	                        , "y", targetScale
 	                        , "islocal", true
     	                    , "ignoretimescale", true
 	                        , "oncomplete", "scaleChangeComp"
