@@ -167,7 +167,10 @@ public class AssetBundleSpriteCheck : MonoBehaviour {
 			www.Dispose() ;	
 		}
 
-		// This runs even when the download failed, and _SDCharactor is still null then.
+		// When the download failed, _SDCharactor is still null and nothing more is set up.
+		if(_SDCharactor == null){
+			yield break;
+		}
 		_SDCharactor.transform.position = new Vector3(0f, 0f, 0f);
 		_SDCharactor.transform.parent = transform;
 		Animator _SDCharaAnimtor = _SDCharactor.GetComponent<Animator> ();
