@@ -200,7 +200,7 @@ public class BGApi<T> : SingletonMonoBehaviour<T> where T : MonoBehaviour
 			timeOutFlg = false;
 			showFailedPopUp("通信タイムアウト","電波の良い所で再度試してください。");
 		}
-		else
+		else if( string.IsNullOrEmpty( req.error ) )
 		{
 			IDictionary info;
 			if(gameCtrl._isEncryption)
@@ -255,6 +255,11 @@ public class BGApi<T> : SingletonMonoBehaviour<T> where T : MonoBehaviour
 				}
 				
 			}
+		}
+		else
+		{
+			Debug.Log ("api response commonsystem err");
+			showFailedPopUp("通信エラー","電波の良い所で再度試してください。");
 		}
 	}
 
