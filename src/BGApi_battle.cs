@@ -34,7 +34,7 @@ public class BGApi_battle : BGApi<BGApi_battle>
 	public void OnCompleteNewCharacter( IList list )
 	{
 
-		CallBack();
+		StartCoroutine(OnCompleteNewCharacterEx(list,MethodInfo.GetCurrentMethod().Name));
 
 
 	}
