@@ -79,7 +79,7 @@ public class BGApi_friend : BGApi<BGApi_friend> {
 	public void OnCompleteFriendInviteRest (IList iList) {
 		Debug.Log("OnCompleteFriendInviteRest");
 
-		_CallBack(iList);
+		if (_CallBack != null) _CallBack(iList);
 	}
 
 	/// <summary>
@@ -716,7 +716,7 @@ public class BGApi_friend : BGApi<BGApi_friend> {
 		_CallBack = callBack;
 
 		//取得好友列表，Server格式注意： key:"list" (IList) = null
-		StartCoroutine(send(URL_GET_FRIEND_LIST, null, OnCompleteGetFriendRequest));
+		StartCoroutine(send(URL_GET_FRIEND_LIST, null, OnCompleteGetFriendList));
 	}
 
 	public void OnCompleteGetFriendList(IList list)
@@ -755,7 +755,7 @@ public class BGApi_friend : BGApi<BGApi_friend> {
 			sendAppErrLog(methodName);
 		}else
 		{
-			CallBack();
+			if (_CallBack != null) _CallBack(iList);
 		}
 
 	}
