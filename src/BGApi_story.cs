@@ -81,5 +81,8 @@ public class BGApi_story : BGApi<BGApi_story>
 
 		// 受け取ったデータを送る
 		CallBack();
+		if (mCallBack != null) {
+			mCallBack(iList);
+		}
 	}
 }
