@@ -44,7 +44,7 @@ public class BRGrid : MonoBehaviour {
 					squareHeight = _MaxPerLine;
 				}
 			}else{
-				if (_Arrangement == Arrangement.Horizontal){
+				if ((_Arrangement == Arrangement.Horizontal) == (_MaxPerLine == 1)){
 					squareWidth = 1;
 					squareHeight = ChildList.Count;	
 				}else 	{
