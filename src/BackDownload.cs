@@ -45,6 +45,7 @@ public class BackDownload : SingletonMonoBehaviour<BackDownload>{
 
 	private DownloadView mDownloadView;
 	private GameObject mDownloadObj;
+	private bool firstDownloading;
 	private DataCtrl mDataCtrl;
 
 	public void Awake() {
@@ -85,11 +86,16 @@ public class BackDownload : SingletonMonoBehaviour<BackDownload>{
 			if(!downloadFlg && !FirstDownloadFlg){
 				downloadFlg = true;
 				StartCoroutine(StartDownload());
-			}else if(!downloadFlg && FirstDownloadFlg){
-				downloadFlg = true;
-				// While FirstDownloadFlg is set, the first lists must be non-empty and
-				// downloadCount below their count.
-				StartCoroutine(downloadFirst(firstDownloadTypeList[downloadCount], firstDownloadIdList[downloadCount]));
+			}else if(!downloadFlg && FirstDownloadFlg && !firstDownloading){
+				if(downloadCount >= firstDownloadIdList.Count){
+					// Nothing left in the first lists: report and clear them.
+					clearFirst();
+					downloadCount = 0;
+				}else{
+					downloadFlg = true;
+					firstDownloading = true;
+					StartCoroutine(downloadFirst(firstDownloadTypeList[downloadCount], firstDownloadIdList[downloadCount]));
+				}
 			}
 		}
 	}
@@ -107,11 +113,12 @@ public class BackDownload : SingletonMonoBehaviour<BackDownload>{
 			clearFirst();
 			downloadCount = 0;
 		}
+		firstDownloading = false;
 	}
 
 	// ダウンロード完了時のコールバック
 	public void callbackDownLoad(Dictionary<string, int> data) {
-		// Only COMPLETE clears downloadFlg; any other status leaves download() waiting.
+		// COMPLETE and ERROR clear downloadFlg; any other status leaves download() waiting.
 		if (data["stats"] == DLManager.CONNECT_STATUS.COMPLETE) {
 			downloadFlg = false;
 			Debug.Log("nextDownload");
@@ -119,6 +126,7 @@ public class BackDownload : SingletonMonoBehaviour<BackDownload>{
 		} else if (data["stats"] == DLManager.CONNECT_STATUS.SIZE) {
 		} else if (data["stats"] == DLManager.CONNECT_STATUS.ERROR) {
 			Debug.Log ("STATS.ERROR");
+			downloadFlg = false;
 		}
 	}
 
@@ -151,9 +159,11 @@ public class BackDownload : SingletonMonoBehaviour<BackDownload>{
 		string downloadType = null;
 
 		if(PriorityFlg){
-			// Reads the queue head without removing it.
+			// Takes the queue head off the queue.
 			downloadID = priorityDownloadIdList[0];
 			downloadType = priorityDownloadTypeList[0];
+			priorityDownloadIdList.RemoveAt(0);
+			priorityDownloadTypeList.RemoveAt(0);
 		}else{
 			// ダウンロード終了
 			if(downloadIdList.Count == 0){
@@ -167,6 +177,8 @@ public class BackDownload : SingletonMonoBehaviour<BackDownload>{
 			// ダウンロード開始
 			downloadID = downloadIdList[0];
 			downloadType = downloadTypeList[0];
+			downloadIdList.RemoveAt(0);
+			downloadTypeList.RemoveAt(0);
 		}
 
 		//ダウンロードしているか
@@ -198,10 +210,9 @@ public class BackDownload : SingletonMonoBehaviour<BackDownload>{
 	}
 
 	public void addDownload(string type, int id){
-		// Removes the first matching id and the first matching type separately. The lists stay
-		// aligned only when both matches share an index.
-		downloadIdList.Remove(id);
-		downloadTypeList.Remove(type);
+		// Appends the id and type together, keeping both lists aligned.
+		downloadIdList.Add(id);
+		downloadTypeList.Add(type);
 		// バックグラウンドストップ解除
 		DownloadStop = false;
 	}
@@ -213,8 +224,9 @@ public class BackDownload : SingletonMonoBehaviour<BackDownload>{
 		//バックグラウンドから優先リストへ変更
 		for(int i = 0; i < downloadIdList.Count; i++){
 			if(downloadIdList[i] == id && downloadTypeList[i] == type){
-				downloadIdList.Remove(downloadIdList[i]);
-				downloadTypeList.Remove(downloadTypeList[i]);
+				downloadIdList.RemoveAt(i);
+				downloadTypeList.RemoveAt(i);
+				i--;
 
 				priorityDownloadIdList.Add(id);
 				priorityDownloadTypeList.Add(type);
@@ -243,8 +255,8 @@ public class BackDownload : SingletonMonoBehaviour<BackDownload>{
 	public void ViewDownload(){
 		// 2 marks that the view was shown; 1 is written only when the resource manager update
 		// finishes. PlayereNoSaveFlg skips both writes.
-		FirstDownloadComplete = false;
 		if(FirstDownloadFlg){
+			FirstDownloadComplete = false;
 			if(!PlayereNoSaveFlg){	
 				UnityEngine.PlayerPrefs.SetInt("FIRST_DOWNLOAD_COMPLETE",2);
 			}
@@ -304,7 +316,7 @@ public class BackDownload : SingletonMonoBehaviour<BackDownload>{
 				data.mCostumesId = firstDownloadIdList[i];
 			}else if(type == "Guns"){
 				data.mGunsId = firstDownloadIdList[i];
-			}else if(type == "Costumes"){
+			}else if(type == "Monsters"){
 				data.mMonstersId = firstDownloadIdList[i];
 			}else if(type == "ScenarioCharacters"){
 				data.mScenarioCharactersId = firstDownloadIdList[i];
