@@ -592,9 +592,9 @@ public class BattleGameManager : SceneBase {
 					int pMonsterID=mWaveList[j].monsterId;
 
 					// Boss waves also preload the boss's block of five consecutive monster ids.
-					// The start is the id plus one minus (id mod 5): id 23 gives 21..25, and id 25
-					// gives 26..30.
-					pMonsterID=pMonsterID + 1 - (pMonsterID%5);
+					// The start is the id minus ((id - 1) mod 5): id 23 gives 21..25, and id 25
+					// gives 21..25.
+					pMonsterID=pMonsterID - (pMonsterID - 1)%5;
 					for(int k=0;k<5;k++)
 					{
 

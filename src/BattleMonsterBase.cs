@@ -182,9 +182,9 @@ public class BattleMonsterBase : MonoBehaviour
 
                 // Round the ID to the first of a block of five that starts at an ID of the form
                 // 5k+1, so every colour of the same boss loads the same set. For example, 8
-                // becomes 8 + (1 - 3) = 6, and the loop then instantiates monsters006 to
+                // becomes 8 - (7 % 5) = 6, and the loop then instantiates monsters006 to
                 // monsters010.
-                pMonsterID = pMonsterID+(1 - pMonsterID % 5);
+                pMonsterID = pMonsterID - (pMonsterID - 1) % 5;
 
                 // Slot i holds the i-th colour of the block. changeBossAttribute reads the slots
                 // as attribute - 1, so the block order must match the attribute order RED, BLUE,
@@ -1378,9 +1378,9 @@ public class BattleMonsterBase : MonoBehaviour
         {
             // Only slots that are filled accept the new colour. A null slot leaves the attribute
             // unchanged.
-            if (COLOR_VARIATION_ARRAY[(int)pAttribute] != null)
+            if (COLOR_VARIATION_ARRAY[(int)pAttribute - 1] != null)
             {
-                BattleMonsterBase _monsterBase = COLOR_VARIATION_ARRAY[(int)pAttribute].GetComponent<BattleMonsterBase>();
+                BattleMonsterBase _monsterBase = COLOR_VARIATION_ARRAY[(int)pAttribute - 1].GetComponent<BattleMonsterBase>();
                 attribute = pAttribute;
             }
             else
