@@ -15,7 +15,7 @@ public class BlinkAction : MonoBehaviour
 	private bool mFlgFlash = true;
 	public bool isBlinking;
 	private bool isDoneWithBlinking;
-	private bool isFadingIn;
+	private bool isFadingIn = true;
 
 
 
