@@ -43,9 +43,8 @@ public class CharacterDataCtrl
 		//******魔砲少女レベルの最大値を、m_character_levelsから取ってくる。
 		db = new SqliteDatabase("girls.db");
 		
-		// Filters on level only, not character, so the first matching row of any character
-		// supplies the max.
-		sql = "SELECT *FROM " + MCharacterLevels.TABLE_NAME + " WHERE " + MCharacterLevels.LEVEL + " = " + chara.tCharactersLevel;
+		// Filters on character and level, so this character's row supplies the max.
+		sql = "SELECT *FROM " + MCharacterLevels.TABLE_NAME + " WHERE " + MCharacterLevels.M_CHARACTERS_ID + " = " + chara.mCharactersId + " AND " + MCharacterLevels.LEVEL + " = " + chara.tCharactersLevel;
 		table = db.ExecuteQuery(sql);
 		
 		if(table.Rows.Count > 0)
@@ -65,7 +64,7 @@ public class CharacterDataCtrl
 
 		//******親密度レベルの最大値を、m_love_levelsから取ってくる。
 		
-		sql = "SELECT *FROM " + MLoveLevels.TABLE_NAME + " WHERE " + MLoveLevels.LEVEL + " = " + chara.tCharactersLoveLevel;
+		sql = "SELECT *FROM " + MLoveLevels.TABLE_NAME + " WHERE " + MLoveLevels.CHARACTER_ID + " = " + chara.mCharactersId + " AND " + MLoveLevels.LEVEL + " = " + chara.tCharactersLoveLevel;
 		table = db.ExecuteQuery(sql);
 		
 		if(table.Rows.Count > 0)
@@ -131,13 +130,12 @@ public class CharacterDataCtrl
 			
 			db = new SqliteDatabase("girls.db");
 			
-			sql = "SELECT *FROM " + MCharacters.TABLE_NAME + " WHERE " + MCharacters.ID + " = " + charactor.mCharactersId;
+			sql = "SELECT *FROM " + MCharacterLevels.TABLE_NAME + " WHERE " + MCharacterLevels.M_CHARACTERS_ID + " = " + charactor.mCharactersId + " AND " + MCharacterLevels.LEVEL + " = " + charactor.tCharactersLevel;
 			DataTable masterTable = db.ExecuteQuery(sql);
 			
 			if(masterTable.Rows.Count > 0)
 			{
-				// Reads MAX_EXP from the m_characters row, so that table must contain that column
-				// or the read fails.
+				// Reads MAX_EXP from the m_character_levels row for this character's current level.
 				charactor.mCharacterLevelsMaxExp = (int)masterTable.Rows[0][MCharacterLevels.MAX_EXP];
 			}
 			
@@ -161,11 +159,13 @@ public class CharacterDataCtrl
 		DataTable table = db.ExecuteQuery(sql);
 		
 		int mCharactersId = 0;
+		int levelNum = 0;
 		int Exp = 0;
 		
 		if(table.Rows.Count > 0)
 		{
 			mCharactersId = (int)table.Rows[0][TCharacters.M_CHARA_ID];
+			levelNum = (int)table.Rows[0][TCharacters.LEVEL];
 			Exp = (int)table.Rows[0][TCharacters.EXP];
 		}
 		else
@@ -173,9 +173,8 @@ public class CharacterDataCtrl
 			return 0;
 		}
 		
-		// Filters by character only, so the first level row found is used whatever the current
-		// level is.
-		sql = "SELECT " + MCharacterLevels.MAX_EXP + " FROM " + MCharacterLevels.TABLE_NAME + " WHERE " + MCharacterLevels.M_CHARACTERS_ID + " = " + mCharactersId;
+		// Filters by character and current level.
+		sql = "SELECT " + MCharacterLevels.MAX_EXP + " FROM " + MCharacterLevels.TABLE_NAME + " WHERE " + MCharacterLevels.M_CHARACTERS_ID + " = " + mCharactersId + " AND " + MCharacterLevels.LEVEL + " = " + levelNum;
 		table = db.ExecuteQuery(sql);
 		
 		int mMaxExp = 0;
@@ -223,8 +222,8 @@ public class CharacterDataCtrl
 			return 0;
 		}
 		
-		// Filters by level only, not character.
-		sql = "SELECT " + MLoveLevels.MAX_EXP + " FROM " + MLoveLevels.TABLE_NAME + " WHERE " + MLoveLevels.LEVEL + " = " + levelNum;
+		// Filters by character and level.
+		sql = "SELECT " + MLoveLevels.MAX_EXP + " FROM " + MLoveLevels.TABLE_NAME + " WHERE " + MLoveLevels.CHARACTER_ID + " = " + mCharactersId + " AND " + MLoveLevels.LEVEL + " = " + levelNum;
 		table = db.ExecuteQuery(sql);
 		
 		int mMaxExp = 0;
@@ -248,6 +247,7 @@ public class CharacterDataCtrl
 	 */
 	public int getMaxExp(int pTCharactersId)
 	{
+		int levelNum = 0;
 		//経験値収得データ
 		SqliteDatabase db = new SqliteDatabase("girls.db");
 		
@@ -259,6 +259,7 @@ public class CharacterDataCtrl
 		if(table.Rows.Count > 0)
 		{
 			mCharactersId = (int)table.Rows[0][TCharacters.M_CHARA_ID];
+			levelNum = (int)table.Rows[0][TCharacters.LEVEL];
 		}
 		else
 		{
@@ -268,7 +269,7 @@ public class CharacterDataCtrl
 		// m_character_levelsテーブルから最大値を取ってくる。
 		db = new SqliteDatabase("girls.db");
 		
-		sql = "SELECT " + MCharacterLevels.MAX_EXP + " FROM " + MCharacterLevels.TABLE_NAME + " WHERE " + MCharacterLevels.M_CHARACTERS_ID + " = " + mCharactersId;
+		sql = "SELECT " + MCharacterLevels.MAX_EXP + " FROM " + MCharacterLevels.TABLE_NAME + " WHERE " + MCharacterLevels.M_CHARACTERS_ID + " = " + mCharactersId + " AND " + MCharacterLevels.LEVEL + " = " + levelNum;
 		table = db.ExecuteQuery(sql);
 		
 		int mMaxExp = 0;
