@@ -147,8 +147,8 @@ public class CosListCtrl : MonoBehaviour {
 				TouchDownCtrl cosDown = cosObj.AddComponent<TouchDownCtrl>();
 				cosDown._RecvMethod = "CosDown";
 				
-				Debug.Log(masCos[i].mCostumesId.ToString());
-				for(int r=0; r<CostumeList.Length; r ++){
+				Debug.Log(masCos[i] != null ? masCos[i].mCostumesId.ToString() : "null");
+				for(int r=0; masCos[i] != null && r<CostumeList.Length; r ++){
 					if(masCos[i].mCostumesId == CostumeList[r].mCostumesId){
 						selectNum = r;
 						havFlg = true;
