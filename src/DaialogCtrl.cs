@@ -13,6 +13,7 @@ public class DaialogCtrl : MonoBehaviour
 	private GameObject		mReceiveObj;
 	private string			mReceiveMethod;
 	private float			mViewTime = 0.4f;
+	private bool			mAnswered = false;
 	// -----------------------------------------------------------------------------
 
 	// Functions -------------------------------------------------------------------
@@ -39,6 +40,9 @@ public class DaialogCtrl : MonoBehaviour
 
 	private void receiveMessage(bool pSelectType)
 	{
+		if (mAnswered) return;
+		mAnswered = true;
+
 		mReceiveObj.SendMessage(mReceiveMethod, pSelectType, SendMessageOptions.DontRequireReceiver);
 
 		iTween.FadeTo(gameObject, 0.0f, mViewTime);
