@@ -77,8 +77,8 @@ public class DataBaseChange  {
 					Debug.Log ("CopyDB");
 					File.Delete (newdbPath);
 				}
-				// The version is recorded whenever no IOException escaped, including when
-				// setDatabase handled an SQL error itself. The migration then does not run again
+				// The version is recorded only when no IOException escaped; an SQL error in
+				// setDatabase is passed on as one. The migration then does not run again
 				// for this version.
 				PlayerPrefs.SetString (PlayerPrefsAppVer, GameCtrl.versionCode);
 			} catch (IOException e) {
@@ -1171,6 +1171,7 @@ public class DataBaseChange  {
 				File.Delete (newdbPath);
 			}
 			Debug.LogWarning(e.ToString());
+			throw new IOException (e.Message, e);
 		}
 
 
