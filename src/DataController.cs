@@ -170,7 +170,7 @@ public class GunDataCtrl
 			{
 				SqliteDatabase dbDatabase = new SqliteDatabase ("girls.db",false);
 				//get the new type ID it's + 60 to the source one
-				int NewTypeID = pBaseGunEntity.mGunsId += 60;
+				int NewTypeID = pBaseGunEntity.mGunsId + 60;
 				//get the db values from m_guns table
 				string sql = "SELECT *" +
 					"FROM " + MGuns.TABLE_NAME + " WHERE " + BaseEntity.ID + " = "+NewTypeID;
