@@ -437,6 +437,7 @@ public class DatabaseThread : SingletonMonoBehaviour<DatabaseThread> {
 	}
 
 	IEnumerator getMWeeklyBonuses(int weeknum,int day){
+		mWeeklyBonuses = null;
 		string dbName = "girls.db";
 		SqliteDatabase aSql = new SqliteDatabase(dbName,false);
 
@@ -484,6 +485,7 @@ public class DatabaseThread : SingletonMonoBehaviour<DatabaseThread> {
 	}
 
 	IEnumerator getMLoginBonusesItems(int loginBonusItemId){
+		present = null;
 		string aQuery = "SELECT *FROM "
 			+MLoginBonuseItems.TABLE_NAME
 				+" WHERE "+MLoginBonuseItems.ID+" = " + loginBonusItemId;
@@ -505,6 +507,7 @@ public class DatabaseThread : SingletonMonoBehaviour<DatabaseThread> {
 	}
 	
 	IEnumerator getMTotalBonusesId(int totalLoginCount){
+		mTotalBonuses = null;
 		ThreadDB _thread=new ThreadDB(1000);
 		string aQuery = "SELECT *FROM "
 			+MTotalBonuses.TABLE_NAME
@@ -765,7 +768,7 @@ public class DatabaseThread : SingletonMonoBehaviour<DatabaseThread> {
 			updateGun.mGunsTypes=((int)_dataRow[MGuns.M_GUN_TYPES_ID]);
 			string resourceUrl=((string)_dataRow[MGuns.GRAPHIC_RESOURCE_URL]);
 			resourceUrl = resourceUrl.Trim();
-			updateGun.mGunsGraphicResourceUrl=(gunData.mGunsId) + "/" + resourceUrl;
+			updateGun.mGunsGraphicResourceUrl=(updateGun.mGunsId) + "/" + resourceUrl;
 			updateGun.mGunRarity=((int)_dataRow[MGuns.RARITY]);
 			
 			updateGun.setGunType(updateGun.mGunsTypes);
@@ -798,10 +801,10 @@ public class DatabaseThread : SingletonMonoBehaviour<DatabaseThread> {
 				DataRow _dataRow=_datatable.Rows[i];
 				tGunsData[i]=new GunEntity();
 				tGunsData[i].tGunsId=((int)_dataRow[BaseEntity.ID]);
-				tGunsData[i].mGunsId=((int)_dataRow[BaseEntity.ID]);
-				tGunsData[i].tGunsExp=((int)_dataRow[BaseEntity.ID]);
-				tGunsData[i].tGunsLevel=((int)_dataRow[BaseEntity.ID]);
-				tGunsData[i].tGunsLimitBreakCount=((int)_dataRow[BaseEntity.ID]);
+				tGunsData[i].mGunsId=((int)_dataRow[TGuns.M_GUNS_ID]);
+				tGunsData[i].tGunsExp=((int)_dataRow[TGuns.EXP]);
+				tGunsData[i].tGunsLevel=((int)_dataRow[TGuns.LEVEL]);
+				tGunsData[i].tGunsLimitBreakCount=((int)_dataRow[TGuns.LIMIT_BREAK_COUNT]);
 			}
 		}
 	}
@@ -1361,9 +1364,9 @@ public class DatabaseThread : SingletonMonoBehaviour<DatabaseThread> {
 		if(tBestScore>pTStages.bestScore){
 			pTStages.bestScore        = tBestScore;
 		}
-		if(pTStages.isCleared == 1){
-			// The best rank is always taken from the stored row, so a stored record must exist
-			// when the stage counts as cleared.
+		if(pTStages.isCleared == 1 && tClearCount > 0){
+			// The best rank is taken from the stored row only when the stage was cleared before;
+			// a first clear keeps the new rank.
 			pTStages.bestClearRank=(string)tStages.Rows[0][TStages.BEST_CLEAR_RANK];
 			Debug.Log("pStages.bestClearRank; "+pTStages.bestClearRank);
 		}
@@ -1401,7 +1404,7 @@ public class DatabaseThread : SingletonMonoBehaviour<DatabaseThread> {
 			" left join " + MLoveLevels.TABLE_NAME + 
 			" on " + MLoveLevels.TABLE_NAME + "." 
 			+ MLoveLevels.CHARACTER_ID + " = " + tableName + "." 
-			+ TCharacters.LOVE_LEVEL +
+			+ TCharacters.M_CHARA_ID +
 			" where " + MCharacterLevels.TABLE_NAME + "." 
 			+ MCharacterLevels.LEVEL + " = " + tableName + "." + TCharacters.LEVEL + 
 			" AND " + MLoveLevels.TABLE_NAME + "."
@@ -1467,15 +1470,15 @@ public class DatabaseThread : SingletonMonoBehaviour<DatabaseThread> {
 				gunObj.mGunsGraphicResourceUrl=(gunObj.mGunsId) + "/" + resourceUrl;
 				gunObj.mGunRarity=((int)gunRow[MGuns.RARITY]);
 				gunObj.setGunType(gunObj.mGunsTypes);
-				if(_dataRow[MGunLevels.ATTACK]!=null)
+				if(gunRow[MGunLevels.ATTACK]!=null)
 					gunObj.mGunLevelsAttack=((int)gunRow[MGunLevels.ATTACK]);
-				if(_dataRow[MGunLevels.BULLET]!=null)
+				if(gunRow[MGunLevels.BULLET]!=null)
 					gunObj.mGunLevelsBullet=((int)gunRow[MGunLevels.BULLET]);
-				if(_dataRow[MGunLevels.DARTLE_SPEED]!=null)
+				if(gunRow[MGunLevels.DARTLE_SPEED]!=null)
 					gunObj.mGunLevelsDartleSpeed=((int)gunRow[MGunLevels.DARTLE_SPEED]);
-				if(_dataRow[MGunLevels.RELOAD_SPEED]!=null)
+				if(gunRow[MGunLevels.RELOAD_SPEED]!=null)
 					gunObj.mGunLevelsReloadSpeed=((int)gunRow[MGunLevels.RELOAD_SPEED]);
-				if(_dataRow[MGunLevels.MAX_EXP]!=null)
+				if(gunRow[MGunLevels.MAX_EXP]!=null)
 					gunObj.mGunLevelsMaxExp=((int)gunRow[MGunLevels.MAX_EXP]);
 				GunDataCtrl mGunDataCtrl = new GunDataCtrl();
 				gunObj.maxLevel = mGunDataCtrl.getMaxLevel(gunObj);
@@ -1748,7 +1751,7 @@ public class DatabaseThread : SingletonMonoBehaviour<DatabaseThread> {
 			pTEventStageRecords.bestScore        = tBestScore;
 		}
 
-		if(pTEventStageRecords.isCleared == 1){
+		if(pTEventStageRecords.isCleared == 1 && tEventStages.Rows.Count != 0){
 			pTEventStageRecords.bestClearRank=(string)tEventStages.Rows[0][TEventStageRecords.BEST_CLEAR_RANK];
 			Debug.Log("pTEventStageRecords.bestClearRank: "+pTEventStageRecords.bestClearRank);
 		}
