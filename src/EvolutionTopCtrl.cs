@@ -198,7 +198,7 @@ public class EvolutionTopCtrl :MonoBehaviour
 			for (int j = 0; j < mCharacterEntyty.Length; j++)
 			{
 				// A gun carried by any character is never offered as material.
-				if(mCharacterEntyty[j].gunEntity.mGunsId == mGunList[i].tGunsId)
+				if(mCharacterEntyty[j].gunEntity.tGunsId == mGunList[i].tGunsId)
 				{
 					hasGun=true;
 					break;
@@ -348,8 +348,8 @@ public class EvolutionTopCtrl :MonoBehaviour
 			if(pushBack)
 			{
 				mSelectGun.tGunsLimitBreakCount++;
-				// Cap is 20 plus 5 per limit break, e.g. two breaks give 30.
-				mSelectGun.maxLevel=20+(mSelectGun.tGunsLimitBreakCount*5);
+				// The cap follows the gun's rarity and limit breaks, as everywhere else.
+				mSelectGun.maxLevel=new GunDataCtrl().getMaxLevel(mSelectGun);
 			}
 
 			// Materials are removed by their tGunsId values collected above.
@@ -359,8 +359,8 @@ public class EvolutionTopCtrl :MonoBehaviour
 			// 180 + 90 = 270.
 			int nextLvUpExp=mSelectGun.mGunRarity*30*mSelectGun.tGunsLevel + (mSelectGun.tGunsLevel*30);
 			// Several levels can be gained at once, with leftover experience carried over;
-			// maxLevel is not checked here.
-			while(mSelectGun.tGunsExp>=nextLvUpExp)
+			// levels stop at maxLevel.
+			while(mSelectGun.tGunsExp>=nextLvUpExp && mSelectGun.tGunsLevel<mSelectGun.maxLevel)
 			{
 				// Stops when the cost is zero or less, which would otherwise loop forever.
 				if(nextLvUpExp>0)
@@ -422,6 +422,7 @@ public class EvolutionTopCtrl :MonoBehaviour
 			_AddGunListObj.SetActive (false);
 			// Back from materials rebuilds the base list from the cached gun data.
 			pageCount--;
+			setLblSubTitle ();
 			_GunBaseObj.SetActive (true);
 			setUnionGunData ();
 		}  else if (pageCount == 2) { //確認画面から素材作成画面に戻る
@@ -434,6 +435,7 @@ public class EvolutionTopCtrl :MonoBehaviour
 			// Back from confirm rebuilds the materials list, so the earlier material picks are
 			// lost.
 			pageCount--;		
+			setLblSubTitle ();
 
 			_AddGunListObj.SetActive (true);
 			setAddListGunData ();
