@@ -151,6 +151,10 @@ public class FeverManager : MonoBehaviour
 
 	void setFeverModeIsReady()
 	{
+		if (isFeverMode || tapFeaverPoint)
+		{
+			return;
+		}
 		StartCoroutine(feverReadyTextAnimation());
 	}
 
@@ -231,6 +235,10 @@ public class FeverManager : MonoBehaviour
 			Invoke("setCollider",2f);
 		}
 		yield return new WaitForSeconds(2f);
+		if (isFeverMode || tapFeaverPoint)
+		{
+			yield break;
+		}
 		// The circle spawns 2 s after the label; startFever destroys both.
 		_BoyExchange.isFerverMotion = true;
 		mFeverTimeCirCle = Instantiate(_FeverTimeCirCle) as GameObject;
