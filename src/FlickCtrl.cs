@@ -44,6 +44,8 @@ public class FlickCtrl : TouchCtrl
 						flick ();
 					}
 
+					timer = 0;
+					touchStarted = false;
 					return;
 				}
 			}			
