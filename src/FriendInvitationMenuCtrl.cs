@@ -65,8 +65,8 @@ public class FriendInvitationMenuCtrl : MonoBehaviour {
 				Destroy (_BtnSearch.GetComponent<BoxCollider>());
 			} else {
 				_BtnSearch.GetComponent<SpriteRenderer>().color = Color.white;
-				// Adds a collider each time non-empty text is confirmed.
-				_BtnSearch.AddComponent<BoxCollider>();
+				// Adds a collider when non-empty text is confirmed and none is present.
+				if (_BtnSearch.GetComponent<BoxCollider>() == null) _BtnSearch.AddComponent<BoxCollider>();
 			}
 			
 			_TxtSearchId.GetComponent<TextMesh>().text = text;
