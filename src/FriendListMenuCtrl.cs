@@ -231,6 +231,7 @@ public class FriendListMenuCtrl : MonoBehaviour
 
     private void reloadRequestList()
     {
+        this.clearMBtnFriend();
         this.isFriendRequestListLoaded = false;
         this.loadFriendRequestList();
     }
