@@ -46,6 +46,7 @@ public class GachaActionCtrl : MonoBehaviour {
 	/// </summary>
 	void OnEnable(){
 		spriteAlpha = 0;
+		stopAnime = false;
 		AnimationTiming = 0.0f;
 		AnimationCount = 0;
 		MagicCicle.transform.localScale = new Vector3(0.0f,0.0f,0.0f);
