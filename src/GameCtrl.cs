@@ -436,7 +436,9 @@ public class GameCtrl : MonoBehaviour
 				StartCoroutine(downloadTutorial(pNextSceneName));
 				return;
 			}
-			Application.LoadLevel (pNextSceneName);
+			if(pNextSceneName != ConstTable.SCENE_HOME) {
+				Application.LoadLevel (pNextSceneName);
+			}
 		}
 
 		// スムーズにホームシーンに移動するための分岐
@@ -893,7 +895,8 @@ public class GameCtrl : MonoBehaviour
 
 		DateTime dt = DateTime.Now;
 		Debug.Log (PlayerPrefs.GetString ("prefKeyLastModified"));
-		DateTime last = System.Convert.ToDateTime (PlayerPrefs.GetString ("prefKeyLastModified"));
+		string lastModified = PlayerPrefs.GetString ("prefKeyLastModified");
+		DateTime last = string.IsNullOrEmpty (lastModified) ? DateTime.MinValue : System.Convert.ToDateTime (lastModified);
 		int i = DateTime.Compare (dt,last);
 		if(i > 0){
 			isFirstLogin = true;
@@ -1072,19 +1075,19 @@ public class GameCtrl : MonoBehaviour
 		string callBackFunctionName = "callBackSideStoryUnlocked";
 		
 		if (pLoveLevelBefore >= 30) {
-			pCallBack.SendMessage(callBackFunctionName);
+			if (pCallBack != null) pCallBack.SendMessage(callBackFunctionName);
 			return;
 		} else if (pLoveLevelBefore >= 20) {
 			if (pLoveLevelAfter >= 30) {
 				openSideStoryAlert (pMCharactersId, pCallBack);
 			}
-			pCallBack.SendMessage(callBackFunctionName);
+			if (pCallBack != null) pCallBack.SendMessage(callBackFunctionName);
 			return;
 		} else if (pLoveLevelBefore >= 10) {
 			if (pLoveLevelAfter >= 20) {
 				openSideStoryAlert (pMCharactersId, pCallBack);
 			}
-			pCallBack.SendMessage(callBackFunctionName);	
+			if (pCallBack != null) pCallBack.SendMessage(callBackFunctionName);	
 			return;
 		}else {
 			if (pLoveLevelAfter >= 10) {
@@ -1092,7 +1095,7 @@ public class GameCtrl : MonoBehaviour
 				return;
 			}
 			else {
-				pCallBack.SendMessage(callBackFunctionName);
+				if (pCallBack != null) pCallBack.SendMessage(callBackFunctionName);
 			}
 		}	
 		
