@@ -665,10 +665,10 @@ public class GirlsUnionItemSelectionCtrl : CompositionMenuBase {
 			mMaterialSelectionmenuCtrl.showItemsFromItemBox();
 		} else {
 			mMainCtrl.mGirlsMaterialSelectionMenu.SetActive(true);
-            var materialCtrl = mMainCtrl.mGirlsMaterialSelectionMenu.GetComponent<GirlsUnionMaterialSelectionCtrl>();
+            mMaterialSelectionmenuCtrl = mMainCtrl.mGirlsMaterialSelectionMenu.GetComponent<GirlsUnionMaterialSelectionCtrl>();
             // An empty icon list means the earlier list was destroyed after a power-up, so the
             // item icons are built again.
-            if (materialCtrl.mBtnItemIcon.Count <= 0) {
+            if (mMaterialSelectionmenuCtrl.mBtnItemIcon.Count <= 0) {
                 mMaterialSelectionmenuCtrl.showItemsFromItemBox();
             }
 		}
