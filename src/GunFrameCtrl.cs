@@ -60,7 +60,9 @@ public class GunFrameCtrl : MonoBehaviour {
 
 			// Bundled sprite arrays are indexed from 0 while gun ids start at 1.
 			aGunId = pGun.mGunsId - 1;
-			_Gun.GetComponent<SpriteRenderer>().sprite = _GunSprite[aGunId];
+			if(aGunId < _GunSprite.Length){
+				_Gun.GetComponent<SpriteRenderer>().sprite = _GunSprite[aGunId];
+			}
 		}
 	}
 

@@ -47,7 +47,9 @@ public class GunUnionActionCtrl : MonoBehaviour {
 		// キャラクター素材から使用するスプライトを取得
 		_temptype = pGun.mGunsId-1;
 		_Gun.SetActive(true);
-		_Gun.GetComponent<SpriteRenderer>().sprite = _GunSprite[_temptype];
+		if(_temptype < _GunSprite.Length){
+			_Gun.GetComponent<SpriteRenderer>().sprite = _GunSprite[_temptype];
+		}
 	}
 	
 	public void unionResult(GunEntity pGun){
