@@ -20,12 +20,13 @@ public class HelperManager : MonoBehaviour {
 
 	/// <summary>
 	/// The caller must wait for helpersListStatus to reach GET_COSTUMES, which only the download
-	/// coroutine sets. It is never reset to NONE here, so a second call does not wait for its own
+	/// coroutine sets. It is reset to NONE at the start of each call, so a second call waits for its own
 	/// response.
 	/// </summary>
 	public IEnumerator getHelperList(){
 		DataCtrl mDataCtrl = new DataCtrl();
 		helpersList = new List<FriendEntity>();
+		helpersListStatus = GET_HELPERS_LIST_STATUS.NONE;
 
 		float now = Time.realtimeSinceStartup;
 		// A null result is still sent to the API as-is.
