@@ -106,7 +106,8 @@ public class HomeMenuCtrl : MonoBehaviour
 
 	/// <summary>
 	/// Starts from newsCount and shows the next news marked for banner display; if none remains,
-	/// newsCount goes back to 0 and the current banner is kept.
+	/// the search wraps to the start of the list, and if the list has none newsCount is 0 and the
+	/// current banner is kept.
 	/// </summary>
 	private void setBanner() {
 		bool isShow = false;
@@ -118,7 +119,11 @@ public class HomeMenuCtrl : MonoBehaviour
 			}
 		}
 		if (!isShow) {
+			bool wrap = newsCount > 0;
 			newsCount = 0;
+			if (wrap) {
+				setBanner();
+			}
 			return;
 		}
 		
