@@ -109,6 +109,7 @@ public class InputTextDate : MonoBehaviour
 		ViewText = _text;
 		text = _setText;
 		
+        pushButtonFlg = pushButton;
         keyboard = TouchScreenKeyboard.Open(text, TouchScreenKeyboardType.Default);
 		
 				BackObj.SetActive(true);
@@ -151,6 +152,7 @@ public class InputTextDate : MonoBehaviour
 		ViewText = _text;
 		text = _setText;
 		
+        pushButtonFlg = pushButton;
         keyboard = TouchScreenKeyboard.Open(text, TouchScreenKeyboardType.NumberPad);
 		
 				BackObj.SetActive(true);
