@@ -28,8 +28,7 @@ public class LoadingViewCtrl : MonoBehaviour {
 	//画像urlの取得
 	string getPngUrl(bool pIsGirl, int id) {
 		DataCtrl mDataCtrl = new DataCtrl();
-		// stageCountCleared is only set here, and getShuffledSprite reads it before this runs, so
-		// the odds there use the value from the previous call (0 on the first call).
+		// stageCountCleared is also set in getShuffledSprite before the odds are worked out.
 		stageCountCleared = mDataCtrl.getCountStagesCleared();
 		Debug.Log("stageCountCleared:"+stageCountCleared);
 
@@ -52,6 +51,7 @@ public class LoadingViewCtrl : MonoBehaviour {
 		string url;
 		int id=0;
 		int probability=0;
+		stageCountCleared = new DataCtrl().getCountStagesCleared();
 
 		// probability is out of 1000, so clearing 100 or more stages gives a 45% chance of a
 		// monster.
