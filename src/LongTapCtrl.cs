@@ -106,6 +106,11 @@ public class LongTapCtrl : TouchCtrl
 				} else {
 					mTimer = 0f;
 					mTappedFlg = false;
+					//スケールダウン
+					ScaleTo(_ScaleUp, SCALE_DEFAULT, _ScaleUpSize);
+					if (this.gameObject.GetComponent<TouchUpCtrl> () != null) {	//タッチアップアクション有効
+						this.gameObject.GetComponent<TouchUpCtrl> ().enabled = true;
+					}
 				}
 			}
 		}
