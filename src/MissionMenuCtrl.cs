@@ -234,7 +234,7 @@ public class MissionMenuCtrl : MonoBehaviour
 		Debug.Log("Selector Add:"+pMission.categoryId+":now="+pMission.missionId);
 		// Hashtable.Add throws if the same missionId is already present, for example when an area
 		// is entered twice without going back.
-		mSelector.Add(pMission.missionId,pMission);
+		mSelector.Add(pMission.missionId.ToString(),pMission);
 	}
 	
 	/// <summary>
@@ -367,7 +367,7 @@ public class MissionMenuCtrl : MonoBehaviour
 		delMissionListBox();
 		Debug.Log("PreSelector:"+mPreLevel);
 
-		foreach (string selectKey in mSelector.Keys) {
+		foreach (object selectKey in mSelector.Keys) {
 				Debug.Log("Selector:"+selectKey);
 		}
 		
