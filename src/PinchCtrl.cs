@@ -85,7 +85,7 @@ public class PinchCtrl : TouchCtrl
 				if (Input.touches[0].phase == TouchPhase.Began || Input.touches[1].phase == TouchPhase.Began)
 				{
 					// The start distance is taken when either finger begins. Later scaling is the
-					// ratio to this distance.
+					// ratio to the distance of the previous move.
 					interval = Vector2.Distance(Input.touches[0].position, Input.touches[1].position);
 					isPinched = true;
 				}
@@ -101,6 +101,7 @@ public class PinchCtrl : TouchCtrl
 					scaleValue = (length / interval);
 					
 					changeScale(scaleValue);
+					interval = length;
 				}
 				
 				
