@@ -371,9 +371,9 @@ public class ResourcesManager :MonoBehaviour {
 		
 		List<int> ids = new List<int>();
 		ids.Add(int.Parse(mDownloadingNow["id"]));
-		// The flag is cleared so the new downloadLoop does not wait. The current loop is still
-		// waiting on mFileDownloaded for this item.
-		NowDownload = false;
+		// The current loop is released for this item. The new downloadLoop queues the id and
+		// waits until the current batch has ended.
+		mFileDownloaded = true;
 		StartCoroutine(downloadLoop (mDownloadingNow["type"], ids,this.gameObject,"completeAssetBundleDownload"));
 		
 	}
