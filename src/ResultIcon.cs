@@ -73,9 +73,9 @@ public class ResultIcon : MonoBehaviour {
 		_LoveLevel.GetComponent<TextMeshControl>().ChangeNumTextAnimation(mCharacter.tCharactersLoveLevel, 1.0f);
 
         float gaugeScale = 1.0f;
-        // A zero in any of the four experience values skips both divisions and fills both gauges
+        // A zero in either maximum experience value skips both divisions and fills both gauges
         // to 1.0.
-        if (mCharacter.tCharactersExp != 0 && mCharacter.mCharacterLevelsMaxExp != 0 && mCharacter.tCharactersLoveExp != 0 && mCharacter.mLoveLevelsMaxExp != 0) {
+        if (mCharacter.mCharacterLevelsMaxExp != 0 && mCharacter.mLoveLevelsMaxExp != 0) {
 
             // At level 99 the experience gauge is not animated and keeps its prefab scale; love
             // level 30 is treated the same way below.
