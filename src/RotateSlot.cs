@@ -32,6 +32,11 @@ public class RotateSlot : MonoBehaviour {
 		{
 			GetAxisLeft();
 		}
+		else
+		{
+			isRotatingPushed = false;
+			axisValue = Mathf.MoveTowards(axisValue, 0f, Time.deltaTime);
+		}
 
 		Rotate(axisValue);
 
