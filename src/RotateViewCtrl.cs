@@ -123,12 +123,13 @@ public class RotateViewCtrl : ViewTouchCtrl
     }
 
     /// <summary>
-    /// Rebuilds the icon list from this object's children. _RotateListCtrl is not cleared first, so
-    /// each call adds the same controllers again.
+    /// Rebuilds the icon list from this object's children. _RotateListCtrl is cleared first, so
+    /// each call registers every controller once.
     /// </summary>
     public void setRotate()
     {
         _Icon.Clear();
+        _RotateListCtrl.Clear();
         rotateObjectCount = transform.childCount;
         for(int i=0;i< rotateObjectCount; i++)
         {

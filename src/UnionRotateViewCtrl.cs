@@ -99,6 +99,7 @@ public class UnionRotateViewCtrl : ViewTouchCtrl
     /// </summary>
     public void setListData(GameObject[] pObjList)
     {
+        _UnionRotateListCtrl.Clear();
         SetFirstPosition();
 
         for (int i = 0; i < pObjList.Length; i++)
