@@ -32,14 +32,10 @@ public class Sc03DemoViewCtrl : SceneBase
 	        initViewHome();
 	        mAudioCtrl.playBGM(HOME_BGM);
 	
-	        // Replays the remembered menu through SendMessage("action" + name). A child with that
-	        // name must exist under mMenuArea, and the flag is cleared so the replay happens only
-	        // once.
+	        // The demo remembers no menu by name (only the home scene sets one), and its one menu,
+	        // the missions, is already open from initViewHome, so the flag is only cleared.
 	        if(mGameCtrl.getViewActiveMenu())
 	        {
-	            string _menuName = mGameCtrl.getActiveMenuName();
-	            GameObject _btn = mMenuArea.transform.FindChild(_menuName).gameObject;
-	            gameObject.SendMessage("action" + _menuName, _btn);
 	            mGameCtrl.setViewActiveMenu(false);
 	        }
 		}
