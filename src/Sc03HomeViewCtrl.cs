@@ -1035,6 +1035,7 @@ public class Sc03HomeViewCtrl : SceneBase {
         mHeaderArea.transform.parent = this.gameObject.transform;
         // The header starts at local y 3, the hidden position used by menuUiFadeOut.
         mHeaderArea.transform.localPosition = new Vector3(mHeaderArea.transform.localPosition.x, 3, mHeaderArea.transform.localPosition.z);
+        headerAreaViewFlg = true;
 
         createBtnGetMenu();
         menuAreaViewFlg = true;
