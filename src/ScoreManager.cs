@@ -103,8 +103,8 @@ public class ScoreManager : MonoBehaviour {
 	}
 
 	private void resetCombo(){
-		// maxComboCount changes only here. A combo that is still running is not counted until its
-		// timer runs out and calls resetCombo.
+		// maxComboCount changes here when a combo ends, and in stopTimer for a combo still running
+		// at the clear.
 		if (comboCount > maxComboCount) {
 			maxComboCount = comboCount;
 		}
@@ -188,6 +188,9 @@ public class ScoreManager : MonoBehaviour {
 
 	public void stopTimer(){
 		isTimerRunning = false;
+		if (comboCount > maxComboCount) {
+			maxComboCount = comboCount;
+		}
 
 		SCORE_CLEAR_TIME = score_time;
 		// Truncates to two decimals without rounding: 12.349 becomes 1234, then 12.34.
