@@ -156,6 +156,7 @@ public class ScrollObjCtrl : MonoBehaviour {
 		if (!Input.GetMouseButton (0) && touchflg) {
 
 			touchflg = false;
+			StopCoroutine("longTapCheck");
 			if(SetScroolFlg){
 
 				// When flicked, autoMovePosition keeps the doubled drag target from Update and is
