@@ -16,6 +16,7 @@ public class SetCharacterData : MonoBehaviour {
 	public SpriteRenderer nameSprite;
 	public SetGunData gunData;
 	public SetCostumeData cosData;
+	private GameObject[] loveHearts = new GameObject[8];
 
 
 	/// <summary>
@@ -43,9 +44,13 @@ public class SetCharacterData : MonoBehaviour {
 		// 90 gives 4.0.
 		float imageNum = (((float)chara.tCharactersLoveExp / (float)chara.mLoveLevelsMaxExp)*8);
 		Debug.Log (imageNum.ToString());
-		// Makes new heart objects on each call without removing earlier ones.
+		// Makes new heart objects on each call, removing the ones from the previous call.
 		for (int i = 0; i < 8; i++) {
+			if (loveHearts [i] != null) {
+				Destroy (loveHearts [i]);
+			}
 			GameObject loveGrl = new GameObject ();
+			loveHearts [i] = loveGrl;
 			loveGrl.AddComponent<SpriteRenderer> ();
 			loveGrl.name = "LoveExp";
 			loveGrl.transform.parent = LoveText.transform.parent;
