@@ -579,9 +579,8 @@ public class ShootingCtrl : MonoBehaviour {
     private void angledShot(GameObject pBullet, float pAngle, float pXValue, float pYValue, float pSpeed = bulletSpeed) {
         // The sprite is turned by the same angle as the force so it faces the way it flies.
         pBullet.transform.Rotate(new Vector3(0, 0, -pAngle));
-        // The y part is also put into z, so angled bullets drift in depth; shotGunAngledShot keeps
-        // z at 0.
-        pBullet.rigidbody.AddForce(new Vector3(-pXValue, pYValue, pYValue) * pSpeed, ForceMode.Impulse);
+        // z is kept at 0, as in shotGunAngledShot, so angled bullets stay in the play plane.
+        pBullet.rigidbody.AddForce(new Vector3(-pXValue, pYValue, 0) * pSpeed, ForceMode.Impulse);
     }
 
     /// <summary>
