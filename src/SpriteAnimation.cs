@@ -41,7 +41,7 @@ public class SpriteAnimation : MonoBehaviour {
 					for(int i=0;i<TargetCount.Length;i++){
 						if(TargetCount[i]==count){
 							if(TargetObj.Length>i&&TargetObj[i]!=null){
-								CallBackObj.SendMessage("TargetAnimationCount",TargetObj[i],SendMessageOptions.DontRequireReceiver);
+								(CallBackObj!=null?CallBackObj:gameObject).SendMessage("TargetAnimationCount",TargetObj[i],SendMessageOptions.DontRequireReceiver);
 							}
 						}
 					}
