@@ -139,6 +139,7 @@ public class StoryCtrl : MonoBehaviour
 		
 		mFlagList = new Hashtable();
 
+		_loadDataBase(pStoryId, pTiming);
 		// 演出作る
 		mCharacter = new Hashtable();
 		mTextures = new Hashtable();
@@ -649,7 +650,7 @@ public class StoryCtrl : MonoBehaviour
 		}
 		
 		//ストーリーキャラの場合
-		if(!isBattleStatus)
+		if(!isBattleStatus && aName != "monster")
 		{
 			//顔レイヤー
 			GameObject lFaceObj = getFace(aName, aFace, aTPath);	// newFace
@@ -706,7 +707,7 @@ public class StoryCtrl : MonoBehaviour
 			{
 				// キャラ名取得
 				string[] lInfo = lKeyVal[1].Split('_');
-				aName = lKeyVal[1];
+				aName = lInfo[1].Trim();
 			}
 			
 			if(i == 1)
