@@ -133,8 +133,8 @@ public class TeamEditCharaFrameCtrl : MonoBehaviour {
 		characterSprite.material.SetFloat("_MinLngth",pSprite[3]);
 		
 		// The costume image is reloaded only when there is no sprite yet, no previous character,
-		// or the colour changed. Otherwise the old image is kept.
-		if(characterSprite.sprite == null || mCharacter == null || pCharacter.costumeEntity.mCostumesColor != mCharacter.costumeEntity.mCostumesColor){
+		// or the costume or its colour changed. Otherwise the old image is kept.
+		if(characterSprite.sprite == null || mCharacter == null || pCharacter.costumeEntity.mCostumesId != mCharacter.costumeEntity.mCostumesId || pCharacter.costumeEntity.mCostumesColor != mCharacter.costumeEntity.mCostumesColor){
 			if(characterSprite.sprite == null){
 				Debug.Log("nonSetSprite");
 			}else if(mCharacter == null){
