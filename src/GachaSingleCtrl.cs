@@ -936,7 +936,7 @@ public class GachaSingleCtrl : MonoBehaviour
             mUncompletedResources = new List<TResourcesManager>();
             mUncompletedResources = pList;
             string[] message = {pList.Count + "つのファイルがダウンロードできませんでした。"};
-            string[] buttonRetry = {"retry"};
+            string[] buttonRetry = {"retryDownloading"};
             string[] retryName = {"リトライ"};
             AlertViewCtrl.Instance.OpenView(message, this.gameObject, retryName, buttonRetry,60,50);
         }

@@ -484,7 +484,7 @@ public class PlusOnePlayerMenuCtrl : MonoBehaviour
 			mUncompletedResources = pList;
 			//アラートダイアログ用のパラメーター
 			string[] titleArray  = new string[]{pList.Count + "つのファイルがダウンロードできませんでした。"};
-			string[] retryMethod  = new string[]{"retry"};
+			string[] retryMethod  = new string[]{"retryDownloading"};
 			string[] retryName = new string[]{"リトライ"};
 			//アラートを開く
 			AlertViewCtrl.Instance.OpenView( titleArray, this.gameObject, retryName, retryMethod, 60, 50, 1.5f, (-16.0f))	;

@@ -333,7 +333,7 @@ public class StageClearResult : MonoBehaviour
 			
 			string[] titile = {pList.Count + "つのファイルがダウンロードできませんでした。" };
 			string[] buttonArry = { "リトライ" };
-			string[] methodArry  = { "retry" };
+			string[] methodArry  = { "retryDownloading" };
 			
 			AlertViewCtrl.Instance.OpenView(titile, this.gameObject, buttonArry, methodArry, 60, 50, 1.5f, -16f);
 		}

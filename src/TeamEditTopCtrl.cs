@@ -138,8 +138,8 @@ public class TeamEditTopCtrl : MonoBehaviour
                 pList.Count + "つのファイルがダウンロードできませんでした。"
             };
             
-            // The alert sends "retry" back to this object, which expects a matching handler.
-            string[] SENDER    = new string[] { "retry" };
+            // The alert sends retryDownloading back to this object.
+            string[] SENDER    = new string[] { "retryDownloading" };
             string[] BUTTON_TXT  = new string[] { "リトライ" };
             
            

@@ -138,7 +138,7 @@ public class TeamPositionCtrl : MonoBehaviour
 				pList.Count + "つのファイルがダウンロードできませんでした。"
 			};
 			
-			string[] SENDER = new string[] { "retry" };
+			string[] SENDER = new string[] { "retryDownloading" };
 			string[] BUTTON_TXT = new string[] { "リトライ" };
 			
 			
