@@ -161,9 +161,9 @@ public class TeamMenuCtrl : MonoBehaviour {
 				MelissaCharactor = Characters[i];
 			}
 		}
-		// With no character id 3, MelissaCharactor stays null and this line throws. Costume 3 uses
+		// With no character id 3, MelissaCharactor stays null and the default art is used. Costume 3 uses
 		// sprite 3 with no shadow; every other costume uses sprite 2 with its shadow.
-		if(MelissaCharactor.costumeEntity.mCostumesId == 3) {
+		if(MelissaCharactor != null && MelissaCharactor.costumeEntity.mCostumesId == 3) {
 			_Girl.GetComponent<SpriteRenderer>().sprite = _Girls[3];
 			_Shadow.SetActive(false);
 		}else{
