@@ -231,7 +231,7 @@ public class TeamSelectMenuCtrl : MonoBehaviour
 	/// </summary>
 	private void completeAssetBundleDownload(List<TResourcesManager> pList)
 	{
-		isDownloadCompleted = true;
+		isDownloadCompleted = pList.Count == 0;
 		UnityEngine.Debug.Log(pList.Count + " Files failed");
 		if (pList.Count > 0)
 		{
@@ -243,14 +243,13 @@ public class TeamSelectMenuCtrl : MonoBehaviour
 			};
 			string[] buttonType = new string[]
 			{
-				"retry"
+				"retryDownloading"
 			};
 			string[] button = new string[]
 			{
 				"リトライ"
 			};
-			// The "retry" button type is what the alert sends back to this object, leading into
-			// retryDownloading.
+			// The button type is the method that the alert sends back to this object.
 			AlertViewCtrl.Instance.OpenView(text, base.gameObject, button, buttonType, 60, 50, 1.5f, -16f);
 		}
 	}
