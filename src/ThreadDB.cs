@@ -18,6 +18,7 @@ public class ThreadDB
 	{
 		Query = query;
 		isThread = true;
+		ErrorFlg = false;
 
 		if (thread != null && thread.IsAlive) {
 			Debug.LogWarning ("AliveThread");
@@ -28,13 +29,15 @@ public class ThreadDB
 			thread = new Thread (new ThreadStart (threadWrite));
 			thread.Start ();
 		} else {
+			Thread t = new Thread (new ThreadStart (threadWrite));
+			thread = t;
 			ThreadPool.QueueUserWorkItem (o => {
-				thread = new Thread (new ThreadStart (threadWrite));
-				thread.Start ();
+				t.Start ();
 			});
 
 			new Timer (o => {
-				timeOut ();
+				if (thread == t)
+					timeOut ();
 			}, null, dueTime, Timeout.Infinite);
 		}
 	}
@@ -54,13 +57,15 @@ public class ThreadDB
 			thread = new Thread (new ThreadStart (threadWriteNonQuery));
 			thread.Start ();
 		} else {
+			Thread t = new Thread (new ThreadStart (threadWriteNonQuery));
+			thread = t;
 			ThreadPool.QueueUserWorkItem (o => {
-				thread = new Thread (new ThreadStart (threadWriteNonQuery));
-				thread.Start ();
+				t.Start ();
 			});
 			
 			new Timer (o => {
-				timeOut ();
+				if (thread == t)
+					timeOut ();
 			}, null, dueTime, Timeout.Infinite);
 		}
 	}
@@ -69,6 +74,7 @@ public class ThreadDB
 	{
 		Query = query;
 		Debug.Log (query);
+		ErrorFlg = false;
 		if (thread != null && thread.IsAlive) {
 			Debug.LogWarning ("AliveThread");
 			thread.Abort ();
@@ -80,13 +86,15 @@ public class ThreadDB
 			thread = new Thread (new ThreadStart (threadLoad));
 			thread.Start ();
 		} else {
+			Thread t = new Thread (new ThreadStart (threadLoad));
+			thread = t;
 			ThreadPool.QueueUserWorkItem (o => {
-				thread = new Thread (new ThreadStart (threadLoad));
-				thread.Start ();
+				t.Start ();
 			});
 
 			new Timer (o => {
-				timeOut ();
+				if (thread == t)
+					timeOut ();
 			}, null, dueTime, Timeout.Infinite);
 		}
 	}
@@ -101,7 +109,13 @@ public class ThreadDB
 	void threadWrite ()
 	{
 		SqliteDatabaseThread db = new SqliteDatabaseThread ("girls.db", false);
-		db.ExecuteQuery (Query);
+		try {
+			db.ExecuteQuery (Query);
+		} catch( SqliteException ex ) {
+			Debug.LogWarning(ex.ToString());
+			ErrorFlg = true;
+			errLog = ex.ToString();
+		}
 		isThread = false;
 	}
 
@@ -121,7 +135,13 @@ public class ThreadDB
 	void threadLoad ()
 	{
 		SqliteDatabaseThread db = new SqliteDatabaseThread ("girls.db", false);
-		datatable = db.ExecuteQuery (Query);
+		try {
+			datatable = db.ExecuteQuery (Query);
+		} catch( SqliteException ex ) {
+			Debug.LogWarning(ex.ToString());
+			ErrorFlg = true;
+			errLog = ex.ToString();
+		}
 		isThread = false;
 	}
 
@@ -131,6 +151,8 @@ public class ThreadDB
 		if (thread != null && thread.IsAlive) {		
 			timeoutLog += "Yes.";
 			thread.Abort ();
+			ErrorFlg = true;
+			isThread = false;
 		} else {
 			timeoutLog += "No.";
 		}
