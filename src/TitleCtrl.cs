@@ -134,6 +134,7 @@ public class TitleCtrl : MonoBehaviour {
 						iTween.FadeFrom( _TapToStart, 0.0f, aAlphaTime );
 				}
 				if( _ImgTitle != null ) {
+						_ImgTitle.SetActive( true );
 						iTween.FadeFrom( _ImgTitle, 0.0f, aAlphaTime );
 				}
 
