@@ -295,12 +295,12 @@ public class RotateViewCtrl : ViewTouchCtrl
 
     void autoFixMoving()
     {
-        if (Input.GetKey("right"))
+        if (Input.GetKeyDown("right"))
         {
             GetAxisRight();
             Debug.Log("--------~~~~~~~~~");
         }
-        else if (Input.GetKey("left"))
+        else if (Input.GetKeyDown("left"))
         {
             GetAxisLeft();
         }
