@@ -224,7 +224,7 @@ public class UserOptionCtrl : MonoBehaviour {
 		}
 		else
 		{
-			InputTextDate.Instance.TextInputView(30,gameObject,userComment.text,userComment,false,funcName);
+			InputTextDate.Instance.TextInputView(30,gameObject,playerDate.comment,userComment,false,funcName);
 		}
 		
 	}
