@@ -121,9 +121,16 @@ public class ViewCharacter : MonoBehaviour {
 		// or more half-fills it, less leaves it empty.
 		float lovelv = ((float)chara.tCharactersLoveExp/(float)chara.mLoveLevelsMaxExp)*8;
 		Debug.Log(chara.mCharactersId.ToString());
+		foreach(Transform child in LoveParent.transform)
+		{
+			if(child.name == "LoveExp")
+			{
+				Destroy(child.gameObject);
+			}
+		}
 		for(int i = 0;i < 8;i++)
 		{
-			// New hearts are added on each call and existing ones are not removed.
+			// New hearts are added on each call; the previous ones are removed above.
 			GameObject loveparticle = new GameObject();
 			loveparticle.AddComponent<SpriteRenderer>();
 			loveparticle.name = "LoveExp";
