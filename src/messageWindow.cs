@@ -324,9 +324,9 @@ public class messageWindow : MonoBehaviour
 			centerwith.GetComponent<SpriteRenderer> ().sprite = centerWith;
 			centerwith.transform.localRotation = Quaternion.Euler (0, 0, 0);
 		} else {
-			// With TopSprite set, the rotation stays as left by the bottom branch, which is 0 in
-			// that case and 180 when the default was used.
+			// With TopSprite set, the rotation is reset to 0 whatever the bottom branch left.
 			centerwith.GetComponent<SpriteRenderer> ().sprite = TopSprite;
+			centerwith.transform.localRotation = Quaternion.Euler (0, 0, 0);
 		}
 		
 		
