@@ -220,6 +220,34 @@ public class BattleTests
 		}
 	}
 
+	// Resident player 1 (her team is Emika and the helper's slot) from home into the battle of stage 2-1-1.
+	static void IntoStage211(Server server)
+	{
+		Flow.ToHome(server);
+		held = null;
+		Flow.Tap("NewsWindow(Clone)/BtnClose");
+		Flow.Tap("NoButton");
+		Map();
+		Flow.Tap("BtnMap#2");
+		Host.Run(1);
+		Flow.Tap("BtnMissions");
+		Host.Run(1.5f);
+		Flow.Tap("BtnStages");
+		HelperAndTeamIntoBattle();
+	}
+
+	[Fact]
+	public void APurpleBossLoadsTheColoursOfItsOwnBlock()
+	{
+		using (var server = new Server()) {
+			// Stage 2-1-1's boss made the purple golem (id 5, the last of the block 1 to 5) and brought into the first wave.
+			Flow.ServerExec(server, "UPDATE m_stage_monsters SET m_monsters_id = 5, wave = 1 WHERE m_stages_id = 11 AND is_boss = 1");
+			IntoStage211(server);
+			Until(() => Monsters().Any(m => m.isBossEnemy), 10, "the boss");
+			Assert.All(Monsters().Single(m => m.isBossEnemy).bossColorChenge, Assert.NotNull);
+		}
+	}
+
 	[Fact]
 	public void AOneGirlTeamAndHerHelperPlayTheirFever()
 	{
@@ -230,17 +258,7 @@ public class BattleTests
 				+ "DELETE FROM m_stage_monsters WHERE m_stages_id = 11 AND wave = 1; INSERT INTO m_stage_monsters (m_stages_id, m_monsters_id, "
 				+ "level, wave, position_x, position_y, is_boss, has_coin, has_skill, has_fever, m_treasure_boxes_id) SELECT 11, 2, 1, 1, 0, 2, 0, 0, 0, 1, 0 FROM "
 				+ "(SELECT 0 AS n UNION SELECT 1 UNION SELECT 2 UNION SELECT 3 UNION SELECT 4)");
-			Flow.ToHome(server);	// resident player 1: her team is Emika and the helper's slot
-			held = null;
-			Flow.Tap("NewsWindow(Clone)/BtnClose");
-			Flow.Tap("NoButton");
-			Map();
-			Flow.Tap("BtnMap#2");
-			Host.Run(1);
-			Flow.Tap("BtnMissions");
-			Host.Run(1.5f);
-			Flow.Tap("BtnStages");
-			HelperAndTeamIntoBattle();
+			IntoStage211(server);
 			BattleGameManager b = Battle();
 			Assert.Equal(2, b._teamGirlsCtrl._girlCtrl.Count);
 			Until(() => Monsters().Length == 5 && Monsters().All(m => m.transform.position.x > -23), 10, "the bats in reach");

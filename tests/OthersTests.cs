@@ -83,6 +83,11 @@ public class OthersTests
 			Flow.Tap("BtnSkip");
 			Flow.Until(() => Find<MemoriesMenuCtrl>() != null, "the memories again");
 			Assert.Equal("Sc03Home", Application.loadedLevelName);
+			// Home from the menu bar: the header, hidden for the memories, slides back in.
+			Flow.Tap("BtnMenuHome");
+			Flow.Until(() => Find<HomeMenuCtrl>() != null, "home");
+			Flow.Run(0.5f);
+			Assert.Equal(0f, GameObject.Find("HeaderArea").transform.localPosition.y);
 		}
 	}
 
