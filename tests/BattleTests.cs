@@ -4,9 +4,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// From the home screen into a battle and back (J12–J18). The player has played before on another phone (an account
+// From the home screen into a battle and back. The player has played before on another phone (an account
 // made through the server's own calls: all six girls, a team of Emika (leader), Serina and the helper's slot, stones)
-// and moves it here with its change code (J07); then title, home, map, stage, helper, team, start, Sc05Battle, played
+// and moves it here with its change code; then title, home, map, stage, helper, team, start, Sc05Battle, played
 // on touches.
 public class BattleTests
 {
@@ -126,7 +126,7 @@ public class BattleTests
 		using (var server = new Server()) {
 			string[] account = Account(server, 9);
 			ToStage(server, account);
-			// J13: the helpers from get-support-leader (the two resident players); J14: the first team and start.
+			// The helpers from get-support-leader (the two resident players), then the first team and start.
 			Until(() => GameObject.Find("BtnPlusOne") != null, 30, "helpers");
 			Assert.Equal(2, Host.AllObjects().Count(g => g.name == "BtnPlusOne" && g.activeInHierarchy));
 			Host.Run(1);        // the list slides in
@@ -142,7 +142,7 @@ public class BattleTests
 			Assert.Equal(4L, Flow.ServerScalar(server, "SELECT stamina FROM t_user_params WHERE user_id = ?", me));
 			Assert.Equal(1, (int)Local("SELECT play_count FROM t_stages WHERE m_stages_id = 1")["play_count"]);
 
-			// J16: no shots; the monsters reach the dead line three times (each time a life, and they are pushed back).
+			// No shots: the monsters reach the dead line three times (each time a life, and they are pushed back).
 			Until(() => Battle()._lifeCtrl.getLifeNum() == 2, 60, "a life lost", 1 / 20f);
 			Until(() => Battle()._ResetTouchView.activeInHierarchy, 120, "game over", 1 / 20f);
 			Flow.Tap("ResetTouchView");
@@ -159,7 +159,7 @@ public class BattleTests
 			Flow.Tap("NoButton");    // yes
 			Until(() => Application.loadedLevelName == "Sc03Home" && GameObject.Find("BtnMenuMission") != null, 60, "home");
 
-			// J12 rule, on the event stage: 4 stamina left for a stage that costs 5 offers a refill for 3 stones.
+			// On the event stage, 4 stamina left for a stage that costs 5 offers a refill for 3 stones.
 			Host.Run(2);
 			Map();
 			Flow.Tap("BtnEventMap");
@@ -181,7 +181,7 @@ public class BattleTests
 		using (var server = new Server()) {
 			ToStage(server, Account(server, 20));
 			HelperAndTeamIntoBattle();
-			// J15: the first wave walks in; shots kill it and the second (with the boss) comes.
+			// The first wave walks in; shots kill it and the second (with the boss) comes.
 			Until(() => Monsters().Length == 3, 10, "the first wave");
 			Fight(() => Monsters().Any(m => m.isBossEnemy), 60);
 			Assert.Equal(3, Monsters().Length);
@@ -193,14 +193,14 @@ public class BattleTests
 				Fight(() => Battle() == null || Battle()._ResetTouchView.activeInHierarchy, 120);
 				Until(() => Battle()._ResetTouchView.activeInHierarchy && GameCtrl.GetInstance().isSaveLocalDB, 60, "the clear");
 
-				// J17: the clear was sent (stage-clear, user-data-sync) and saved in girls.db: the stage, exp and the girls.
+				// The clear was sent (stage-clear, user-data-sync) and saved in girls.db: the stage, exp and the girls.
 				DataRow stage = Local("SELECT * FROM t_stages WHERE m_stages_id = 1");
 				Assert.Equal(new[] { 1, 1, 1 }, new[] { (int)stage["is_cleared"], (int)stage["clear_count"], (int)stage["play_count"] });
 				Assert.Equal(1L, Flow.ServerScalar(server, "SELECT is_cleared FROM t_stages WHERE m_stages_id = 1"));
 				Assert.Equal(30, (int)Local("SELECT exp FROM t_user_params")["exp"]);
 				Assert.Equal(30, (int)Local("SELECT exp FROM t_characters WHERE m_chara_id = 1")["exp"]);
 
-				// J18: the result pages, the rank reward, the friend request to the (not yet friend) helper, then home.
+				// The result pages, the rank reward, the friend request to the (not yet friend) helper, then home.
 				Flow.Tap("ResetTouchView");
 				Until(() => GameObject.Find("ResultWindow") != null && GameObject.Find("ResultWindow").GetComponent<StageClearResult>().isEndSetParam, 30, "the result");
 				Flow.Tap("TouchObj");

@@ -4,8 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Friends (J28), sharing the own invitation code (J29), entering another player's code (J30) and issuing a device
-// change code (J08), on taps from the home screen (player 1, moved in by Flow.ToHome); the other players are made
+// Friends, sharing the own invitation code, entering another player's code and issuing a device
+// change code, on taps from the home screen (player 1, moved in by Flow.ToHome); the other players are made
 // through the server's own calls.
 public class FriendTests
 {

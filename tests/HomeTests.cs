@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The home screen after an existing player's login (J06, J09-J11): header, leader portrait, news and its banner,
+// The home screen after an existing player's login: header, leader portrait, news and its banner,
 // the login bonus and friend point notices, stamina.
 public class HomeTests
 {

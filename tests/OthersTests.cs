@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Stories (J22), memories (J32), the Others menu with the costume list (J34), help, legal texts, support and credits
-// (J31, J37, J38), push notices (J40), error popups (J41) and the demo mode (J42), on the Player's scenes and taps.
+// Stories, memories, the Others menu with the costume list, help, legal texts, support and credits, push notices,
+// error popups and the demo mode, on the Player's scenes and taps.
 public class OthersTests
 {
 	static T Find<T>() where T : UnityEngine.Object => (T)UnityEngine.Object.FindObjectOfType(typeof(T));

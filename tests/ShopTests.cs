@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Gacha (J19), the stone shop and billing (J20), box expansion (J21) and the present box (J27), on taps from the home
+// Gacha, the stone shop and billing, box expansion and the present box, on taps from the home
 // screen of the server's resident player 1, taken over on this phone with a change code.
 public class ShopTests
 {

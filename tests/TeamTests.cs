@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Team edit (J23, J24), girls and guns union (J25, J26), the gun box (J35) and user options (J36) on taps and drags
+// Team edit, girls and guns union, the gun box and user options on taps and drags
 // from the home screen, as the server's resident player 1 (moved to this phone with a change code) with more girls,
 // guns, costumes and items (user options as a new player); then the union and team rules they rest on.
 public class TeamTests

@@ -11,7 +11,7 @@ using Mono.Data.Sqlite;
 using UnityEngine;
 using Xunit;
 
-// From the start to the home screen (J01-J05, J07), on taps through the Player's scenes, against the stand-in server.
+// From the start to the home screen, on taps through the Player's scenes, against the stand-in server.
 public class TitleTests
 {
 	[Fact]

@@ -5,7 +5,7 @@ using Mono.Data.Sqlite;
 using UnityEngine;
 using Xunit;
 
-// The tutorial (J39) on the Player's scenes and taps against the stand-in server, in its three parts: a fresh
+// The tutorial on the Player's scenes and taps against the stand-in server, in its three parts: a fresh
 // player's two battles, their lessons shown as bubbles that wait for the finger (a tap on the bubble, or on the button
 // its arrow points at), with the name, the map and a refused tap outside the guided one between them; from the second
 // battle's checkpoint a girl's and a gun's union and the two draws; from the draws' checkpoint her gun and costume
