@@ -27,9 +27,7 @@ public class LoadingViewCtrl : MonoBehaviour {
 
 	//画像urlの取得
 	string getPngUrl(bool pIsGirl, int id) {
-		DataCtrl mDataCtrl = new DataCtrl();
-		// stageCountCleared is also set in getShuffledSprite before the odds are worked out.
-		stageCountCleared = mDataCtrl.getCountStagesCleared();
+		// stageCountCleared is set in getShuffledSprite, before the odds and this call.
 		Debug.Log("stageCountCleared:"+stageCountCleared);
 
 		string url = BASE_URL;
