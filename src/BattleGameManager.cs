@@ -703,15 +703,15 @@ public class BattleGameManager : SceneBase {
 	}
 
 	/// <summary>
-	/// The completion flag is set even when files failed, so the awaiting coroutine continues. The
-	/// retry dialog then starts a new download of only the failed ids.
+	/// The completion flag is set only when no file failed. Otherwise the retry dialog starts a new
+	/// download of only the failed ids, and the awaiting coroutine goes on once that one completes.
 	/// </summary>
 	void completeAssetBundleDownload(List<TResourcesManager> pList = null){
-		isDownloadCompleted = true;
-		
 		Debug.Log(pList.Count + " Files failed");
 		
-		if(pList.Count > 0){
+		if(pList.Count == 0){
+			isDownloadCompleted = true;
+		}else{
 			mUncompletedResources = new List<TResourcesManager>();
 			mUncompletedResources = pList;
 
@@ -1290,6 +1290,9 @@ public class BattleGameManager : SceneBase {
 	{
 		PlayerPrefs.SetInt("SET_LOCALDB_CHARACTER_SAVE", 1);
 
+		// The stage's exp is read once, before any girl's exp-up doubling: the doubled value written
+		// back below is what the result window shows, and each girl starts again from this one.
+		int stageExp = mGameCtrl._GameMgr._isEventStage == false ? mMStages.exp : mTEventStages.exp;
 
 		for(int i = 0; i < firstSettingCharacterEntity.Length;i++){
 			CharacterEntity charaValue = firstSettingCharacterEntity[i];
@@ -1305,15 +1308,7 @@ public class BattleGameManager : SceneBase {
 			int maxexp = charaValue.mCharacterLevelsMaxExp;
 			int getLoveExp = 3;
 			int maxLoveExp = charaValue.mLoveLevelsMaxExp;
-			int getexp;
-            if (mGameCtrl._GameMgr._isEventStage == false)
-            {
-                getexp = mMStages.exp;
-            }
-            else
-            {
-                getexp = mTEventStages.exp;
-            }
+			int getexp = stageExp;
 
 			//userExpUp
 			for(int j=0; j<leaderSkills.Count; j++ ){
@@ -1701,7 +1696,7 @@ public class BattleGameManager : SceneBase {
 		stageClearData = false;
 
 		time = Time.realtimeSinceStartup;
-		BGApi_stage.Instance.stageClearData(aTStages,tChapter,mPlayerEntity,mUnionItemEntity,mUpdateGunList,updateCharacterList,null,purchasesStoneValue,0,callbackStageClear);
+		BGApi_stage.Instance.stageClearData(aTStages,tChapter,mPlayerEntity,mUnionItemEntity,mUpdateGunList,updateCharacterList,updateCos.Concat(newCos).ToArray(),purchasesStoneValue,0,callbackStageClear);
 
 		while(!stageClearData){
 			yield return null;
@@ -1863,7 +1858,7 @@ public class BattleGameManager : SceneBase {
 			updateCharacterList = null;
 		}
 
-		BGApi_stage.Instance.eventClearData(aTEventStages,null,mPlayerEntity,mUnionItemEntity,mUpdateGunList,updateCharacterList,null,purchasesStoneValue,0,callbackStageClear);
+		BGApi_stage.Instance.eventClearData(aTEventStages,null,mPlayerEntity,mUnionItemEntity,mUpdateGunList,updateCharacterList,updateCos.Concat(newCos).ToArray(),purchasesStoneValue,0,callbackStageClear);
 
 		while(!stageClearData){
 			yield return null;
@@ -1895,6 +1890,9 @@ public class BattleGameManager : SceneBase {
 			}
 			if(treasureBoxes.itemType == ValConst.TWO){
 				aGotItem = true;
+			}
+			if(treasureBoxes.itemType == 3){
+				aGotCos = true;
 			}
 		}
 
@@ -2043,6 +2041,14 @@ public class BattleGameManager : SceneBase {
 		}
 
 		List<CostumeEntity> datas = new List<CostumeEntity>();
+
+		for(int i = 0; i < _teamGirlsCtrl.mMTreasureBoxObtained.Count; i++){
+			if(_teamGirlsCtrl.mMTreasureBoxObtained[i].itemType == 3){
+				CostumeEntity mResultCos = mData.getMasterCostumes(_teamGirlsCtrl.mMTreasureBoxObtained[i].itemId);
+				datas.Add(mResultCos);
+				cosDownload.Add(mResultCos.mCostumesId);
+			}
+		}
 
 		if(tEventClearRewardType == 3 && tEventClearRewardGet){
 			CostumeEntity mResultCos = mData.getMasterCostumes(tEventClearRewardId);

@@ -179,6 +179,11 @@ public class BattleTests
 	public void ShotsClearTheStageWhichIsSavedAndTheResultLeadsHome()
 	{
 		using (var server = new Server()) {
+			// Emika's costume leads with the exp-up skill (28). The stage gives a costume she has not got (7) and the one
+			// she wears (1).
+			Flow.ServerExec(server, "UPDATE m_costumes SET m_skills_id = 28 WHERE id = 1; INSERT INTO m_skills (id, m_skill_effects_id, value_01, value_02) "
+				+ "VALUES (28, 28, 0, 0); INSERT INTO m_skill_effects (id, name, description) VALUES (28, 'exp', ''); INSERT INTO m_stage_rewards (m_stages_id, "
+				+ "reward_type, reward_id, rate) VALUES (1, 3, 7, 100), (1, 3, 1, 100)");
 			ToStage(server, Account(server, 20));
 			HelperAndTeamIntoBattle();
 			// The first wave walks in; shots kill it and the second (with the boss) comes.
@@ -197,16 +202,21 @@ public class BattleTests
 				DataRow stage = Local("SELECT * FROM t_stages WHERE m_stages_id = 1");
 				Assert.Equal(new[] { 1, 1, 1 }, new[] { (int)stage["is_cleared"], (int)stage["clear_count"], (int)stage["play_count"] });
 				Assert.Equal(1L, Flow.ServerScalar(server, "SELECT is_cleared FROM t_stages WHERE m_stages_id = 1"));
-				Assert.Equal(30, (int)Local("SELECT exp FROM t_user_params")["exp"]);
-				Assert.Equal(30, (int)Local("SELECT exp FROM t_characters WHERE m_chara_id = 1")["exp"]);
+				// The stage's 30 exp doubled once, for the player and for each girl: 60 takes a girl to level 2 with 10 over.
+				Assert.Equal(60, (int)Local("SELECT exp FROM t_user_params")["exp"]);
+				Assert.Equal("1:2:10 2:2:10", Local("SELECT group_concat(m_chara_id || ':' || level || ':' || exp, ' ') AS g FROM "
+					+ "(SELECT * FROM t_characters WHERE m_chara_id IN (1, 2) ORDER BY m_chara_id)")["g"]);
+				// The won costumes: the new one at level 1, the worn one a level up.
+				Assert.Equal("1:2 7:1", Local("SELECT group_concat(m_costumes_id || ':' || level, ' ') AS g FROM "
+					+ "(SELECT * FROM t_costumes WHERE m_costumes_id IN (1, 7) ORDER BY m_costumes_id)")["g"]);
 
-				// The result pages, the rank reward, the friend request to the (not yet friend) helper, then home.
+				// The result pages, the rank reward, the stage's rewards, the friend request to the (not yet friend) helper, then home.
 				Flow.Tap("ResetTouchView");
 				Until(() => GameObject.Find("ResultWindow") != null && GameObject.Find("ResultWindow").GetComponent<StageClearResult>().isEndSetParam, 30, "the result");
 				Flow.Tap("TouchObj");
 				Host.Run(1);
 				Flow.Tap("TouchObj");
-				if (Flow.Popup().Contains("スコアランク")) Flow.Tap("NoButton");    // OK
+				while (Flow.Popup().Contains("スコアランク") || Flow.Popup().Contains("ステージクリア報酬")) Flow.Tap("NoButton");    // OK
 				Assert.Contains("フレンド申請", Flow.Popup());
 				Flow.Tap("YesButton");
 				Until(() => (long)Flow.ServerScalar(server, "SELECT COUNT(*) FROM t_friend_requests") == 1, 10, "the friend request");
