@@ -21,10 +21,14 @@ public class ResourcesManager :MonoBehaviour {
 	public GameObject mCallBackObj;
 	
 	//コールバック用 終了しているか
-	public bool isDownloadCompleted = false;
+	// True while no call of assetBundleDownload waits for its batch.
+	public bool isDownloadCompleted = true;
 	
 	//失敗したファイルのIDを持っている
 	public List<TResourcesManager> mUncompletedResources;
+
+	// The type of mUncompletedResources, kept for the retry: a later call changes mResourceType.
+	private string mUncompletedResourceType;
 	
 	//アサインバンドル要求タイプ
 	public string mResourceType;
@@ -62,7 +66,11 @@ public class ResourcesManager :MonoBehaviour {
 	public IEnumerator assetBundleDownload (string pString, List<int> pNumbers, GameObject pCallBackObject) {
 
 		// The finish callback only sets isDownloadCompleted, so this coroutine polls that flag
-		// every frame before notifying pCallBackObject.
+		// every frame before notifying pCallBackObject. A call made while an earlier one still
+		// waits for its batch first waits for that one, so that flag is its own.
+		while(!isDownloadCompleted){
+			yield return null;
+		}
 		gameCtrl = GameCtrl.GetInstance();
 		mResourceType = pString;
 		isDownloadCompleted = false;
@@ -91,6 +99,7 @@ public class ResourcesManager :MonoBehaviour {
 			// The list from the batch is kept as it is, because retryDownloading rebuilds the id
 			// list from it.
 			mUncompletedResources = pList;
+			mUncompletedResourceType = mResourceType;
 			
 			string[] mStrings = {pList.Count + "つのファイルがダウンロードできませんでした。"};
 			string[] mSelectors = {"retryDownloading"};
@@ -109,7 +118,7 @@ public class ResourcesManager :MonoBehaviour {
 		// example ChapterBackground) is dropped from the retry list.
 		List<int> mCostumeIds = new List<int>();
 		for (int i = 0; i < mUncompletedResources.Count; i++) {
-			switch(mResourceType){
+			switch(mUncompletedResourceType){
 			case "Costumes":
 				mCostumeIds.Add(mUncompletedResources [i].mCostumesId);
 				break;
@@ -131,7 +140,7 @@ public class ResourcesManager :MonoBehaviour {
 		}
 		// mCallBackObj is the object stored by the last batch, so finishedAssetBundleDownload goes
 		// to it and not to any earlier caller.
-		StartCoroutine(assetBundleDownload(mResourceType,mCostumeIds,mCallBackObj));
+		StartCoroutine(assetBundleDownload(mUncompletedResourceType,mCostumeIds,mCallBackObj));
 	}
 	/// <summary>
 	/// asset(CDNサーバー)から対象のファイルをダウンロード
