@@ -418,7 +418,7 @@ public class PresentMenuCtrl : MonoBehaviour {
     }
 
     private bool checkIsGunBoxMax() {
-        if (_mGameCtrl.getPlayer().gunsCount == _mGameCtrl.getPlayer().gunBoxMax) {
+        if (_mGameCtrl.getPlayer().gunsCount >= _mGameCtrl.getPlayer().gunBoxMax) {
             return true;
         }
         return false;

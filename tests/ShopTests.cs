@@ -146,4 +146,22 @@ public class ShopTests
 			Assert.Equal(1, Scalar(server, "SELECT COUNT(*) FROM t_present_box_items WHERE user_id = 1 AND receipt_flg = 0 AND item_type = 1"));
 		}
 	}
+
+	[Fact]
+	public void AnOverFullGunBoxRefusesAGunPresent()
+	{
+		using (var server = new Server()) {
+			// Three guns in a box of two (guns won in battle are not held back by a full box).
+			AtHome(server, "INSERT INTO t_guns (m_guns_id, level, level_max, user_id) VALUES (2, 1, 20, 1), (3, 1, 20, 1); "
+				+ "UPDATE t_user_params SET gun_box_max = 2 WHERE user_id = 1; INSERT INTO t_present_box_items (items_id, volume, present_message, item_type, user_id) VALUES (4, 1, 'gun', 1, 1);");
+			Flow.Tap("BtnPresentBox");
+			Flow.Tap("BtnCheckAll");
+			Flow.Tap("BtnReceive");
+			Assert.StartsWith("・合成から銃を合成", Flow.Popup().Trim('|'));
+			Flow.Tap("NoButton");
+			Game.Until(() => Flow.Popup().Contains("プレゼントを受け取りました"), 10, "the other presents");
+			Assert.Equal(3, Scalar("SELECT COUNT(*) FROM t_guns"));
+			Assert.Equal(1, Scalar(server, "SELECT COUNT(*) FROM t_present_box_items WHERE user_id = 1 AND receipt_flg = 0 AND item_type = 1"));
+		}
+	}
 }
