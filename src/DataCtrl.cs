@@ -109,8 +109,8 @@ public class DataCtrl
 		player.stamina = (int)row[TUserParams.STAMINA];
 		player.coins = (int)row[TUserParams.COIN];
 		player.friendPoint = (int)row[TUserParams.FRIEND_POINT];
-		// As in DatabaseThread.getPlayer: rank 1 bonus plus 5 per friend box purchase (consumption type 4).
-		MRankParams baseRank = getRankParams(1);
+		// As in DatabaseThread.getPlayer: the rank's bonus plus 5 per friend box purchase (consumption type 4).
+		MRankParams baseRank = getRankParams(player.rank);
 		int boxPurchases = query("SELECT " + BaseEntity.ID + " FROM " + TStoneConsumptionRecords.TABLE_NAME
 			+ " WHERE " + TStoneConsumptionRecords.CONSUMPTION_TYPE + " = ?", 4).Rows.Count;
 		player.friendBoxMax = (baseRank != null ? baseRank.friendBoxMaxPlus : 0) + boxPurchases * 5;

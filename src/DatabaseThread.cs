@@ -1261,8 +1261,7 @@ public class DatabaseThread : SingletonMonoBehaviour<DatabaseThread> {
 		mPlayerData.stamina=(int)_data.Rows[0][TUserParams.STAMINA];
 		mPlayerData.coins=(int)_data.Rows[0][TUserParams.COIN];
 		mPlayerData.friendPoint=(int)_data.Rows[0][TUserParams.FRIEND_POINT];
-		// Rank data is always loaded for rank 1 here, regardless of the player's rank.
-		yield return StartCoroutine(getUserRankData(1));
+		yield return StartCoroutine(getUserRankData(mPlayerData.rank));
 		yield return StartCoroutine(getPurchasesTypeCount(4));
 		// The friend box size is the rank bonus plus 5 per stone consumption record of type 4. For
 		// example, a bonus of 20 with 3 records gives 35.

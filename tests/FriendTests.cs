@@ -40,6 +40,8 @@ public class FriendTests
 	public void AnApprovedRequestMakesBothFriendsTheLongTapShowsTheHelperAndRemovingEndsIt()
 	{
 		using (var server = new Server()) {
+			// Player 1 is of rank 5, whose friend box bonus is 25 (rank 1's is 20).
+			Flow.ServerExec(server, "UPDATE m_rank_params SET friend_box_max_plus = 25 WHERE id = 5");
 			object[] friend = NewPlayer(server);
 			Flow.Post(server, "friend/friend-request-add", friend.Concat(new object[] { "request_user_id", 1 }).ToArray());
 			Home(server);
@@ -49,6 +51,7 @@ public class FriendTests
 			Flow.Until(() => GameObject.Find("BtnRemoveFriend") != null, "the friend in the list");
 			Assert.Equal(2, Count(server, Friends, friend[1], friend[1]));
 			Assert.Equal(friend[1], Flow.Local("SELECT m_users_id FROM t_friend_lists").Rows.Single()["m_users_id"].ToString());
+			Assert.EndsWith("/25", GameObject.Find("mFriendListCount").GetComponent<TextMesh>().text);	// the box of her rank
 
 			Assert.True(Player.Hold("BtnFriend", 1.5f));
 			Flow.Until(() => GameObject.Find("ViewCharacter(Clone)") != null, "helper detail");
