@@ -449,11 +449,11 @@ public class TeamEditCtrl : MonoBehaviour
 								break;
 						}
 				}
-				// When the removed member was leader, leadership goes to the first still-placed
-				// entry in array order, so the team always keeps a leader.
+				// When the removed member was leader, leadership goes to the first still-placed girl
+				// (not the helper's slot) in array order, so the team always keeps a leader of its own.
 				if (LeaderMemberCheck) {
 						for (int i =0; i<mTeam[selectTeamNo].CharacterObj.Length; i++) {
-								if (mTeam[selectTeamNo].CharacterObj [i].tTeamMembersPosition != 8) {
+								if (mTeam[selectTeamNo].CharacterObj [i].tTeamMembersPosition != 8 && mTeam[selectTeamNo].CharacterObj [i].tTeamMembersIsHelper == 0) {
 										mTeam [selectTeamNo].CharacterObj [i].tTeamMembersIsLeader = 1;
 										break;
 								}

@@ -205,8 +205,8 @@ INSERT INTO t_user_mobile_changes (user_id, temporary_id, mobile_change_code, ex
 			Drag("CharacterFrame#4", "CharaFrame(Clone)#5");	// girl 4 is refused
 			SaveTeam();
 			Assert.Equal(1, Value(s, Member, 11, 1));
-			// the leader's mark passed to the first placed member in the team's order (here the helper's slot)
-			Assert.Equal(1, Value(s, "SELECT COUNT(*) FROM t_team_members WHERE t_teams_id = 1 AND position <> 8 AND is_leader = 1"));
+			// the leader's mark passed to the first placed girl in the team's order (not the helper's slot)
+			Assert.Equal(1, Value(s, "SELECT COUNT(*) FROM t_team_members WHERE t_teams_id = 1 AND position <> 8 AND is_leader = 1 AND is_helper = 0"));
 			Assert.Equal(3, Value(s, "SELECT COUNT(*) FROM t_team_members WHERE t_teams_id = 1 AND position <> 8 AND is_helper = 0"));
 			Assert.Equal(1, Value(s, Member, 13, 8));
 		}
