@@ -536,7 +536,7 @@ public class BGApi_friend : BGApi<BGApi_friend> {
 			// Each request becomes one {"sender_user_id","receiver_user_id"} pair, with both
 			// values formatted as strings.
 			weaponParam["sender_user_id"] = tFriendRequests[i].tSenderUsersId.ToString();
-			weaponParam["receiver_user_id"] = tFriendRequests[i].tSenderUsersId.ToString();
+			weaponParam["receiver_user_id"] = tFriendRequests[i].tReceiverUsersId.ToString();
 			friendParams.Add(weaponParam);
 		}
 		//List轉json

@@ -274,7 +274,7 @@ public class BattleMonsterBase : MonoBehaviour
 
         float _power = float.Parse(tArray[0]);
         int _weight1 = int.Parse(tArray[1]);
-        int _weight2 = int.Parse(tArray[0]);
+        int _weight2 = int.Parse(tArray[1]);
 
         Damage(_power, _weight1, _weight2);
     }

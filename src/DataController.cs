@@ -462,8 +462,7 @@ public class ItemDataCtrl
 	/// <param name="pTItems">P T items.</param>
 	public TItems useItems(TItems pTItems,int pVolumeSpent)
 	{
-		// Overwrites the volume with the given value rather than subtracting it.
-		pTItems.volume = pVolumeSpent;
+		pTItems.volume -= pVolumeSpent;
 		return pTItems;
 	}
 

@@ -304,8 +304,8 @@ public class GachaSingleCtrl : MonoBehaviour
         // The prefab has to be cloned before the bundle is unloaded. The sprite arrays are copied
         // onto this screen's animations, and then the clone is destroyed.
         aObj = (GameObject)assetCtrl.mAssetBundle.mainAsset;
-        assetCtrl.assetUnLoad();
         aObj=Instantiate(aObj) as GameObject;
+        assetCtrl.assetUnLoad();
 
         GachaAnimationScriptCtrl _gachaAnimationSprite = aObj.GetComponent<GachaAnimationScriptCtrl>();
 
