@@ -110,16 +110,15 @@ public class DataCtrl
 		player.coins = (int)row[TUserParams.COIN];
 		player.friendPoint = (int)row[TUserParams.FRIEND_POINT];
 		// As in DatabaseThread.getPlayer: the rank's bonus plus 5 per friend box purchase (consumption type 4).
-		MRankParams baseRank = getRankParams(player.rank);
+		MRankParams rank = getRankParams(player.rank);
 		int boxPurchases = query("SELECT " + BaseEntity.ID + " FROM " + TStoneConsumptionRecords.TABLE_NAME
 			+ " WHERE " + TStoneConsumptionRecords.CONSUMPTION_TYPE + " = ?", 4).Rows.Count;
-		player.friendBoxMax = (baseRank != null ? baseRank.friendBoxMaxPlus : 0) + boxPurchases * 5;
+		player.friendBoxMax = (rank != null ? rank.friendBoxMaxPlus : 0) + boxPurchases * 5;
 		player.life = (int)row[TUserParams.LIFE];
 		player.gunBoxMax = (int)row[TUserParams.GUN_BOX_MAX];
 		player.gunsCount = query("SELECT " + BaseEntity.ID + " FROM " + TGuns.TABLE_NAME).Rows.Count;
 		player.comment = (string)row[TUserParams.USER_COMMENT];
 
-		MRankParams rank = getRankParams(player.rank);
 		if (rank != null) {
 			player.expMax = rank.exp;
 			player.staminaMax = rank.stamina;

@@ -125,6 +125,17 @@ public class ShopTests
 		}
 	}
 
+	// After BtnReceive with a gun too many for the box: the full box's alert, then the other presents; three guns
+	// owned and one gun present left in the box.
+	static void GunRefusedOthersReceived(Server server)
+	{
+			Assert.StartsWith("・合成から銃を合成", Flow.Popup().Trim('|'));
+			Flow.Tap("NoButton");
+			Game.Until(() => Flow.Popup().Contains("プレゼントを受け取りました"), 10, "the other presents");
+			Assert.Equal(3, Scalar("SELECT COUNT(*) FROM t_guns"));
+			Assert.Equal(1, Scalar(server, "SELECT COUNT(*) FROM t_present_box_items WHERE user_id = 1 AND receipt_flg = 0 AND item_type = 1"));
+	}
+
 	[Fact]
 	public void FullGunBoxRefusesAGunPresent()
 	{
@@ -139,11 +150,7 @@ public class ShopTests
 			Flow.Tap("NoButton");
 			Flow.Tap("BtnCheckAll");
 			Flow.Tap("BtnReceive");
-			Assert.StartsWith("・合成から銃を合成", Flow.Popup().Trim('|'));
-			Flow.Tap("NoButton");
-			Game.Until(() => Flow.Popup().Contains("プレゼントを受け取りました"), 10, "the other presents");
-			Assert.Equal(3, Scalar("SELECT COUNT(*) FROM t_guns"));
-			Assert.Equal(1, Scalar(server, "SELECT COUNT(*) FROM t_present_box_items WHERE user_id = 1 AND receipt_flg = 0 AND item_type = 1"));
+			GunRefusedOthersReceived(server);
 		}
 	}
 
@@ -157,11 +164,7 @@ public class ShopTests
 			Flow.Tap("BtnPresentBox");
 			Flow.Tap("BtnCheckAll");
 			Flow.Tap("BtnReceive");
-			Assert.StartsWith("・合成から銃を合成", Flow.Popup().Trim('|'));
-			Flow.Tap("NoButton");
-			Game.Until(() => Flow.Popup().Contains("プレゼントを受け取りました"), 10, "the other presents");
-			Assert.Equal(3, Scalar("SELECT COUNT(*) FROM t_guns"));
-			Assert.Equal(1, Scalar(server, "SELECT COUNT(*) FROM t_present_box_items WHERE user_id = 1 AND receipt_flg = 0 AND item_type = 1"));
+			GunRefusedOthersReceived(server);
 		}
 	}
 }
